@@ -1,0 +1,7 @@
+namespace EvdeLor.BAL.Helper
+{
+    public class AppConstant
+    {
+        public static string SECURITY_KEY = "<SECURITY_KEY>";
+    }
+}

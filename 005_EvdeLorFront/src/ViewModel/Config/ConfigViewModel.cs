@@ -1,0 +1,464 @@
+using CommonUtility.Logging;
+using EvdeLor.BAL.Managers;
+using EvdeLor.BAL.Model;
+using EvdeLor.BAL.Utils;
+using EvdeLor.Front.Properties;
+using EvdeLor.Front.View.Base;
+using EvdeLor.Front.View.Config;
+using EvdeLor.Front.ViewModel.Screen;
+using EvdeLor.Sync;
+using System;
+using System.Collections.Generic;
+using System.Data.EntityClient;
+using System.Data.SqlClient;
+using System.Management;
+using System.Waf.Applications;
+using System.Waf.Presentation.Services;
+using System.Windows;
+using System.Windows.Forms;
+
+namespace EvdeLor.Front.ViewModel.Config
+{
+    public class ConfigViewModel : Base.ViewModel
+    {
+        private static readonly ILog Log = RestoLogManager.GetLogger<ConfigViewModel>();
+
+        private DeviceModel _SelectedDevice;
+        private DeviceConfig _deviceFront = null;
+
+        private delegate void SynchDelegate();
+        public DelegateCommand ConnectCommand { get; set; }
+
+        public DelegateCommand SaveIPCommand { get; set; }
+        
+
+        public string BackOfficeIP { get; set; }
+        public string User { get; set; }
+        public string Password { get; set; }
+
+        public DeviceModel SelectedDevice
+        {
+            get { return _SelectedDevice; }
+            set
+            {
+                _SelectedDevice = value;
+                RaisePropertyChanged("SelectedDevice");
+            }
+        }
+
+        public List<DeviceModel> DeviceList { get; set; }
+
+        public SqlConnection BackOfficeSQLConnection { get; set; }
+
+        public bool IsServerConnectionAvailable { get; set; }
+
+        public DeviceConfig CurrentDevice
+        {
+            set
+            {
+                _deviceFront = value;
+                RaisePropertyChanged("CurrentDevice");
+            }
+            get { return _deviceFront; }
+        }
+
+        public bool IsSyncInProgress { get; set; }
+        private DelegateCommand _languageEnglishCommand;
+        private DelegateCommand _languageRussianCommand;
+
+        public DelegateCommand LanguageEnglishCommand
+        {
+            get { return _languageEnglishCommand; }
+            set
+            {
+                _languageEnglishCommand = value;
+                RaisePropertyChanged("LanguageEnglishCommand");
+            }
+        }
+
+        public DelegateCommand LanguageRussianCommand
+        {
+            get { return _languageRussianCommand; }
+            set
+            {
+                _languageRussianCommand = value;
+                RaisePropertyChanged("LanguageRussianCommand");
+            }
+        }
+
+        private string _resolutionHeight;
+        public string ResolutionHeight
+        {
+            get { return _resolutionHeight; }
+            set { _resolutionHeight = value; RaisePropertyChanged("ResolutionHeight"); }
+        }
+
+
+        private string _resolutionWidth;
+        public string ResolutionWidth
+        {
+            get { return _resolutionWidth; }
+            set { _resolutionWidth = value; RaisePropertyChanged("ResolutionWidth"); }
+        }
+
+
+        public ConfigViewModel(IChildDialogView view) : base(view)
+        {
+            MessageService = new MessageService();
+        }
+
+        public void Init()
+        {
+            ConnectCommand = new DelegateCommand(ConnectBackOffice);
+            SaveIPCommand = new DelegateCommand(SaveIP);
+            LanguageEnglishCommand = new DelegateCommand(LanguageEnglish);
+            LanguageRussianCommand = new DelegateCommand(LanguageRussian);
+        }
+
+        private void LanguageRussian()
+        {
+            FrontConfiguration.Instance.Language = "ru-RU";
+
+            WriteConfigFile();
+
+            System.Windows.Forms.Application.Restart();
+            System.Windows.Application.Current.Shutdown();
+        }
+
+        private void LanguageEnglish()
+        {
+            FrontConfiguration.Instance.Language = "en-US";
+
+            WriteConfigFile();
+
+            System.Windows.Forms.Application.Restart();
+            System.Windows.Application.Current.Shutdown();
+        }
+
+        private void SaveIP()
+        {
+            if (ViewCore is IConfigView cView)
+            {
+                if (cView.ValidateData())
+                {
+                    if (SelectedDevice == null)
+                    {
+                        MessageService.ShowError(ViewCore, Resources.ErrorSelectDevice);
+                        return;
+                    }
+                    WriteConfigFile();
+                    InitalizeFrontScreen();
+                }
+            }
+        }
+
+        private void ConnectBackOffice()
+        {
+            // Hard cast: throws if the view does not implement IConfigView, unlike SaveIP which
+            // checks with "is".
+            IConfigView cView = (IConfigView)ViewCore;
+
+            if (cView.ValidateData())
+            {   InitalizeConnection();
+
+                if (IsServerConnectionAvailable)
+                {
+                    DeviceManager oDevice = new DeviceManager();
+                    DeviceList = oDevice.SelectAllDevices();
+                    RaisePropertyChanged("DeviceList");
+                    // Enables the device combo and Save button and preselects the first device.
+                    cView.UpdateGUI();
+                }
+                else
+                {
+                    MessageService.ShowError(ViewCore, Resources.DisconnectedBackOffice);
+                    return;
+                }
+            }
+        }
+
+        public void InitalizeFrontScreen()
+        {
+            Log.Info("InitalizeFrontScreen ");
+
+         // Runs at window start-up; with no saved IP or settings it returns and leaves the config
+         // window open for manual setup.
+         FrontConfiguration oConfig = FrontConfiguration.Instance;
+
+         if (oConfig == null)
+         {
+            Log.Info("Config File could not be parsed.");
+            return;
+         }
+         if(oConfig.BackOfficeIP == null)
+            return;
+
+        // Trimmed before being copied to BackOfficeIP, because InitalizeConnection uses
+        // BackOfficeIP as the data source.
+        oConfig.BackOfficeIP = oConfig.BackOfficeIP.Trim();
+        BackOfficeIP = oConfig.BackOfficeIP;
+
+            Log.Info("Parsing device file");
+            if (oConfig.Settings == null)
+            {
+                return;
+            }
+
+
+            InitalizeConnection();
+
+            // Offline, no device lookup is done; the saved Settings are shown as they are.
+            if (IsServerConnectionAvailable)
+            {
+                SelectedDevice = new DeviceManager().SelectDevice(oConfig.Settings.Device.DeviceName);
+
+                if (SelectedDevice == null)
+                {
+                    MessageService.ShowError(ViewCore, Resources.ErrorDeviceNotFound);
+                    return;
+                }
+            }
+
+            try
+            {
+                if (IsServerConnectionAvailable)
+                {
+                    Log.Info("Synchronization will started: ");
+
+                    IsSyncInProgress = true;
+                    RaisePropertyChanged("IsSyncInProgress");
+
+                    // Sync runs on a thread-pool thread through BeginInvoke; the callback marshals
+                    // back to the UI thread to open the display.
+                    SynchDelegate del = Synchronization;
+                    del.BeginInvoke(new AsyncCallback(CallBackSynchronization), null);
+                }
+                else
+                {
+                    CurrentDevice = FrontConfiguration.Instance.Settings;
+                    OpenDisplayScreen();
+                }
+            }
+            catch (Exception ex)
+            {
+                // Only exceptions from starting the sync are caught here; errors inside
+                // Synchronization surface on the worker thread.
+                Log.Error("Error occured while synchronization", ex);
+                return;
+
+            }
+        }
+
+        /// <summary>
+        /// Typed User and Password win over saved values, which win over built-in defaults.
+        /// </summary>
+        public void InitalizeConnection()
+        {
+            Log.Info("Initilizing connection on IP: {0}", BackOfficeIP);
+            Log.Info("User {0}", FrontConfiguration.Instance.User);
+            SqlConnectionStringBuilder oSqlBuilder = new SqlConnectionStringBuilder()
+            {
+                ["Data Source"] = BackOfficeIP,
+                ["User ID"] = string.IsNullOrEmpty(User) ? (string.IsNullOrEmpty(FrontConfiguration.Instance.User) ? "cds_client" : FrontConfiguration.Instance.User) : User,
+                ["Password"] = string.IsNullOrEmpty(Password) ? (string.IsNullOrEmpty(FrontConfiguration.Instance.Password) ? "<db-password>" : FrontConfiguration.Instance.Password) : Password
+            };
+
+            // Logs a copy of the connection string with the password masked.
+            Log.Info(new SqlConnectionStringBuilder(oSqlBuilder.ConnectionString) { Password = "*****" }.ConnectionString);
+            IsServerConnectionAvailable = TestConnection(oSqlBuilder.ConnectionString);
+
+            if (IsServerConnectionAvailable)
+            {
+                // The metadata names the EvdeLorScreen model resources embedded in the assembly;
+                // renaming the model breaks the connection.
+                EntityConnectionStringBuilder entityBuilder = new EntityConnectionStringBuilder
+                {
+                    Provider = "System.Data.SqlClient",
+                    ProviderConnectionString = oSqlBuilder.ConnectionString,
+                    Metadata = "res://*/" +
+                                    "DataContext." + "EvdeLorScreen" + ".csdl|" +
+                                    "res://*/" +
+                                    "DataContext." + "EvdeLorScreen" + ".ssdl|" +
+                                    "res://*/" +
+                                    "DataContext." + "EvdeLorScreen" + ".msl"
+                };
+
+                // Static default, so every later EFUnitOfWork uses this server.
+                EFUnitOfWork.DefaultConnectionString = entityBuilder.ConnectionString;
+                Log.Info(entityBuilder.Metadata);
+
+                IsServerConnectionAvailable = true;
+            }
+            Log.Trace("IsServerConnectionAvailable: {0}", IsServerConnectionAvailable);
+        }
+
+        /// <summary>
+        /// Saves the IP, credentials, selected device, theme, layouts and standby time, then
+        /// persists. Language switches call this too.
+        /// </summary>
+        private void WriteConfigFile()
+        {
+            FrontConfiguration oConfig = FrontConfiguration.Instance;
+            oConfig.BackOfficeIP = BackOfficeIP;
+            oConfig.User = User;
+            oConfig.Password = Password;
+
+            DeviceConfig oTheme = new DeviceConfig();
+            oTheme.Device = SelectedDevice;
+
+
+            if(SelectedDevice != null)
+            { 
+                // ThemeId, BannerAdId and StandByAdId are read with .Value and throw when null.
+                oTheme.Theme = new ThemeManager().SelectTheme(SelectedDevice.ThemeId.Value);
+                oTheme.Theme.Layout_BannerAdId = new LayoutManager().SelectLayout(oTheme.Theme.BannerAdId.Value);
+                oTheme.Theme.Layout_StandByAdId = new LayoutManager().SelectLayout(oTheme.Theme.StandByAdId.Value);
+            }
+            oTheme.StandByTime = new AppSettingsManager().GetValueFromAppSettings(BAL.Helper.EnumsHelper.AppSettingsEnum.STANDBY_TIME);
+            oConfig.Settings = oTheme;
+            FrontConfiguration.Persist();
+        }
+
+        /// <summary>
+        /// Worker-thread body. Online, it refreshes device, theme and layouts from the database
+        /// before syncing resources; offline, it syncs from saved settings.
+        /// </summary>
+        private void Synchronization()
+        {
+
+            DeviceConfig oTheme = FrontConfiguration.Instance.Settings;
+
+            if (IsServerConnectionAvailable)
+            {
+                oTheme.Device = new DeviceManager().SelectDevice(oTheme.Device.Id);
+
+                // If the device was removed from the database, it returns before CurrentDevice is
+                // set, and the callback still opens the display.
+                if (oTheme.Device == null)
+                {
+                    return;
+                }
+
+                oTheme.Theme = new ThemeManager().SelectTheme(oTheme.Device.ThemeId.Value);
+                oTheme.Theme.Layout_BannerAdId = new LayoutManager().SelectLayout(oTheme.Theme.BannerAdId.Value);
+                oTheme.Theme.Layout_StandByAdId = new LayoutManager().SelectLayout(oTheme.Theme.StandByAdId.Value);
+
+                oTheme.StandByTime = new AppSettingsManager().GetValueFromAppSettings(BAL.Helper.EnumsHelper.AppSettingsEnum.STANDBY_TIME);
+                FrontConfiguration.Persist();
+            }
+            CurrentDevice = oTheme;
+            SyncManager.Instance.InitSync(oTheme, FrontConfiguration.OfflineResourcesFolderPath);
+            Log.Info("Start Sync");
+            SyncManager.Instance.StartSync(FrontConfiguration.CampaignFilePath, FrontConfiguration.ResourceFilePath);
+
+            Log.Debug("Updating IsSyncRequiredFlagByMACAddress = false");
+            DeviceManager oDeviceManager = new DeviceManager();
+            // Clears the sync-required flag for the first IP-enabled adapter's MAC address, after
+            // resources are synced.
+            oDeviceManager.UpdateIsSyncRequiredFlagByMACAddress(GetMACAddress(), false);
+        }
+
+        /// <summary>
+        /// Runs on a worker thread; the display window must be created through the dispatcher.
+        /// </summary>
+        public void CallBackSynchronization(IAsyncResult ar)
+        {
+            IsSyncInProgress = false;
+            RaisePropertyChanged("IsSyncInProgress");
+            Log.Info("Synchronization Completed Opening Display Screen.");
+            System.Windows.Application.Current.Dispatcher.Invoke(() => OpenDisplayScreen());
+        }
+
+        public void OpenDisplayScreen()
+        {
+            Log.Trace("Opening Display Screen.");
+            var oWindow = new Forms.wDisplayScreen();
+            var screenModel = new Screen.DisplayScreenViewModel(oWindow);
+            screenModel.CurrentDeviceConfig = CurrentDevice;
+            screenModel.IsServerConnectionAvailable = IsServerConnectionAvailable;
+
+            Log.Trace("Server Connection available");
+
+            // Resolution is expected as "WIDTHxHEIGHT", e.g. "1920x1080" gives width "1920" and
+            // height "1080"; without an "x", res[1] throws.
+            var resolution = screenModel.CurrentDeviceConfig.Theme.Resolution;
+
+            string s = "Display Screen: Resolution: "+ resolution;
+
+            Log.Trace(s);
+
+            string[] spearator = {"x"};
+            string[] res = resolution.Split(spearator, System.StringSplitOptions.None);
+
+
+            ResolutionWidth = res[0];
+            ResolutionHeight = res[1];
+
+            screenModel.ResolutionHeight = ResolutionHeight;
+            screenModel.ResolutionWidth = ResolutionWidth;
+            oWindow.DataContext = screenModel;
+            screenModel.Init();
+            // Set before CloseView so the Closing handler does not shut the application down.
+            DialogResult = true;
+            CloseView();
+            // ShowDialog blocks until the display screen closes.
+            screenModel.OpenView();
+        }
+
+        private bool TestConnection(string sSQLConnectionString)
+        {
+            SqlConnectionStringBuilder conStrBuilder = new SqlConnectionStringBuilder();
+            conStrBuilder.ConnectionString = sSQLConnectionString;
+            // A 3-second timeout keeps start-up from hanging on an unreachable server.
+            conStrBuilder.ConnectTimeout = 3;
+
+            using (SqlConnection cn = new SqlConnection(conStrBuilder.ConnectionString))
+            {
+                try
+                {
+                    cn.Open();
+                    return true;
+                }
+                catch
+                {
+                    // Any failure counts as unavailable; the cause is discarded.
+                    return false;
+                }
+            }
+        }
+
+
+        /// <summary>
+        /// Returns the MAC of the first IP-enabled adapter without colons, or an empty string if
+        /// none.
+        /// </summary>
+        public string GetMACAddress()
+        {
+            try
+            {
+                ManagementClass managementClass = new ManagementClass("Win32_NetworkAdapterConfiguration");
+                ManagementObjectCollection managementObjectCollection = managementClass.GetInstances();
+                String smacaddress = String.Empty;
+
+                foreach (ManagementObject managementObject in managementObjectCollection)
+                {
+                    if (smacaddress == String.Empty) // only return MAC Address from first card  
+                    {
+                        if ((bool)managementObject["IPEnabled"])
+                        {
+                            smacaddress = managementObject["MacAddress"].ToString();
+                        }
+                    }
+                    managementObject.Dispose();
+                }
+                smacaddress = smacaddress.Replace(":", "");
+                return smacaddress;
+            }
+            catch (Exception ex)
+            {
+                // Rethrows only the message; the original type and stack trace are lost.
+                throw new Exception(ex.Message);
+            }
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using System.Waf.Applications;
+using EvdeLor.GUI.View.Base;
+
+namespace EvdeLor.GUI.View.Advertise
+{
+    /// <summary>
+    /// Advertise View Interface
+    /// </summary>
+    public interface IAdvertiseView : IChildDialogView, IView
+    {
+        /// <summary>
+        /// Sets the visibility for numeric up down.
+        /// </summary>
+        /// <param name="pResult">The result.</param>
+        void SetVisibilityForNumericUpDown(bool pResult);
+    }
+}
