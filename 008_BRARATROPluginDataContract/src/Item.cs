@@ -16,14 +16,14 @@ namespace BRARATRO_Plugin.DataContract
         /// </summary>
         public enum ItemType
         {
-            DISH,
-            EXTERNALGOODS,
-            GOODS,
+            Dish,
+            Outer,
+            Good,
             HALFFINISHEDGOODS,
-            MODIFIER,
+            Modifier,
             PETROL,
             RATE,
-            SERVICE
+            Service
         }
         private string msItemId;
         private string msname;
@@ -41,7 +41,7 @@ namespace BRARATRO_Plugin.DataContract
         private bool mhavemodifiers;
         /// <summary>
         /// CategoryId is assigned twice here; name, flags, type and HaveModifiers keep their
-        /// defaults, so Type starts as DISH.
+        /// defaults, so Type starts as Dish.
         /// </summary>
         public Item()
         {

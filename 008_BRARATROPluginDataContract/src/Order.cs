@@ -15,10 +15,10 @@ namespace BRARATRO_Plugin.DataContract
         /// </summary>
         public enum EOrderStatus
         {
-            NEWORDER,
-            CLOSED,
-            BILL,
-            DELETED
+            Progress,
+            Closed,
+            PreBill,
+            Deleted
         }
 
         private decimal mfullsum;
@@ -138,11 +138,11 @@ namespace BRARATRO_Plugin.DataContract
     {
         public enum ItemStatus
         {
-            ADDED,
-            COOKINGSTARTED,
-            COOKINGCOMPLETED,
-            SERVED,
-            PRINTEDNOTCOOKING
+            Normal,
+            NotPrinted,
+            NotSent,
+            Ready,
+            Deleted
         }
 
         private string msid;
@@ -155,12 +155,12 @@ namespace BRARATRO_Plugin.DataContract
         private decimal mdprice;
         private string mOrderedItemId;
         /// <summary>
-        /// A new order item starts as ADDED with null modifiers.
+        /// A new order item starts as Normal with null modifiers.
         /// </summary>
         public OrderItem()
         {
             msModifiers = null;
-            mestatus = ItemStatus.ADDED;
+            mestatus = ItemStatus.Normal;
         }
 
         [DataMember]

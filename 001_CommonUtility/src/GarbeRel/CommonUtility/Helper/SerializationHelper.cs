@@ -11,9 +11,9 @@ namespace GarbeRel.CommonUtility.Helper
     /// <summary>
     ///     序列化帮助类
     /// </summary>
-    public class SerializationHelper
+    public static class SerializationHelper
     {
-        private static readonly global::Common.Logging.ILog Log = global::Common.Logging.LogManager.GetLogger<SerializationHelper>();
+        private static readonly global::Common.Logging.ILog Log = global::Common.Logging.LogManager.GetLogger(typeof(SerializationHelper));
 
         #region "[XmlSerializer]"
 
@@ -74,7 +74,7 @@ namespace GarbeRel.CommonUtility.Helper
             return null;
         }
 
-        public static void SerializeObjectByXmlSerializer<T>(TextWriter writer, T pObject)
+        public static void SerializeObjectByXmlSerializer<T>(this TextWriter writer, T pObject)
         {
             if (writer == null)
             {
@@ -99,7 +99,7 @@ namespace GarbeRel.CommonUtility.Helper
         /// <typeparam name="T"></typeparam>
         /// <param name="pXmlString"></param>
         /// <returns></returns>
-        public static T DeserializeObjectByXmlSerializer<T>(string pXmlString)
+        public static T DeserializeObjectByXmlSerializer<T>(this string pXmlString)
         {
             // A null string throws, but an empty string is passed on to the reader.
             if (pXmlString == null)

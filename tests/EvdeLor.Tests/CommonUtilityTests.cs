@@ -1,0 +1,70 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Common.Logging;
+using Common.Logging.Simple;
+using CommonUtility.Logging;
+using GarbeRel.CommonUtility.Helper;
+using Xunit;
+
+namespace EvdeLor.Tests
+{
+    public class Sample
+    {
+        public string Name { get; set; }
+        public int Count { get; set; }
+    }
+
+    public class CommonUtilityTests
+    {
+        [Fact]
+        public void SerializationHelper_RoundTripsObjectsAndListsThroughBothCallForms()
+        {
+            var writer = new StringWriter();
+            writer.SerializeObjectByXmlSerializer(new Sample { Name = "a", Count = 3 });
+            var back = writer.ToString().DeserializeObjectByXmlSerializer<Sample>();
+            Assert.Equal("a", back.Name);
+            Assert.Equal(3, back.Count);
+
+            var plain = SerializationHelper.DeserializeObjectByXmlSerializer<Sample>(SerializationHelper.SerializeObjectByXmlSerializer(back));
+            Assert.Equal(3, plain.Count);
+
+            var list = new List<Sample> { new Sample { Name = "x" }, new Sample { Name = "y" } };
+            var xml = SerializationHelper.SerializeObjectsByXmlSerializer(list);
+            Assert.Contains("ArrayOfSample", xml);
+            Assert.Equal(new[] { "x", "y" }, SerializationHelper.DeserializeObjectsByXmlSerializer<Sample>(xml).Select(s => s.Name));
+        }
+
+        [Fact]
+        public void SerializationHelper_RejectsNullAndFailsOnEmptyText()
+        {
+            Assert.Throws<ArgumentNullException>(() => SerializationHelper.SerializeObjectByXmlSerializer<Sample>(null));
+            Assert.Throws<ArgumentNullException>(() => ((string)null).DeserializeObjectByXmlSerializer<Sample>());
+            Assert.Throws<InvalidOperationException>(() => "".DeserializeObjectByXmlSerializer<Sample>());
+        }
+
+        [Fact]
+        public void LogExtensions_ReachTheCommonLoggingAdapterAtTheirLevel()
+        {
+            var adapter = new CapturingLoggerFactoryAdapter();
+            LogManager.Adapter = adapter;
+            try
+            {
+                var log = RestoLogManager.GetLogger("test");
+                log.Warn("{0} of {1}", 2, 5);
+                log.Error(new InvalidOperationException("boom"));
+
+                Assert.Equal(2, adapter.LoggerEvents.Count);
+                Assert.Equal(Common.Logging.LogLevel.Warn, adapter.LoggerEvents[0].Level);
+                Assert.Equal("2 of 5", adapter.LoggerEvents[0].RenderedMessage);
+                Assert.Equal(Common.Logging.LogLevel.Error, adapter.LoggerEvents[1].Level);
+                Assert.Equal("boom", adapter.LoggerEvents[1].Exception.Message);
+            }
+            finally
+            {
+                LogManager.Adapter = new NoOpLoggerFactoryAdapter();
+            }
+        }
+    }
+}
