@@ -6,6 +6,14 @@ using BRARATRO_Plugin;
 namespace IIKOCD_WCF
 {
     /// <summary>
+    /// Where the till plug-in hosts IIIKOFrontNotification and the display connects to it.
+    /// </summary>
+    public static class FrontNotificationEndpoint
+    {
+        public const string Address = "net.tcp://localhost:8524/FrontNotification";
+    }
+
+    /// <summary>
     /// A session is required so the callback channel from RegisterForOrderNotification stays bound
     /// to one display; without a session the front could not push OrderUpdated, ChangeSumUpdated or
     /// ProductInformationCallback back to it.
