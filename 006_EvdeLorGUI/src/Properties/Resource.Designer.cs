@@ -437,6 +437,12 @@ namespace EvdeLor.GUI.Properties {
             }
         }
 
+        public static string DescriptionLineHeight {
+            get {
+                return ResourceManager.GetString("DescriptionLineHeight", resourceCulture);
+            }
+        }
+
         public static string DescriptionMessage {
             get {
                 return ResourceManager.GetString("DescriptionMessage", resourceCulture);
@@ -1346,6 +1352,12 @@ namespace EvdeLor.GUI.Properties {
         public static string PropertySource {
             get {
                 return ResourceManager.GetString("PropertySource", resourceCulture);
+            }
+        }
+
+        public static string PropertyLineHeight {
+            get {
+                return ResourceManager.GetString("PropertyLineHeight", resourceCulture);
             }
         }
 
