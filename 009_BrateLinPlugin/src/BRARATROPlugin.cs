@@ -32,6 +32,7 @@ namespace BrateLin.Plugin
         private const string PROCESS_NAME = "EvdeLor.Front";
         private static OrderNotification oOrderNotification = null;
         private BRARATROFrontServiceImplementation productService1 = null;
+        private ServiceHost serviceHost = null;
 
         private readonly List<IDisposable> subscriptions = new List<IDisposable>();
         #endregion
@@ -108,6 +109,8 @@ namespace BrateLin.Plugin
                 subscriptions.Add(PluginContext.Notifications.ScreenChanged.Subscribe(oOrderNotification));
 
                 PluginContext.Log.Info("subscriptions");
+
+                StartHost();
             }
             catch (Exception ex)
             {
@@ -119,12 +122,16 @@ namespace BrateLin.Plugin
         #region The Internal Members
 
         /// <summary>
-        /// Создаёт сервис уведомлений фронта.
+        /// Создаёт сервис уведомлений фронта и открывает его по адресу, к которому подключается дисплей.
         /// </summary>
         private void StartHost()
         {
             productService1 =
                 new BRARATROFrontServiceImplementation(oOrderNotification);
+            serviceHost = new ServiceHost(productService1);
+            serviceHost.AddServiceEndpoint(typeof(IIKOCD_WCF.IIIKOFrontNotification),
+                new NetTcpBinding(SecurityMode.None), IIKOCD_WCF.FrontNotificationEndpoint.Address);
+            serviceHost.Open();
         }
 
         /// <summary>
@@ -134,6 +141,7 @@ namespace BrateLin.Plugin
         {
             // Detaches from every notification stream subscribed to in the constructor.
             subscriptions.ForEach(subscription => subscription.Dispose());
+            serviceHost?.Close();
         }
 
         #endregion
