@@ -5,7 +5,6 @@ using System.Data.Objects;
 using EvdeLor.DAL.Base;
 using EvdeLor.DAL.Objects;
 using EvdeLor.DAL.DataContext;
-using EvdeLor.DAL.Objects.Views;
 
 namespace EvdeLor.DAL.DataHandlers
 {
