@@ -66,15 +66,19 @@ namespace EvdeLor.Front
             }
         }
 
-        private static void StartWcfHost()
+        /// <summary>
+        /// Hosts the display's view model where the till plug-in posts order and change-sum
+        /// updates (IIIKOFrontCallback over BasicHttpBinding).
+        /// </summary>
+        internal static ServiceHost StartWcfHost(IIKOCD_WCF.IIIKOFrontCallback pService)
         {
             try
             {
                 var baseAddress = new Uri(string.Format("http://localhost:8523/order", new object[] { }));
-                host = new ServiceHost(typeof(Test), baseAddress);
+                host = new ServiceHost(pService, baseAddress);
+                host.AddServiceEndpoint(typeof(IIKOCD_WCF.IIIKOFrontCallback), new BasicHttpBinding(), "");
                 ServiceMetadataBehavior mdb = new ServiceMetadataBehavior();
                 mdb.HttpGetEnabled = true;
-                mdb.HttpsGetEnabled = true;
                 mdb.MetadataExporter.PolicyVersion = PolicyVersion.Policy15;
                 host.Description.Behaviors.Add(mdb);
                 host.Open();
@@ -83,6 +87,7 @@ namespace EvdeLor.Front
             {
                 Log.Error(ex.ToString());
             }
+            return host;
         }
 
         /// <summary>

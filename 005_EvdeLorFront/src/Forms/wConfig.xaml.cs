@@ -118,5 +118,13 @@ namespace EvdeLor.Front.Forms
         {
 
         }
+
+        /// <summary>
+        /// A PasswordBox cannot be bound, so its text is handed to the view model here.
+        /// </summary>
+        private void pbPassword_PasswordChanged(object sender, RoutedEventArgs e)
+        {
+            moConfigViewModel.Password = pbPassword.Password;
+        }
     }
 }

@@ -201,7 +201,7 @@ namespace EvdeLor.Front.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Screen not configured on braratro server, Please connect to braratro manager or RMS client and click on configure button to define screen.
+        ///   Looks up a localized string similar to Image.
         /// </summary>
         public static string TextImage {
             get {
@@ -219,7 +219,7 @@ namespace EvdeLor.Front.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Screen not configured on braratro server, Please connect to braratro manager or RMS client and click on configure button to define screen.
+        ///   Looks up a localized string similar to Video.
         /// </summary>
         public static string TextVideo {
             get {
@@ -228,7 +228,7 @@ namespace EvdeLor.Front.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Screen not configured on braratro server, Please connect to braratro manager or RMS client and click on configure button to define screen.
+        ///   Looks up a localized string similar to Web Browser.
         /// </summary>
         public static string TextWebBrowser {
             get {

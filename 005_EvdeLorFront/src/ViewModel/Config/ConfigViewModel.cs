@@ -121,8 +121,7 @@ namespace EvdeLor.Front.ViewModel.Config
 
             WriteConfigFile();
 
-            System.Windows.Forms.Application.Restart();
-            System.Windows.Application.Current.Shutdown();
+            App.Restart();
         }
 
         private void LanguageEnglish()
@@ -131,8 +130,7 @@ namespace EvdeLor.Front.ViewModel.Config
 
             WriteConfigFile();
 
-            System.Windows.Forms.Application.Restart();
-            System.Windows.Application.Current.Shutdown();
+            App.Restart();
         }
 
         private void SaveIP()
@@ -314,7 +312,7 @@ namespace EvdeLor.Front.ViewModel.Config
                 oTheme.Theme.Layout_BannerAdId = new LayoutManager().SelectLayout(oTheme.Theme.BannerAdId.Value);
                 oTheme.Theme.Layout_StandByAdId = new LayoutManager().SelectLayout(oTheme.Theme.StandByAdId.Value);
             }
-            oTheme.StandByTime = new AppSettingsManager().GetValueFromAppSettings(BAL.Helper.EnumsHelper.AppSettingsEnum.STANDBY_TIME);
+            oTheme.StandByTime = new AppSettingsManager().GetValueFromAppSettings(BAL.Helper.EnumsHelper.AppSettingsEnum.STANDBYTIME);
             oConfig.Settings = oTheme;
             FrontConfiguration.Persist();
         }
@@ -343,7 +341,7 @@ namespace EvdeLor.Front.ViewModel.Config
                 oTheme.Theme.Layout_BannerAdId = new LayoutManager().SelectLayout(oTheme.Theme.BannerAdId.Value);
                 oTheme.Theme.Layout_StandByAdId = new LayoutManager().SelectLayout(oTheme.Theme.StandByAdId.Value);
 
-                oTheme.StandByTime = new AppSettingsManager().GetValueFromAppSettings(BAL.Helper.EnumsHelper.AppSettingsEnum.STANDBY_TIME);
+                oTheme.StandByTime = new AppSettingsManager().GetValueFromAppSettings(BAL.Helper.EnumsHelper.AppSettingsEnum.STANDBYTIME);
                 FrontConfiguration.Persist();
             }
             CurrentDevice = oTheme;

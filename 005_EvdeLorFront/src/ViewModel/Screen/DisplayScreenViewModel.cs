@@ -10,7 +10,6 @@ using EvdeLor.Front.Utils;
 using EvdeLor.Front.View.Base;
 using EvdeLor.Front.View.Screen;
 using EvdeLor.Front.ViewModel.Base;
-using EvdeLor.Plugin.Entities;
 using EvdeLor.Sync;
 using System;
 using System.Collections.Generic;
@@ -41,7 +40,10 @@ using GarbeRel.CommonUtility.Helper;
 
 namespace EvdeLor.Front.ViewModel.Screen
 {
-    public class DisplayScreenViewModel : Base.ViewModel
+    // One instance: it receives the till's pushes over http (App.StartWcfHost) and is the
+    // callback of the duplex link (Connect).
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single)]
+    public class DisplayScreenViewModel : Base.ViewModel, IIIKOFrontCallback
     {
         #region Members and Properties
         private static readonly ILog Log = RestoLogManager.GetLogger<wConfig>();
@@ -377,11 +379,10 @@ namespace EvdeLor.Front.ViewModel.Screen
         {
             try
             {
-                // Stopped before the asynchronous heartbeat is sent and never restarted on
-                // success, so the heartbeat stays stopped after the first timer tick unless
-                // dispatching fails.
+                // Stopped before the asynchronous heartbeat is sent; its completion callback
+                // starts the timer again, as after the first heartbeat.
                 oAliveTimer.Stop();
-                oDelObj.BeginInvoke(null, null);
+                oDelObj.BeginInvoke(CallBackAliveTimeStamp, null);
             }
             catch (Exception ex)
             {
@@ -412,6 +413,27 @@ namespace EvdeLor.Front.ViewModel.Screen
 
         public void Connect()
         {
+            try
+            {
+                if (host == null)
+                {
+                    host = App.StartWcfHost(this);
+                }
+
+                pipeFactory?.Abort();
+                pipeFactory = new DuplexChannelFactory<IIIKOFrontNotification>(new InstanceContext(this),
+                    new NetTcpBinding(SecurityMode.None), FrontNotificationEndpoint.Address);
+                pipeProxy = pipeFactory.CreateChannel();
+                ((ICommunicationObject)pipeProxy).Opened += PipeProxyOpened;
+                ((ICommunicationObject)pipeProxy).Faulted += PipeProxyFaulted;
+                ((ICommunicationObject)pipeProxy).Open();
+                pipeProxy.RegisterForOrderNotification(MACAddress);
+                pipeProxy.GetOrderInformation(MACAddress);
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex);
+            }
         }
 
         void oServerTimer_Elapsed(object sender, ElapsedEventArgs e)
@@ -490,10 +512,10 @@ namespace EvdeLor.Front.ViewModel.Screen
             if (CurrentOrder == null)
                 return;
 
-            // A closed or canceled order clears the displayed order so the screen goes back to
+            // A closed or deleted order clears the displayed order so the screen goes back to
             // advertisements only.
             if (CurrentOrder.OrderStatus == (Order.EOrderStatus.Closed).ToString() ||
-                CurrentOrder.OrderStatus == (Order.EOrderStatus.Canceled).ToString())
+                CurrentOrder.OrderStatus == (Order.EOrderStatus.Deleted).ToString())
             {
                 CurrentItemList = null;
                 CurrentOrder = null;
@@ -956,10 +978,13 @@ namespace EvdeLor.Front.ViewModel.Screen
             Log.Info("Parsing Campaign file");
             foreach (CampaignDetail item in objCampaignFront.CampaignDetailList)
             {
+                // A campaign enters only the rotations it has adverts for.
                 if (DateTime.Now >= item.CampaignModel.StartDate && DateTime.Now <= item.CampaignModel.EndDate)
                 {
-                    BannerCurrentCampaignList.Add(item);
-                    StandByCurrentCampaignList.Add(item);
+                    if (item.BannerAdvertiseList?.Count > 0)
+                        BannerCurrentCampaignList.Add(item);
+                    if (item.StandByAdvertiseList?.Count > 0)
+                        StandByCurrentCampaignList.Add(item);
                 }
             }
 
@@ -1661,14 +1686,14 @@ namespace EvdeLor.Front.ViewModel.Screen
             {
                 if (DateTime.Now >= item.CampaignModel.StartDate && DateTime.Now <= item.CampaignModel.EndDate)
                 {
-                    if (BannerCurrentCampaignList.Find(v => v.CampaignModel.Id == item.CampaignModel.Id) == null)
+                    if (item.BannerAdvertiseList?.Count > 0 && BannerCurrentCampaignList.Find(v => v.CampaignModel.Id == item.CampaignModel.Id) == null)
                     {
                         Log.Info("adding new banner Campaign: {0}",
                             item.CampaignModel.CampaignName);
                         BannerCurrentCampaignList.Add(item);
                     }
 
-                    if (StandByCurrentCampaignList.Find(v => v.CampaignModel.Id == item.CampaignModel.Id) == null)
+                    if (item.StandByAdvertiseList?.Count > 0 && StandByCurrentCampaignList.Find(v => v.CampaignModel.Id == item.CampaignModel.Id) == null)
                     {
                         Log.Info("adding new stand by Campaign: {0}", item.CampaignModel.CampaignName);
                         StandByCurrentCampaignList.Add(item);
