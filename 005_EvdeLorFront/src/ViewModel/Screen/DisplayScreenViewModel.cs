@@ -1214,7 +1214,7 @@ namespace EvdeLor.Front.ViewModel.Screen
 
         private void MediaPlayer_Click(object sender, EventArgs e)
         {
-            Log.Trace("Clicked. Status = {0}", ((VlcControl)sender).MediaPlayer.State);
+            Log.Trace("Clicked. Status = {0}", ((Vlc.DotNet.Forms.VlcControl)sender).State);
         }
 
         private void OnMediaPlayerVlcLibDirectoryNeeded(object sender, Vlc.DotNet.Forms.VlcLibDirectoryNeededEventArgs e)
