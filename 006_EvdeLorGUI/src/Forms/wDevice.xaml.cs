@@ -5,7 +5,6 @@ using System.Net.Sockets;
 using EvdeLor.GUI.ViewModel.Device;
 using EvdeLor.GUI.View.Device;
 using System.Globalization;
-using EvdeLor.BAL.Services;
 using CommonUtility.ValidationRules;
 using GarbeRel.CommonUtility.ValidationRules;
 using EvdeLor.GUI.ViewModel.Base;

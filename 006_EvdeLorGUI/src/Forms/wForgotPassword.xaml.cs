@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using EvdeLor.BAL.Services;
 using System.Globalization;
 using GarbeRel.CommonUtility.ValidationRules;
 using EvdeLor.BAL.Model;

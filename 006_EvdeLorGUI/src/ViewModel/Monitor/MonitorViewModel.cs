@@ -17,10 +17,7 @@ using System.Windows.Forms;
 
 using EvdeLor.BAL.Managers;
 using EvdeLor.BAL.Model;
-using EvdeLor.BAL.Utility;
-using EvdeLor.BAL.Utility.UtilComponent;
 using EvdeLor.GUI.Properties;
-using EvdeLor.GUI.Utility;
 
 
 namespace EvdeLor.GUI.ViewModel.Monitor

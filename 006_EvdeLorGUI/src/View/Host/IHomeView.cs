@@ -1,0 +1,11 @@
+using EvdeLor.GUI.View.Base;
+
+namespace EvdeLor.GUI.View.Host
+{
+    /// <summary>
+    /// Home (main window) view
+    /// </summary>
+    public interface IHomeView : IChildDialogView
+    {
+    }
+}
