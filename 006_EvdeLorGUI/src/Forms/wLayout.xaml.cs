@@ -137,15 +137,14 @@ namespace EvdeLor.GUI.Forms
         /// </summary>
         private void ShowSelectedControl()
         {
-            LayoutViewModel oViewModel = (LayoutViewModel)(moLayoutViewModel ?? DataContext);
             pgControlProperties.IsEnabled = true;
-            pgControlProperties.SelectedObject = oViewModel.SelectedTemplate;
+            pgControlProperties.SelectedObject = moLayoutViewModel.SelectedTemplate;
 
             RemoveAdorner();
-            AdornerLayer oLayer = AdornerLayer.GetAdornerLayer(oViewModel.SelectedElement);
+            AdornerLayer oLayer = AdornerLayer.GetAdornerLayer(moLayoutViewModel.SelectedElement);
             if (oLayer != null)
             {
-                moResizingAdorner = new ResizingAdorner(oViewModel.SelectedElement);
+                moResizingAdorner = new ResizingAdorner(moLayoutViewModel.SelectedElement);
                 moResizingAdorner.SizeUpdated += OnAdornerSizeUpdated;
                 oLayer.Add(moResizingAdorner);
             }
