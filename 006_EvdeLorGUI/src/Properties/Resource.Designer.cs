@@ -269,6 +269,12 @@ namespace EvdeLor.GUI.Properties {
             }
         }
         
+        public static string CategoryLabelSurCharge {
+            get {
+                return ResourceManager.GetString("CategoryLabelSurCharge", resourceCulture);
+            }
+        }
+        
         public static string CategoryLabelTotal {
             get {
                 return ResourceManager.GetString("CategoryLabelTotal", resourceCulture);
@@ -308,6 +314,12 @@ namespace EvdeLor.GUI.Properties {
         public static string CategoryValueSubTotal {
             get {
                 return ResourceManager.GetString("CategoryValueSubTotal", resourceCulture);
+            }
+        }
+        
+        public static string CategoryValueSurCharge {
+            get {
+                return ResourceManager.GetString("CategoryValueSurCharge", resourceCulture);
             }
         }
         
