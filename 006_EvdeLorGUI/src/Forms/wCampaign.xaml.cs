@@ -131,7 +131,7 @@ namespace EvdeLor.GUI.Forms
             // Dates are checked only on insert or on an edited, dirty campaign, so an unchanged
             // existing campaign with past or equal dates can still be saved.
             if ((moCampaignViewModel.ViewMode == ViewModel.Base.ViewModel.Mode.Edit && moCampaignViewModel.IsDirtyFlag) ||
-                moCampaignViewModel.ViewMode == ViewModel.Base.ViewModel.Mode.Insert)
+                moCampaignViewModel.ViewMode == ViewModel.Base.ViewModel.Mode.Add)
             {
                 // Equal start and end are rejected separately from start after end, so each case
                 // gets its own message.

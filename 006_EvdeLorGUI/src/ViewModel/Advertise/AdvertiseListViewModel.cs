@@ -179,7 +179,7 @@ namespace EvdeLor.GUI.ViewModel.Advertise
             AdvertiseManager oAdvertiseManager = new AdvertiseManager();
             IAdvertiseListView oAdvertiseViewCore = (IAdvertiseListView)ViewCore;
 
-            if (MessageService.ShowYesNoQuestion(ViewCore, Resource.DeleteAdvertiseConfirmation))
+            if (MessageService.ShowYesNoQuestion(ViewCore, Properties.Resource.DeleteAdvertiseConfirmation))
             {
                 if (CanAdvertiseDeleted())
                 {
@@ -210,7 +210,7 @@ namespace EvdeLor.GUI.ViewModel.Advertise
                 List<SerializableId> oBanners = SerializationHelper.DeserializeObjectsByXmlSerializer<SerializableId>(campaign.BannerAdId);
                 if (oBanners.Find(v => v.SerializableItemId == SelectedAdvertise.Id) != null)
                 {
-                    string message = Resource.AdveriseInUseCampaign + "\n - " + campaign.CampaignName;
+                    string message = Properties.Resource.AdveriseInUseCampaign + "\n - " + campaign.CampaignName;
                     MessageService.ShowError(ViewCore, message);
                     return false;
                 }
@@ -218,7 +218,7 @@ namespace EvdeLor.GUI.ViewModel.Advertise
                 List<SerializableId> oStandBys = SerializationHelper.DeserializeObjectsByXmlSerializer<SerializableId>(campaign.StandByAdId);
                 if (oStandBys.Find(v => v.SerializableItemId == SelectedAdvertise.Id) != null)
                 {
-                    string message = Resource.AdveriseInUseCampaign + "\n - " + campaign.CampaignName;
+                    string message = Properties.Resource.AdveriseInUseCampaign + "\n - " + campaign.CampaignName;
                     MessageService.ShowError(ViewCore, message);
                     return false;
                 }
@@ -276,7 +276,7 @@ namespace EvdeLor.GUI.ViewModel.Advertise
             else
             {
                 oAdvertiseModel = new AdvertiseModel();
-                moAdvertise.FormTitle = Resource.FormAddAdvertise;
+                moAdvertise.FormTitle = Properties.Resource.FormAddAdvertise;
             }
 
             oAdvertiseView.DataContext = moAdvertise;
@@ -295,19 +295,19 @@ namespace EvdeLor.GUI.ViewModel.Advertise
                 // text so the grid and the search match the loaded rows.
                 if (moAdvertise.AdvertiseModel.MediaType == EnumsHelper.ResourceTypesEnum.IMAGE.ToString())
                 {
-                    moAdvertise.AdvertiseModel.MediaType = Resource.TextImage;
+                    moAdvertise.AdvertiseModel.MediaType = Properties.Resource.TextImage;
                 }
                 else if (moAdvertise.AdvertiseModel.MediaType == EnumsHelper.ResourceTypesEnum.VIDEO.ToString())
                 {
-                    moAdvertise.AdvertiseModel.MediaType = Resource.TextVideo;
+                    moAdvertise.AdvertiseModel.MediaType = Properties.Resource.TextVideo;
                 }
                 else if (moAdvertise.AdvertiseModel.MediaType == EnumsHelper.ResourceTypesEnum.TEXTBOX.ToString())
                 {
-                    moAdvertise.AdvertiseModel.MediaType = Resource.TextTextBox;
+                    moAdvertise.AdvertiseModel.MediaType = Properties.Resource.TextTextBox;
                 }
                 else if (moAdvertise.AdvertiseModel.MediaType == EnumsHelper.ResourceTypesEnum.WEB_BROWSER.ToString())
                 {
-                    moAdvertise.AdvertiseModel.MediaType = Resource.TextWebBrowser;
+                    moAdvertise.AdvertiseModel.MediaType = Properties.Resource.TextWebBrowser;
                 }
 
                 #endregion
@@ -342,21 +342,21 @@ namespace EvdeLor.GUI.ViewModel.Advertise
                 // so a translated text equal to a later enum name could be mapped twice.
                 if (item.MediaType == EnumsHelper.ResourceTypesEnum.IMAGE.ToString())
                 {
-                    item.MediaType = Resource.TextImage;
+                    item.MediaType = Properties.Resource.TextImage;
                 }
                 if (item.MediaType == EnumsHelper.ResourceTypesEnum.VIDEO.ToString())
                 {
-                    item.MediaType = Resource.TextVideo;
+                    item.MediaType = Properties.Resource.TextVideo;
                 }
 
                 if (item.MediaType == EnumsHelper.ResourceTypesEnum.TEXTBOX.ToString())
                 {
-                    item.MediaType = Resource.TextTextBox;
+                    item.MediaType = Properties.Resource.TextTextBox;
                 }
 
                 if (item.MediaType == EnumsHelper.ResourceTypesEnum.WEB_BROWSER.ToString())
                 {
-                    item.MediaType = Resource.TextWebBrowser;
+                    item.MediaType = Properties.Resource.TextWebBrowser;
                 }
             }
         }

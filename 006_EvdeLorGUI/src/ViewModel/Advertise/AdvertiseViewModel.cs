@@ -328,7 +328,7 @@ namespace EvdeLor.GUI.ViewModel.Advertise
                 List<SerializableId> oBanners = SerializationHelper.DeserializeObjectsByXmlSerializer<SerializableId>(campaign.BannerAdId);
                 if (oBanners.Find(v => v.SerializableItemId == AdvertiseModel.Id) != null)
                 {
-                    string message = Resource.AdvertiseTypeInUseCampaign + "\n - " + campaign.CampaignName;
+                    string message = Properties.Resource.AdvertiseTypeInUseCampaign + "\n - " + campaign.CampaignName;
                     MessageService.ShowError(ViewCore, message);
                     return false;
                 }
@@ -336,7 +336,7 @@ namespace EvdeLor.GUI.ViewModel.Advertise
                 List<SerializableId> oStandBys = SerializationHelper.DeserializeObjectsByXmlSerializer<SerializableId>(campaign.StandByAdId);
                 if (oStandBys.Find(v => v.SerializableItemId == AdvertiseModel.Id) != null)
                 {
-                    string message = Resource.AdvertiseTypeInUseCampaign + "\n - " + campaign.CampaignName;
+                    string message = Properties.Resource.AdvertiseTypeInUseCampaign + "\n - " + campaign.CampaignName;
                     MessageService.ShowError(ViewCore, message);
                     return false;
                 }

@@ -185,7 +185,7 @@ namespace EvdeLor.GUI.ViewModel.Monitor
             // error message is shown.
             if (oSelectedDeviceList == null || oSelectedDeviceList.Count == 0)
             {
-                MessageService.ShowError(ViewCore, Resource.SelectDevice);
+                MessageService.ShowError(ViewCore, Properties.Resource.SelectDevice);
                 return;
             }
 

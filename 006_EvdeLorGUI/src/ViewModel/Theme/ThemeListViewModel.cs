@@ -202,7 +202,7 @@ namespace EvdeLor.GUI.ViewModel.Theme
         {
             if (SelectedTheme == null)
             {
-                this.MessageService.ShowMessage(ViewCore, Resource.CopyTheme);
+                this.MessageService.ShowMessage(ViewCore, Properties.Resource.CopyTheme);
                 return;
             }
             //if theme already exists add (1) at the end of the theme name
@@ -243,7 +243,7 @@ namespace EvdeLor.GUI.ViewModel.Theme
         {
             // Configure open file dialog box
             var dlg = new OpenFileDialog();
-            dlg.Title = Resource.ImportDialogTitle;
+            dlg.Title = Properties.Resource.ImportDialogTitle;
             dlg.Filter = "zip files (*.csd)|*.csd";
             // Show open file dialog box
             bool? result = dlg.ShowDialog();
@@ -468,14 +468,14 @@ namespace EvdeLor.GUI.ViewModel.Theme
         {
             if (SelectedTheme == null)
             {
-                this.MessageService.ShowMessage(ViewCore, Resource.ExportTheme);
+                this.MessageService.ShowMessage(ViewCore, Properties.Resource.ExportTheme);
                 return;
             }
 
             // Configure save file dialog box
             SaveFileDialog dlg = new SaveFileDialog
             {
-                Title = Resource.ExportDialogTitle,
+                Title = Properties.Resource.ExportDialogTitle,
                 Filter = "zip files (*.csd)|*.csd",
                 FileName = SelectedTheme.ThemeName
 
@@ -659,7 +659,7 @@ namespace EvdeLor.GUI.ViewModel.Theme
             var oThemeManager = new ThemeManager();
 
             var viewCore = (IThemeListView)ViewCore;
-            if (MessageService.ShowYesNoQuestion(ViewCore, Resource.DeleteThemeConfirmation))
+            if (MessageService.ShowYesNoQuestion(ViewCore, Properties.Resource.DeleteThemeConfirmation))
             {
                 if (CanThemeDeleted())
                 {
@@ -712,14 +712,14 @@ namespace EvdeLor.GUI.ViewModel.Theme
                 pThemeModel.Layout_StandByAdId = new LayoutManager().SelectLayout(pThemeModel.StandByAdId.Value);
 
 
-                moTheme.FormTitle = Resource.FormEditTheme;
+                moTheme.FormTitle = Properties.Resource.FormEditTheme;
             }
             else
             {
                 pThemeModel = new ThemeModel();
                 pThemeModel.InitBannerLayout();
                 pThemeModel.InitStandByLayout();
-                moTheme.FormTitle = Resource.FormAddTheme;
+                moTheme.FormTitle = Properties.Resource.FormAddTheme;
             }
 
             moTheme.ThemeModel = (ThemeModel)pThemeModel.Clone();
@@ -760,7 +760,7 @@ namespace EvdeLor.GUI.ViewModel.Theme
             DeviceModel deviceWhereUsed = allDevices.Find(v => v.ThemeId == this.SelectedTheme.Id);
             if (deviceWhereUsed != null)
             {
-                string errorMessage = Resource.ThemeInUseDevice + "\n - " + deviceWhereUsed.DeviceName;
+                string errorMessage = Properties.Resource.ThemeInUseDevice + "\n - " + deviceWhereUsed.DeviceName;
                 MessageService.ShowError(ViewCore, errorMessage);
                 return false;
             }

@@ -49,41 +49,41 @@ namespace EvdeLor.GUI.ViewModel.User
                 UserModel oUser = new BAL.Managers.UserManager().SelectAllUsers().Find(v => v.Username.ToLower() == (Username.ToLower().Trim()));
                 if (oUser == null)
                 {
-                    MessageService.ShowError(ViewCore, Resource.UserNotExists);
+                    MessageService.ShowError(ViewCore, Properties.Resource.UserNotExists);
                     return;
                 }
 
                 try
                 {
                     new CommonHelper().SendMail(oUser.EmailAddress, oUser.Username, oUser.Password,
-                        Resource.ForgotPasswordMailSubject);
-                    MessageService.ShowMessage(ViewCore, Resource.MailConfirmation);
+                        Properties.Resource.ForgotPasswordMailSubject);
+                    MessageService.ShowMessage(ViewCore, Properties.Resource.MailConfirmation);
                     this.CloseCommand.Execute(null);
                 }
                 catch (ApplicationException ex)
                 {
                     Log.Error(ex);
-                    MessageService.ShowError(ViewCore, Resource.ErrorInSendingMail + "\n" + ex.Message);
+                    MessageService.ShowError(ViewCore, Properties.Resource.ErrorInSendingMail + "\n" + ex.Message);
                 }
                 catch (WebException ex)
                 {
                     Log.Error(ex);
-                    MessageService.ShowError(ViewCore, Resource.ErrorInSendingMail + "\n" + ex.Message);
+                    MessageService.ShowError(ViewCore, Properties.Resource.ErrorInSendingMail + "\n" + ex.Message);
                 }
                 catch (SmtpFailedRecipientsException ex)
                 {
                     Log.Error(ex);
-                    MessageService.ShowError(ViewCore, Resource.ErrorInSendingMail + "\n" + ex.Message);
+                    MessageService.ShowError(ViewCore, Properties.Resource.ErrorInSendingMail + "\n" + ex.Message);
                 }
                 catch (SmtpException ex)
                 {
                     Log.Error(ex);
-                    MessageService.ShowError(ViewCore, Resource.ErrorInSendingMail + "\n" + ex.Message);
+                    MessageService.ShowError(ViewCore, Properties.Resource.ErrorInSendingMail + "\n" + ex.Message);
                 }
                 catch (Exception ex)
                 {
                     Log.Error(ex);
-                    MessageService.ShowError(ViewCore, Resource.ErrorInSendingMail + "\n" + ex.Message);
+                    MessageService.ShowError(ViewCore, Properties.Resource.ErrorInSendingMail + "\n" + ex.Message);
                 }
 
             }
