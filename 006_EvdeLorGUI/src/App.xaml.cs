@@ -59,6 +59,7 @@ namespace EvdeLor.GUI
         {
             Log.Error(e.Exception);
             wErrorWindow errorWindow = new wErrorWindow();
+            errorWindow.DataContext = e.Exception.Message;
             errorWindow.ShowDialog();
             e.Handled = true;
         }

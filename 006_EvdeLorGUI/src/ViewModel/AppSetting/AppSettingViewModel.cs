@@ -154,10 +154,12 @@ namespace EvdeLor.GUI.ViewModel.AppSetting
             {
                 if (MessageService.ShowYesNoQuestion(ViewCore, GUIResource.RestartApplication))
                 {
-                    // Restart starts a new process; Shutdown then ends this WPF application, which
-                    // Restart alone does not do.
-                    System.Windows.Forms.Application.Restart();
+                    // Shutdown ends this WPF application, which Restart alone does not do; the
+                    // single-instance key is freed first, or the new process would find it held
+                    // and exit, as in the display's App.Restart.
                     System.Windows.Application.Current.Shutdown();
+                    Microsoft.Shell.SingleInstance<App>.Cleanup();
+                    System.Windows.Forms.Application.Restart();
                 }
             }
 

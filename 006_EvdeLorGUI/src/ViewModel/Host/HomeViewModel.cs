@@ -8,6 +8,7 @@ using System.Waf.Applications;
 using System.Waf.Presentation;
 using Microsoft.Win32;
 using EvdeLor.BAL.Model;
+using EvdeLor.BAL.Managers;
 
 using System.Xml.Serialization;
 using System.Threading;
@@ -167,9 +168,18 @@ namespace EvdeLor.GUI.ViewModel.Host
             oView.DataContext = oViewModel;
             oViewModel.OpenView(null);
         }
+        /// <summary>
+        /// Marks every device sync-required, as the monitor does for the selected ones; devices
+        /// with no MAC address are skipped.
+        /// </summary>
         private void ForceSync()
         {
-            
+            var oDeviceManager = new DeviceManager();
+            foreach (var device in oDeviceManager.SelectAllDevices())
+            {
+                if (device.MacAddress != null)
+                    oDeviceManager.UpdateIsSyncRequiredFlagByMACAddress(device.MacAddress, true);
+            }
         }
     }
 }
