@@ -726,7 +726,7 @@ namespace EvdeLor.GUI.ViewModel.Theme
 
             moTheme.Init();
 
-            theme.DataContext = moTheme;
+            ((System.Windows.Window)theme).DataContext = moTheme;
 
             moTheme.OpenView(this.ViewCore);
 

@@ -213,7 +213,7 @@ namespace EvdeLor.GUI.ViewModel.User
 
             moUser.Init();
             moUser.UserModel = (UserModel)moUserModel.Clone();
-            oUserWindow.DataContext = moUser;
+            ((System.Windows.Window)oUserWindow).DataContext = moUser;
 
             moUser.OpenView(ViewCore);
             if (moUser.DialogResult)
