@@ -64,7 +64,7 @@ namespace EvdeLor.Tests
         {
             var written = new List<ControlXmlTemplate>
             {
-                new ControlXmlTemplate { ControlId = "Image1", ControlType = "ImageTemplate", ResourceName = "logo", ImageTemlate = new ImageTemplate() },
+                new ControlXmlTemplate { ControlId = "Image1", ControlType = "ImageTemplate", ResourceName = "logo" },
                 new ControlXmlTemplate { ControlId = "Total", ControlType = "TotalTemplate", ResourceName = "" },
             };
             string xml = SerializationHelper.SerializeObjectsByXmlSerializer(written);
