@@ -7,7 +7,7 @@ namespace EvdeLor.GUI.ControlTemplates
     ///  SubTotalTemplate Class: the same shape as TotalTemplate under its own categories; it reuses
     ///  TotalTemplate's editor and item sources.
     /// </summary>
-    public class SubTotalTemplate : PropertyGridBaseClass, System.ComponentModel.INotifyPropertyChanged
+    public class SubTotalTemplate : PropertyGridBaseClass
     {
         #region Label Deatails
 
@@ -96,15 +96,5 @@ namespace EvdeLor.GUI.ControlTemplates
         [LocalizedDescription("DescriptionLayout")]
         [Xceed.Wpf.Toolkit.PropertyGrid.Attributes.ItemsSource(typeof(TotalTemplate.DockPanelItemsSource))]
         public DockExt DockPanel { get; set; }
-
-        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
-
-        public void OnTemplatePropertyChanged(string name)
-        {
-            if (PropertyChanged != null)
-            {
-                PropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(name));
-            }
-        }
     }
 }

@@ -9,7 +9,7 @@ namespace EvdeLor.GUI.ControlTemplates
     /// message, its colours and text formatting on top of the base layout properties. The
     /// property names are the ones wAdvancedConfiguration and LayoutViewModel switch on.
     /// </summary>
-    public class TextBoxTemplate : PropertyGridBaseClass, INotifyPropertyChanged
+    public class TextBoxTemplate : PropertyGridBaseClass
     {
         #region Appearance properties
         [LocalizedCategory("CategoryBrush")]
@@ -64,16 +64,6 @@ namespace EvdeLor.GUI.ControlTemplates
         [LocalizedDisplayName("PropertyTextWrapping")]
         [LocalizedDescription("DescriptionTextWrapping")]
         public TextWrapping TextWrapping { get; set; }
-        #endregion
-        #region Interface Members
-
-        public event PropertyChangedEventHandler PropertyChanged;
-
-        public void OnTemplatePropertyChanged(string name)
-        {
-            if (PropertyChanged != null)
-                PropertyChanged(this, new PropertyChangedEventArgs(name));
-        }
         #endregion
     }
 }
