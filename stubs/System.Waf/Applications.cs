@@ -8,6 +8,7 @@ namespace System.Waf.Applications
 {
     public interface IView
     {
+        object DataContext { get; set; }
     }
 
     public abstract class ViewModel<TView> : INotifyPropertyChanged where TView : IView

@@ -21,6 +21,7 @@ namespace EvdeLor.Tests
             public void RefreshGrid() { }
             public void RefreshGrid(List<UserModel> pSearchResults) { Shown = pSearchResults; }
             public bool ValidateData() { return true; }
+            public object DataContext { get; set; }
         }
 
         class DeviceListView : IDeviceListView
@@ -29,6 +30,7 @@ namespace EvdeLor.Tests
             public void RefreshGrid() { }
             public void RefreshGrid(List<DeviceModel> pSearchResults) { Shown = pSearchResults; }
             public bool ValidateData() { return true; }
+            public object DataContext { get; set; }
         }
 
         [Fact]

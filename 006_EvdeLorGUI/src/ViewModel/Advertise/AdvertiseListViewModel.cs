@@ -279,7 +279,7 @@ namespace EvdeLor.GUI.ViewModel.Advertise
                 moAdvertise.FormTitle = Properties.Resource.FormAddAdvertise;
             }
 
-            ((System.Windows.Window)oAdvertiseView).DataContext = moAdvertise;
+            oAdvertiseView.DataContext = moAdvertise;
             // The dialog edits a clone, so cancelling leaves the listed item unchanged.
             moAdvertise.AdvertiseModel = (AdvertiseModel)oAdvertiseModel.Clone();
             moAdvertise.Init();

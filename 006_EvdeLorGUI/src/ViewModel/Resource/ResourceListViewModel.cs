@@ -214,7 +214,7 @@ namespace EvdeLor.GUI.ViewModel.Resource
                 AdvancedConfigurationViewModel oAdvancedConfigurationViewModel = new AdvancedConfigurationViewModel(oNewAdvancedConfiguration);
                 oAdvancedConfigurationViewModel.TextBlockXaml = sTextblockXaml;
                 oAdvancedConfigurationViewModel.Init();
-                ((System.Windows.Window)oNewAdvancedConfiguration).DataContext = oAdvancedConfigurationViewModel;
+                oNewAdvancedConfiguration.DataContext = oAdvancedConfigurationViewModel;
                 try
                 {
 
@@ -316,7 +316,7 @@ namespace EvdeLor.GUI.ViewModel.Resource
             oResourceViewModel.Init();
             oResourceViewModel.ViewMode = Mode.Add;
             oResourceViewModel.ResourceModel = oNewResourceModel;
-            ((System.Windows.Window)oNewResource).DataContext = oResourceViewModel;
+            oNewResource.DataContext = oResourceViewModel;
             oResourceViewModel.OpenView(ViewCore);
             if (oResourceViewModel.DialogResult)
             {

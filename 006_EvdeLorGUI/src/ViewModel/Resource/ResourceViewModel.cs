@@ -187,7 +187,7 @@ namespace EvdeLor.GUI.ViewModel.Resource
             AdvancedConfigurationViewModel oAdvancedConfigurationViewModel = new AdvancedConfigurationViewModel(oNewAdvancedConfiguration);
             oAdvancedConfigurationViewModel.TextBlockXaml = ResourceModel.TextBlockXaml;
             oAdvancedConfigurationViewModel.Init();
-            ((System.Windows.Window)oNewAdvancedConfiguration).DataContext = oAdvancedConfigurationViewModel;
+            oNewAdvancedConfiguration.DataContext = oAdvancedConfigurationViewModel;
             oAdvancedConfigurationViewModel.OpenView(ViewCore);
             //keep selected text layout
             if (oAdvancedConfigurationViewModel.DialogResult)

@@ -726,7 +726,7 @@ namespace EvdeLor.GUI.ViewModel.Theme
 
             moTheme.Init();
 
-            ((System.Windows.Window)theme).DataContext = moTheme;
+            theme.DataContext = moTheme;
 
             moTheme.OpenView(this.ViewCore);
 

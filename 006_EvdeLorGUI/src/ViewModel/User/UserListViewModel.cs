@@ -213,7 +213,7 @@ namespace EvdeLor.GUI.ViewModel.User
 
             moUser.Init();
             moUser.UserModel = (UserModel)moUserModel.Clone();
-            ((System.Windows.Window)oUserWindow).DataContext = moUser;
+            oUserWindow.DataContext = moUser;
 
             moUser.OpenView(ViewCore);
             if (moUser.DialogResult)
