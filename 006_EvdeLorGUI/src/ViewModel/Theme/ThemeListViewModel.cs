@@ -592,9 +592,10 @@ namespace EvdeLor.GUI.ViewModel.Theme
                     string path = Path.Combine(sResourceFolderPath, resource.Id + resource.Extension);
                     // A resource used by several controls is written to disk only once, since its
                     // file name depends only on its Id.
+                    // SelectResource leaves the content out, so the bytes are read by name.
                     if (!File.Exists(path))
                     {
-                        File.WriteAllBytes(path, resource.Resource1);
+                        File.WriteAllBytes(path, new ResourceManager().SelectResourceFromResourceName(template.ResourceName));
                     }
 
                     return resource;
