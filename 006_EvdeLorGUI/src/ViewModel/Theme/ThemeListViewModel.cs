@@ -579,11 +579,12 @@ namespace EvdeLor.GUI.ViewModel.Theme
             //Loading second layout to list<ControlXmlTemplate>
             List<ControlXmlTemplate> oTemplateList2 = SerializationHelper.DeserializeObjectsByXmlSerializer<ControlXmlTemplate>(source.Layout_StandByAdId.ControlXml) ?? new List<ControlXmlTemplate>();
 
-            // Only controls of type "ImageTemplate" with a resource name are exported. Union drops
-            // controls that compare equal across the two layouts.
+            // Only controls of type "ImageTemplate" with a resource name are exported, one per
+            // resource name: import maps each name once and fails on a repeated one.
             List<ControlXmlTemplate> usedControls =
                 oTemplateList1.Union(oTemplateList2).Where(template =>
-                    !string.IsNullOrEmpty(template.ResourceName) && template.ControlType == "ImageTemplate").ToList();
+                    !string.IsNullOrEmpty(template.ResourceName) && template.ControlType == "ImageTemplate")
+                    .GroupBy(template => template.ResourceName).Select(group => group.First()).ToList();
 
             string output = SerializationHelper.SerializeObjectsByXmlSerializer(
                 usedControls.Select(template =>
