@@ -120,6 +120,7 @@ namespace EvdeLor.Tests
             AssertRoundTrip<Resource, ResourceModel>(new ResourceManager().ConvertResourceObjectToResourceModel, new ResourceManager().ConvertResourceModelToResourceObject);
             AssertRoundTrip<Advertise, AdvertiseModel>(new AdvertiseManager().ConvertAdvertiseObjectToAdvertiseModel, new AdvertiseManager().ConvertAdvertiseModelToAdvertiseObject);
             AssertRoundTrip<User, UserModel>(new UserManager().ConvertUserObjectToUserModel, new UserManager().ConvertUserModelToUserObject);
+            AssertRoundTrip<Device, DeviceModel>(new DeviceManager().ConvertDeviceObjectToDeviceModel, new DeviceManager().ConvertDeviceModelToDeviceObject);
             Assert.Null(new DeviceManager().ConvertDeviceObjectToDeviceModel(null));
             Assert.Null(new ResourceManager().ConvertResourceObjectToResourceModel(null));
         }

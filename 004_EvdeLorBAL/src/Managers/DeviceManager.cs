@@ -255,7 +255,8 @@ namespace EvdeLor.BAL.Managers
                 UpdatedBy = pDevice.UpdatedBy,
                 UpdatedDate = pDevice.UpdatedDate,
                 IsLandscape= pDevice.IsLandscape,
-                ThemeId = pDevice.ThemeId
+                ThemeId = pDevice.ThemeId,
+                AliveTimeStamp = pDevice.AliveTimeStamp
             };
 
             return lDeviceModel;
@@ -284,7 +285,10 @@ namespace EvdeLor.BAL.Managers
                 UpdatedDate = pDeviceModel.UpdatedDate,
                 IsLandscape=pDeviceModel.IsLandscape,
                 ThemeId = pDeviceModel.ThemeId,
+                AliveTimeStamp = pDeviceModel.AliveTimeStamp,
             };
+            // IsSyncRequired is not in the model, so an update writes false; the display's
+            // UpdateMacAddress after a sync relies on that (its saved device predates the clear).
             return lDevice;
         }
 
