@@ -88,6 +88,8 @@ namespace EvdeLor.GUI.ViewModel.Host
             oView.DataContext = oViewModel;
             IsBusy = false;
             oViewModel.OpenView(this.ViewCore);
+            // The dialog has closed: stop the monitor's status timer.
+            oViewModel.Dispose();
         }
         private void LoadCampaignList()
         {
