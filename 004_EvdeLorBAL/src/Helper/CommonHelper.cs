@@ -44,11 +44,12 @@ namespace EvdeLor.BAL.Helper
             string port = oAppSettingsManager.GetValueFromAppSettings(EnumsHelper.AppSettingsEnum.SMTP_PORT);
             string username = oAppSettingsManager.GetValueFromAppSettings(EnumsHelper.AppSettingsEnum.SMTP_USERNAME);
             string password = oAppSettingsManager.GetValueFromAppSettings(EnumsHelper.AppSettingsEnum.SMTP_PASSWORD);
+            string useSsl = oAppSettingsManager.GetValueFromAppSettings(EnumsHelper.AppSettingsEnum.USE_SSL);
             oSmtpClient.Host = host;
             oSmtpClient.Port = int.Parse(port);
             oSmtpClient.UseDefaultCredentials = false;
             oSmtpClient.DeliveryMethod = SmtpDeliveryMethod.Network;
-            oSmtpClient.EnableSsl = true;
+            oSmtpClient.EnableSsl = bool.Parse(useSsl);
             oSmtpClient.Credentials = new NetworkCredential(username, password);
             oSmtpClient.Send(mail);
         }
