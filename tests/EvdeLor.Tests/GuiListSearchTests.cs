@@ -2,8 +2,10 @@ using System.Collections.Generic;
 using System.Linq;
 using EvdeLor.BAL.Model;
 using EvdeLor.GUI.View.Device;
+using EvdeLor.GUI.View.Monitor;
 using EvdeLor.GUI.View.User;
 using EvdeLor.GUI.ViewModel.Device;
+using EvdeLor.GUI.ViewModel.Monitor;
 using EvdeLor.GUI.ViewModel.User;
 using Xunit;
 
@@ -31,6 +33,30 @@ namespace EvdeLor.Tests
             public void RefreshGrid(List<DeviceModel> pSearchResults) { Shown = pSearchResults; }
             public bool ValidateData() { return true; }
             public object DataContext { get; set; }
+        }
+
+        class MonitorView : IMonitorView
+        {
+            public List<MonitorDevice> Shown;
+            public void RefreshGrid() { }
+            public void RefreshGrid(List<MonitorDevice> pSearchResults) { Shown = pSearchResults; }
+            public bool ValidateData() { return true; }
+            public object DataContext { get; set; }
+        }
+
+        // Sync reads the ticks from DeviceList, so a filtered grid must show the list's own devices.
+        [Fact]
+        public void Monitor_SearchShowsTheListsOwnDevicesSoTicksReachSync()
+        {
+            var view = new MonitorView();
+            var vm = new MonitorViewModel(view);
+            vm.Init();
+            var bar = new MonitorDevice { Id = 1, DeviceName = "Front Bar 2" };
+            vm.DeviceList = new List<MonitorDevice> { bar, new MonitorDevice { Id = 2, DeviceName = "Hall" } };
+
+            vm.SearchTerms = "BAR";
+            vm.SearchCommand.Execute(null);
+            Assert.Same(bar, view.Shown.Single());
         }
 
         [Fact]

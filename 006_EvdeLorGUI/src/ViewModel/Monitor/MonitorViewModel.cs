@@ -177,8 +177,8 @@ namespace EvdeLor.GUI.ViewModel.Monitor
         /// <purpose>Mark as sync required</purpose>
         private void MarkAsSyncRequired()
         {
-            // The selected devices are read from DeviceList, not from a search result, because
-            // Search hands the grid clones.
+            // The selected devices are read from DeviceList; Search hands the grid the same
+            // objects, so ticks made on a filtered grid are seen here.
             List<MonitorDevice> oSelectedDeviceList = DeviceList.Where(v => v.IsSelected).ToList();
 
             // Where returns an empty list, never null. Only the Count check decides whether the
@@ -277,9 +277,9 @@ namespace EvdeLor.GUI.ViewModel.Monitor
         private void Search()
         {
             List<MonitorDevice> oItemList;
-            // The grid receives clones, so edits made on a filtered view do not change the objects
-            // in DeviceList.
-            List<MonitorDevice> oClonedDeviceList = DeviceList.Select(x => (MonitorDevice)x.Clone()).ToList();
+            // The grid receives the objects of DeviceList, not clones, so ticks made on a filtered
+            // view and the timer's online flags reach the list that Sync and RefreshGrid read.
+            List<MonitorDevice> oClonedDeviceList = DeviceList.ToList();
 
             // SearchTerms is already trimmed by its getter, so input made only of spaces shows the
             // full list.
