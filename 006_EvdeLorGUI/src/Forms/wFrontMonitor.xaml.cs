@@ -169,6 +169,9 @@ namespace EvdeLor.GUI.Forms
 
         private void RefreshMe()
         {
+            // The first status pass, sent from Init's worker, may run before the window has loaded,
+            // so the view model is taken here, not only in the Loaded handler.
+            moMonitoViewModel = (MonitorViewModel)DataContext;
             var lcSelected = moMonitoViewModel.DeviceList.Where(v => v.IsSelected).ToList();
             // Cancels any edit in progress first, because refreshing items while a cell is in edit
             // mode throws.
