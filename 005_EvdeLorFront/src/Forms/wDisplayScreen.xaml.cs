@@ -54,6 +54,9 @@ namespace EvdeLor.Front.Forms
             });
         }
 
+        /// <summary>
+        /// A new layout (banner or standby) shows the current order at once.
+        /// </summary>
         public void AddChildrenToCanvas(Canvas pCanvas)
         {
             Dispatcher.Invoke(() =>
@@ -61,6 +64,7 @@ namespace EvdeLor.Front.Forms
                 moCanvas = pCanvas;
                 bLayout.Child = pCanvas;
             });
+            UpdateOrderGrid();
         }
 
         public Canvas GetChildrenOfCanvas()
