@@ -1719,8 +1719,9 @@ namespace EvdeLor.Front.ViewModel.Screen
             IDisplayScreenView oWindow = (IDisplayScreenView)ViewCore;
             oWindow.UpdateChangeSumControl(ChangedSum);
 
-            // A fresh timer replaces any running one without stopping it, so an earlier countdown
-            // can still fire and clear the newer amount.
+            // A running countdown is stopped before a fresh timer replaces it, so it cannot fire
+            // and clear the newer amount early.
+            oSumChangedTimer?.Stop();
             oSumChangedTimer = new System.Timers.Timer();
             oSumChangedTimer.Elapsed -= oSumChangedTimer_Elapsed;
             oSumChangedTimer.Elapsed += oSumChangedTimer_Elapsed;
