@@ -729,9 +729,9 @@ namespace EvdeLor.Front.ViewModel.Screen
 
             foreach (var oResource in imageLst)
             {
-                // The banner loop tests only for an empty name while the standby loop also skips
-                // null, so a banner control with a null name still goes to a lookup.
-                if (oResource.ResourceName != "")
+                // Controls without a resource name (empty or null) carry no image and are skipped,
+                // as in the standby loop.
+                if (!string.IsNullOrEmpty(oResource.ResourceName))
                 {
                     var oImage = (Image)((ucImage)bannerCanvas.FindName(oResource.ControlId)).Content;
                     var resource = IsServerConnectionAvailable ?
