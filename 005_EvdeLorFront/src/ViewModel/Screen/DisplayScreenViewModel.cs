@@ -729,9 +729,9 @@ namespace EvdeLor.Front.ViewModel.Screen
 
             foreach (var oResource in imageLst)
             {
-                // The banner loop tests only for an empty name while the standby loop also skips
-                // null, so a banner control with a null name still goes to a lookup.
-                if (oResource.ResourceName != "")
+                // Controls without a resource name (empty or null) carry no image and are skipped,
+                // as in the standby loop.
+                if (!string.IsNullOrEmpty(oResource.ResourceName))
                 {
                     var oImage = (Image)((ucImage)bannerCanvas.FindName(oResource.ControlId)).Content;
                     var resource = IsServerConnectionAvailable ?
@@ -1719,8 +1719,9 @@ namespace EvdeLor.Front.ViewModel.Screen
             IDisplayScreenView oWindow = (IDisplayScreenView)ViewCore;
             oWindow.UpdateChangeSumControl(ChangedSum);
 
-            // A fresh timer replaces any running one without stopping it, so an earlier countdown
-            // can still fire and clear the newer amount.
+            // A running countdown is stopped before a fresh timer replaces it, so it cannot fire
+            // and clear the newer amount early.
+            oSumChangedTimer?.Stop();
             oSumChangedTimer = new System.Timers.Timer();
             oSumChangedTimer.Elapsed -= oSumChangedTimer_Elapsed;
             oSumChangedTimer.Elapsed += oSumChangedTimer_Elapsed;
