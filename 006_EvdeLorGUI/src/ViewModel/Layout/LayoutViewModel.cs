@@ -485,7 +485,7 @@ namespace EvdeLor.GUI.ViewModel.Layout
                     }
                     break;
                 case "Source":
-                    _selectedControl.ResourceName = (string)pValue;
+                    _selectedControl.ResourceName = (string)pValue ?? "";
                     break;
                 case "Stretch":
                     ((Image)((ContentControl)SelectedElement).Content).Stretch = (Stretch)pValue;
