@@ -141,7 +141,10 @@ namespace BrateLin.Plugin
         {
             // Detaches from every notification stream subscribed to in the constructor.
             subscriptions.ForEach(subscription => subscription.Dispose());
-            serviceHost?.Close();
+            if (serviceHost?.State == CommunicationState.Faulted)
+                serviceHost.Abort();
+            else
+                serviceHost?.Close();
         }
 
         #endregion

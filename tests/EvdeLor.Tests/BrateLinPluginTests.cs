@@ -26,9 +26,10 @@ namespace EvdeLor.Tests
     {
         public readonly BlockingCollection<Order> Orders = new BlockingCollection<Order>();
         public readonly BlockingCollection<decimal> ChangeSums = new BlockingCollection<decimal>();
+        public readonly BlockingCollection<Order> Answers = new BlockingCollection<Order>();
         public void OrderUpdated(Order pMACAddress) { Orders.Add(pMACAddress); }
         public void ChangeSumUpdated(decimal pChangedSum) { ChangeSums.Add(pChangedSum); }
-        public void ProductInformationCallback(Order pOrder) { Orders.Add(pOrder); }
+        public void ProductInformationCallback(Order pOrder) { Answers.Add(pOrder); }
 
         public T Next<T>(BlockingCollection<T> from)
         {
@@ -94,6 +95,7 @@ namespace EvdeLor.Tests
                     Order sent = display.Next(display.Orders);
                     Assert.Equal(42, sent.Number);
                     Assert.Equal(450m, sent.ResultSum);
+                    Assert.Equal(500m, sent.FullSum);
                     Assert.Equal(Order.EOrderStatus.PreBill, sent.Status);
                     Assert.Equal("Hall", sent.Table.SectionName);
                     Assert.Equal("Anna", sent.Guests.Single().Name);
@@ -126,7 +128,7 @@ namespace EvdeLor.Tests
                     IIIKOFrontNotification front = factory.CreateChannel();
                     front.RegisterForOrderNotification("00-80-CA-28-99-3F");
                     front.GetOrderInformation("00-80-CA-28-99-3F");
-                    Order sent = display.Next(display.Orders);
+                    Order sent = display.Next(display.Answers);
                     Assert.Equal(42, sent.Number);
                     Assert.Equal("Tea", sent.Guests.Single().Items.Single().Name);
                 }

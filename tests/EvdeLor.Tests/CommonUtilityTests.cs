@@ -55,11 +55,13 @@ namespace EvdeLor.Tests
                 log.Warn("{0} of {1}", 2, 5);
                 log.Error(new InvalidOperationException("boom"));
 
-                Assert.Equal(2, adapter.LoggerEvents.Count);
-                Assert.Equal(Common.Logging.LogLevel.Warn, adapter.LoggerEvents[0].Level);
-                Assert.Equal("2 of 5", adapter.LoggerEvents[0].RenderedMessage);
-                Assert.Equal(Common.Logging.LogLevel.Error, adapter.LoggerEvents[1].Level);
-                Assert.Equal("boom", adapter.LoggerEvents[1].Exception.Message);
+                // Only this logger's events: other tests may log at the same time.
+                var events = ((CapturingLogger)adapter.GetLogger("test")).LoggerEvents;
+                Assert.Equal(2, events.Count);
+                Assert.Equal(Common.Logging.LogLevel.Warn, events[0].Level);
+                Assert.Equal("2 of 5", events[0].RenderedMessage);
+                Assert.Equal(Common.Logging.LogLevel.Error, events[1].Level);
+                Assert.Equal("boom", events[1].Exception.Message);
             }
             finally
             {
