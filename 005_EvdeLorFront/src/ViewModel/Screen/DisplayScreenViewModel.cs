@@ -415,7 +415,7 @@ namespace EvdeLor.Front.ViewModel.Screen
         {
             try
             {
-                if (host == null)
+                if (host == null || host.State != CommunicationState.Opened)
                 {
                     host = App.StartWcfHost(this);
                 }
