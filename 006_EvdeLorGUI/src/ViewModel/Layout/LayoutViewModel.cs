@@ -11,7 +11,6 @@ namespace EvdeLor.GUI.ViewModel.Layout
 
     using GarbeRel.CommonUtility.Helper;
 
-    using EvdeLor.BAL.Managers;
     using EvdeLor.BAL.Model;
     using EvdeLor.CommonUI;
     using EvdeLor.GUI.ControlTemplates;
@@ -204,9 +203,14 @@ namespace EvdeLor.GUI.ViewModel.Layout
             {
                 return;
             }
-            string sName = ViewMode == AdTypeMode.BannerAdType ? "BannerNewLayout" : "StandByNewLayout";
-            var oManager = new BaseTemplateManager();
-            LoadLayout(oManager.SelectBaseTemplate(sName), oManager.SelectBaseTemplate(sName + " Control"));
+            // A new theme's layouts come from the same base templates.
+            var oTheme = new ThemeModel();
+            if (ViewMode == AdTypeMode.BannerAdType)
+                oTheme.InitBannerLayout();
+            else
+                oTheme.InitStandByLayout();
+            LayoutModel oBase = ViewMode == AdTypeMode.BannerAdType ? oTheme.Layout_BannerAdId : oTheme.Layout_StandByAdId;
+            LoadLayout(oBase.LayoutXml, oBase.ControlXml);
         }
 
         private void SaveLayout()
