@@ -183,8 +183,8 @@ namespace EvdeLor.Sync
                     var strFileName = value.Id.ToString() + value.Extension;
                     Log.Info("ResourceName : {0}", strFileName);
                     var strFullPath = Path.Combine(ResourcesFolder, strFileName);
-                    //Dosya var ise tekrar indirme
-                    if (!File.Exists(strFullPath))
+                    //Dosya var ve kaynak sonradan güncellenmemiş ise tekrar indirme
+                    if (!File.Exists(strFullPath) || value.UpdatedDate > File.GetLastWriteTime(strFullPath))
                     {
                         var bResource = new ResourceManager().SelectResourceFromResourceName(value.ResourceName);
                         File.WriteAllBytes(strFullPath, bResource);

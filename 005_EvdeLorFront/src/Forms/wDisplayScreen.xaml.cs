@@ -14,7 +14,8 @@ namespace EvdeLor.Front.Forms
 {
     /// <summary>
     /// The customer display: shows the layout canvas the view model loads, fills its order
-    /// controls (shared/LAYOUTS.md) and shows the change sum beside it.
+    /// controls (the order list with its row template, the totals' value labels) and shows the
+    /// change sum beside it.
     /// </summary>
     public partial class wDisplayScreen : MetroWindow, IDisplayScreenView
     {
@@ -94,7 +95,10 @@ namespace EvdeLor.Front.Forms
                     {
                         case "OrdercontentTemplate":
                             if (oElement is ItemsControl oItems)
+                            {
+                                oItems.ItemTemplate = (DataTemplate)FindResource("OrderItemTemplate");
                                 oItems.ItemsSource = oViewModel.CurrentItemList;
+                            }
                             break;
                         case "TotalTemplate":
                             SetOrderValue(oElement, oOrder?.Total);

@@ -119,7 +119,7 @@ namespace EvdeLor.Front.ViewModel.Config
         {
             FrontConfiguration.Instance.Language = "ru-RU";
 
-            WriteConfigFile();
+            SaveLanguage();
 
             App.Restart();
         }
@@ -128,9 +128,21 @@ namespace EvdeLor.Front.ViewModel.Config
         {
             FrontConfiguration.Instance.Language = "en-US";
 
-            WriteConfigFile();
+            SaveLanguage();
 
             App.Restart();
+        }
+
+        /// <summary>
+        /// Before Connect (no device chosen) nothing can be read from the back office and a saved
+        /// configuration without a device would break the next start: the language is stored alone.
+        /// </summary>
+        private void SaveLanguage()
+        {
+            if (SelectedDevice == null)
+                FrontConfiguration.Persist();
+            else
+                WriteConfigFile();
         }
 
         private void SaveIP()
@@ -292,7 +304,7 @@ namespace EvdeLor.Front.ViewModel.Config
 
         /// <summary>
         /// Saves the IP, credentials, selected device, theme, layouts and standby time, then
-        /// persists. Language switches call this too.
+        /// persists. Language switches after Connect call this too.
         /// </summary>
         private void WriteConfigFile()
         {

@@ -144,6 +144,8 @@ namespace EvdeLor.GUI.ViewModel.Layout
 
         public DelegateCommand AddTextBoxCommand { get; set; }
 
+        public DelegateCommand DeleteCommand { get; set; }
+
         public DelegateCommand ResetCommand { get; set; }
 
         public DelegateCommand PreviewCommand { get; set; }
@@ -152,6 +154,7 @@ namespace EvdeLor.GUI.ViewModel.Layout
         {
             AddImageCommand = new DelegateCommand(AddImage);
             AddTextBoxCommand = new DelegateCommand(AddTextBox);
+            DeleteCommand = new DelegateCommand(DeleteControl);
             ResetCommand = new DelegateCommand(ResetLayout);
             PreviewCommand = new DelegateCommand(Preview);
             SaveCommand = new DelegateCommand(SaveLayout);
@@ -195,14 +198,10 @@ namespace EvdeLor.GUI.ViewModel.Layout
         }
 
         /// <summary>
-        /// Back to the base template of this layout kind, after the user confirms.
+        /// Back to the base template of this layout kind.
         /// </summary>
         private void ResetLayout()
         {
-            if (!MessageService.ShowYesNoQuestion(ViewCore, Resource.DeleteLayoutConfirmation))
-            {
-                return;
-            }
             // A new theme's layouts come from the same base templates.
             var oTheme = new ThemeModel();
             if (ViewMode == AdTypeMode.BannerAdType)
@@ -284,6 +283,27 @@ namespace EvdeLor.GUI.ViewModel.Layout
             ControlList.Add(oControl);
             ((ILayoutView)ViewCore).RefreshExistingControlsList();
             SelectedControl = oControl;
+        }
+
+        /// <summary>
+        /// Removes the selected control from the canvas and the control list, after the user
+        /// confirms. The advert block stays: the display looks it up by name.
+        /// </summary>
+        private void DeleteControl()
+        {
+            if (SelectedElement == null || _selectedControl.ControlType == "AdvertisementTemplate"
+                || !MessageService.ShowYesNoQuestion(ViewCore, Resource.DeleteLayoutConfirmation))
+            {
+                return;
+            }
+            var oView = (ILayoutView)ViewCore;
+            // The adorner is taken off while the control is still in the visual tree.
+            oView.RemoveAdorner();
+            LayoutCanvas.Children.Remove(SelectedElement);
+            LayoutCanvas.UnregisterName(SelectedElement.Name);
+            ControlList.Remove(_selectedControl);
+            SelectedControl = null;
+            oView.RefreshExistingControlsList();
         }
 
         #endregion
@@ -392,7 +412,7 @@ namespace EvdeLor.GUI.ViewModel.Layout
         }
 
         /// <summary>
-        /// The order totals are a DockPanel of a caption label and a value label (shared/LAYOUTS.md).
+        /// The order totals are a DockPanel of a caption label and a value label, as the display fills them.
         /// </summary>
         private PropertyGridBaseClass FillLabels(PropertyGridBaseClass pTemplate)
         {
