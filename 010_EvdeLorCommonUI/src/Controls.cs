@@ -6,7 +6,7 @@ namespace EvdeLor.CommonUI
     /// An image placed on a layout canvas; Content is the Image whose Source the display sets.
     /// Stored layouts name it as ui:ucImage (XamlReader/XamlWriter need the parameterless constructor).
     /// </summary>
-    public class ucImage : ContentControl
+    public class ucImage : UserControl
     {
         public ucImage()
         {
@@ -17,7 +17,7 @@ namespace EvdeLor.CommonUI
     /// <summary>
     /// The advert block of a layout; Content is the Canvas the rotating advert is put in.
     /// </summary>
-    public class ucAdvertisement : ContentControl
+    public class ucAdvertisement : UserControl
     {
         public ucAdvertisement()
         {
@@ -28,7 +28,7 @@ namespace EvdeLor.CommonUI
     /// <summary>
     /// A text box of a layout or text resource; Content is the TextBlock holding the text.
     /// </summary>
-    public class ucResourceTextBlock : ContentControl
+    public class ucResourceTextBlock : UserControl
     {
         public ucResourceTextBlock()
         {

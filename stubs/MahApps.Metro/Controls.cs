@@ -1,5 +1,5 @@
 // Stand-in for MahApps.Metro: MetroWindow is a plain Window; NumericUpDown edits a number in a
-// text box, kept at or above Minimum.
+// text box, kept at or above Minimum; the typed number reaches Value as it is typed.
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
@@ -30,6 +30,7 @@ namespace MahApps.Metro.Controls
             {
                 RelativeSource = RelativeSource.TemplatedParent,
                 Mode = BindingMode.TwoWay,
+                UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged,
                 TargetNullValue = string.Empty
             });
             TemplateProperty.OverrideMetadata(typeof(NumericUpDown),

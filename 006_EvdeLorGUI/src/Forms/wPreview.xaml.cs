@@ -1,8 +1,14 @@
+using System.IO;
+using System.Linq;
 using System.Windows;
+using System.Windows.Controls;
 using System.Windows.Markup;
+using System.Windows.Media.Imaging;
 
 using MahApps.Metro.Controls;
 
+using EvdeLor.BAL.Managers;
+using EvdeLor.CommonUI;
 using EvdeLor.GUI.View.Layout;
 using EvdeLor.GUI.ViewModel.Layout;
 
@@ -46,11 +52,24 @@ namespace EvdeLor.GUI.Forms
 
         #endregion
 
+        /// <summary>
+        /// The designer's canvas carries no images, so each image control gets its resource's
+        /// image here, in the preview only.
+        /// </summary>
         private void OnPreviewLoaded(object sender, RoutedEventArgs e)
         {
             moPreviewViewModel = (PreviewViewModel)DataContext;
             SetResolution();
-            ccLayoutPreview.Content = XamlReader.Parse(moPreviewViewModel.LayoutXaml);
+            var oCanvas = (Canvas)XamlReader.Parse(moPreviewViewModel.LayoutXaml);
+            foreach (var oControl in moPreviewViewModel.ControlTemplates.Where(v => v.ControlType == "ImageTemplate" && !string.IsNullOrEmpty(v.ResourceName)))
+            {
+                var oSource = new BitmapImage();
+                oSource.BeginInit();
+                oSource.StreamSource = new MemoryStream(new ResourceManager().SelectResourceFromResourceName(oControl.ResourceName));
+                oSource.EndInit();
+                ((Image)((ucImage)oCanvas.FindName(oControl.ControlId)).Content).Source = oSource;
+            }
+            ccLayoutPreview.Content = oCanvas;
         }
     }
 }

@@ -196,10 +196,6 @@ namespace EvdeLor.GUI.ViewModel.Advertise
             {
                 SaveNewAdvertise();
             }
-
-            // DialogResult is set to true even when EditAdvertise refused the change because the
-            // type was in use.
-            DialogResult = true;
         }
 
         /// <summary>
@@ -218,7 +214,8 @@ namespace EvdeLor.GUI.ViewModel.Advertise
 
                 oAdvertiseManager.UpdateAdvertise(AdvertiseModel);
 
-                // The dialog closes only when the update succeeded.
+                // The dialog closes, and reports the advert saved, only when the update succeeded.
+                DialogResult = true;
                 CloseCommand.Execute(null);
             }
         }
@@ -238,6 +235,7 @@ namespace EvdeLor.GUI.ViewModel.Advertise
             // later find the new item by Id.
             AdvertiseModel.Id = oAdvertiseManager.InsertAdvertise(AdvertiseModel);
 
+            DialogResult = true;
             CloseCommand.Execute(null);
         }
 

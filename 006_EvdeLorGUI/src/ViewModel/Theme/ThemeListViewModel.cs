@@ -237,7 +237,7 @@ namespace EvdeLor.GUI.ViewModel.Theme
 
             var viewCore = (IThemeListView)ViewCore;
             ThemeList.Add(themeCopy);
-            viewCore.RefreshGrid();
+            viewCore.RefreshGrid(ThemeList);
         }
         private void ImportTheme()
         {
@@ -460,7 +460,7 @@ namespace EvdeLor.GUI.ViewModel.Theme
 
                 var viewCore = (IThemeListView)ViewCore;
                 ThemeList.Add(newThemeModel);
-                viewCore.RefreshGrid();
+                viewCore.RefreshGrid(ThemeList);
             }
         }
 
