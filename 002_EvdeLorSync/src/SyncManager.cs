@@ -184,10 +184,14 @@ namespace EvdeLor.Sync
                     Log.Info("ResourceName : {0}", strFileName);
                     var strFullPath = Path.Combine(ResourcesFolder, strFileName);
                     //Dosya var ve kaynak sonradan güncellenmemiş ise tekrar indirme
-                    if (!File.Exists(strFullPath) || value.UpdatedDate > File.GetLastWriteTime(strFullPath))
+                    var dResourceDate = value.UpdatedDate ?? value.CreatedDate;
+                    if (!File.Exists(strFullPath) || dResourceDate > File.GetLastWriteTime(strFullPath))
                     {
                         var bResource = new ResourceManager().SelectResourceFromResourceName(value.ResourceName);
                         File.WriteAllBytes(strFullPath, bResource);
+                        // The file carries the resource's own date, so only the back office's clock is compared.
+                        if (dResourceDate.HasValue)
+                            File.SetLastWriteTime(strFullPath, dResourceDate.Value);
                         Log.Info("Resource: {0}, сompleted.", strFileName);
                     }
                 }

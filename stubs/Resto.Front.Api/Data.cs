@@ -50,10 +50,6 @@ namespace Resto.Front.Api.Data.Screens
     {
         public IOrder Order { get; set; }
     }
-
-    public class OrderEditScreenData : ScreenWithOrderData, IOrderEditScreen
-    {
-    }
 }
 
 namespace Resto.Front.Api.Data.Assortment

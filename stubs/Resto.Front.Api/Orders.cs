@@ -140,24 +140,10 @@ namespace Resto.Front.Api.Data.Orders
         public override int GetHashCode() { return Id.GetHashCode(); }
     }
 
-    public class DeliveryOrderData : OrderData, IDeliveryOrder
-    {
-    }
-
-    public class DiscountItemData : IDiscountItem
-    {
-        public decimal DiscountSum { get; set; }
-    }
-
     public class OrderGuestData : IOrderGuest
     {
         public Guid Id { get; set; }
         public string Name { get; set; }
-    }
-
-    public class OrderItemCommentData : IOrderItemComment
-    {
-        public string Comment { get; set; }
     }
 
     public class OrderProductItemData : IOrderProductItem
@@ -176,25 +162,6 @@ namespace Resto.Front.Api.Data.Orders
         public IEnumerable<IGroupModifier> AvailableGroupModifiers { get; set; } = new List<IGroupModifier>();
     }
 
-    public class OrderCompoundItemData : IOrderCompoundItem
-    {
-        public Guid Id { get; set; }
-        public bool Deleted { get; set; }
-        public IEntity Guest { get; set; }
-        public IOrderCompoundItemComponent PrimaryComponent { get; set; }
-        public IOrderCompoundItemComponent SecondaryComponent { get; set; }
-        public IEnumerable<IOrderModifierItem> CommonModifiers { get; set; } = new List<IOrderModifierItem>();
-    }
-
-    public class OrderCompoundItemComponentData : IOrderCompoundItemComponent
-    {
-        public Guid Id { get; set; }
-        public IProduct Product { get; set; }
-        public decimal Cost { get; set; }
-        public decimal Price { get; set; }
-        public IReadOnlyList<IOrderModifierItem> Modifiers { get; set; } = new List<IOrderModifierItem>();
-    }
-
     public class OrderModifierItemData : IOrderModifierItem
     {
         public Guid Id { get; set; }
@@ -203,18 +170,6 @@ namespace Resto.Front.Api.Data.Orders
         public decimal Amount { get; set; }
         public decimal Cost { get; set; }
         public bool Deleted { get; set; }
-    }
-
-    public class GroupModifierData : IGroupModifier
-    {
-        public IEnumerable<IFixedChildModifier> Items { get; set; } = new List<IFixedChildModifier>();
-    }
-
-    public class FixedChildModifierData : IFixedChildModifier
-    {
-        public IProduct Product { get; set; }
-        public int DefaultAmount { get; set; }
-        public bool HideIfDefaultAmount { get; set; }
     }
 
     public class OrderComboData : IOrderCombo

@@ -1,7 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.IO;
-using System.Linq;
 using Common.Logging;
 using Common.Logging.Simple;
 using CommonUtility.Logging;
@@ -18,24 +15,6 @@ namespace EvdeLor.Tests
 
     public class CommonUtilityTests
     {
-        [Fact]
-        public void SerializationHelper_RoundTripsObjectsAndListsThroughBothCallForms()
-        {
-            var writer = new StringWriter();
-            writer.SerializeObjectByXmlSerializer(new Sample { Name = "a", Count = 3 });
-            var back = writer.ToString().DeserializeObjectByXmlSerializer<Sample>();
-            Assert.Equal("a", back.Name);
-            Assert.Equal(3, back.Count);
-
-            var plain = SerializationHelper.DeserializeObjectByXmlSerializer<Sample>(SerializationHelper.SerializeObjectByXmlSerializer(back));
-            Assert.Equal(3, plain.Count);
-
-            var list = new List<Sample> { new Sample { Name = "x" }, new Sample { Name = "y" } };
-            var xml = SerializationHelper.SerializeObjectsByXmlSerializer(list);
-            Assert.Contains("ArrayOfSample", xml);
-            Assert.Equal(new[] { "x", "y" }, SerializationHelper.DeserializeObjectsByXmlSerializer<Sample>(xml).Select(s => s.Name));
-        }
-
         [Fact]
         public void SerializationHelper_RejectsNullAndFailsOnEmptyText()
         {

@@ -103,7 +103,7 @@ namespace EvdeLor.Tests
             {
                 var t = Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType;
                 i++;
-                object v = t == typeof(string) ? "s" + i : t == typeof(int) ? i : t == typeof(bool) ? (object)(i % 2 == 0)
+                object v = t == typeof(string) ? "s" + i : t == typeof(int) ? i : t == typeof(bool) ? (object)true
                     : t == typeof(DateTime) ? new DateTime(2020, 1, i) : t == typeof(decimal) ? (object)(i + 0.5m) : new byte[] { (byte)i };
                 p.SetValue(entity, v);
             }

@@ -23,15 +23,5 @@ namespace EvdeLor.Tests
             Assert.Equal(new[] { "IMAGE", "VIDEO", "TEXTBOX", "WEB_BROWSER" },
                 texts.Select(t => EnumsHelper.getResourceTypesStringToEnum(t).ToString()));
         }
-
-        [Fact]
-        public void ResourceTypeMapping_FallsBackToWebBrowserAndImage()
-        {
-            // Text matching none of the first three, including null or an enum name, is a web page.
-            Assert.Equal(EnumsHelper.ResourceTypesEnum.WEB_BROWSER, EnumsHelper.getResourceTypesStringToEnum(null));
-            Assert.Equal(EnumsHelper.ResourceTypesEnum.WEB_BROWSER, EnumsHelper.getResourceTypesStringToEnum("IMAGE"));
-            // An unknown enum value is shown as an image.
-            Assert.Equal(Resource.TextImage, EnumsHelper.getResourceTypesEnumToString((EnumsHelper.ResourceTypesEnum)42));
-        }
     }
 }

@@ -442,7 +442,8 @@ namespace EvdeLor.Front.ViewModel.Screen
             {
                 oServerTimer.Stop();
                 oServerTimer.Enabled = false;
-                Connect();
+                // On the UI thread, as the first Connect: the links' callbacks then come back to it.
+                Application.Current.Dispatcher.Invoke(Connect);
             }
             catch (Exception ex)
             {
