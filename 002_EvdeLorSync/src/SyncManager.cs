@@ -131,8 +131,9 @@ namespace EvdeLor.Sync
                     {
                         var oAdvertiseVsResource = new AdvertiseVsResource();
                         oAdvertiseVsResource.AdvertiseModel = new AdvertiseManager().SelectAdvertise(oItem.SerializableItemId);
-                        // ResourceId.Value throws if the advertisement has no resource, which
-                        // aborts the whole sync.
+                        // An advertisement with no resource has nothing to show and is left out.
+                        if (oAdvertiseVsResource.AdvertiseModel.ResourceId == null)
+                            continue;
                         oAdvertiseVsResource.ResourceModel = new ResourceManager().SelectResource(oAdvertiseVsResource.AdvertiseModel.ResourceId.Value);
                         resourceList.Add(oAdvertiseVsResource.ResourceModel);
                         oCampaignDetail.BannerAdvertiseList.Add(oAdvertiseVsResource);
@@ -147,6 +148,8 @@ namespace EvdeLor.Sync
                     {
                         var oAdvertiseVsResource = new AdvertiseVsResource();
                         oAdvertiseVsResource.AdvertiseModel = new AdvertiseManager().SelectAdvertise(oItem.SerializableItemId);
+                        if (oAdvertiseVsResource.AdvertiseModel.ResourceId == null)
+                            continue;
                         oAdvertiseVsResource.ResourceModel = new ResourceManager().SelectResource(oAdvertiseVsResource.AdvertiseModel.ResourceId.Value);
                         resourceList.Add(oAdvertiseVsResource.ResourceModel);
                         oCampaignDetail.StandByAdvertiseList.Add(oAdvertiseVsResource);
@@ -165,9 +168,9 @@ namespace EvdeLor.Sync
             var strCampaignXml = SerializationHelper.SerializeObjectByXmlSerializer(campaignFront);
 
             // ToList forces the lazy query so the directories are actually created. A bare file
-            // name gives an empty directory name, which would make CreateDirectory throw.
+            // name gives an empty directory name, which is skipped: CreateDirectory would throw.
             new[] { ResourcesFolder, Path.GetDirectoryName(campaignFileName), Path.GetDirectoryName(resourceFileName) }
-                .Where(path => !Directory.Exists(path))
+                .Where(path => path != "" && !Directory.Exists(path))
                 .Select(path => Directory.CreateDirectory(path)).ToList();
 
             Log.Info("Downloading resources.");

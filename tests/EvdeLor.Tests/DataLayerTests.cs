@@ -10,6 +10,7 @@ using EvdeLor.BAL.Helper;
 using EvdeLor.BAL.Managers;
 using EvdeLor.BAL.Model;
 using EvdeLor.BAL.Utils;
+using EvdeLor.DAL.DataHandlers;
 using EvdeLor.DAL.Objects;
 using Xunit;
 
@@ -53,6 +54,11 @@ namespace EvdeLor.Tests
             Assert.Contains("[dbo].[Layout]", queries[6].sql);
             Assert.Contains("[dbo].[Resource]", queries[7].sql);
             Assert.Equal(ConnectionState.Closed, db.Database.Connection.State);
+            // Each handler works on its own table.
+            Assert.Contains("[dbo].[AdType]", new AdTypeDataHandler(db).SelectAll().ToString());
+            // The unit of work releases its context.
+            uow.Dispose();
+            Assert.Throws<ObjectDisposedException>(() => db.Themes.ToString());
 
             // A plain provider string has no model: the context refuses to build one by code.
             Assert.Throws<UnintentionalCodeFirstException>(() => new EFUnitOfWork("Data Source=127.0.0.1,1;User ID=cds_client"));
@@ -122,6 +128,8 @@ namespace EvdeLor.Tests
             AssertRoundTrip<User, UserModel>(new UserManager().ConvertUserObjectToUserModel, new UserManager().ConvertUserModelToUserObject);
             AssertRoundTrip<Device, DeviceModel>(new DeviceManager().ConvertDeviceObjectToDeviceModel, new DeviceManager().ConvertDeviceModelToDeviceObject);
             Assert.Null(new DeviceManager().ConvertDeviceObjectToDeviceModel(null));
+            // The monitor lists a device with no theme.
+            Assert.Null(new DeviceManager().ConvertDeviceModelToFrontDeviceModel(new DeviceModel { Id = 1, DeviceName = "Bar" }).Theme);
             Assert.Null(new ResourceManager().ConvertResourceObjectToResourceModel(null));
         }
     }

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 namespace EvdeLor.DAL.DataHandlers
 {
-    public class AdTypeDataHandler : GenericDataHandler<Advertise>
+    public class AdTypeDataHandler : GenericDataHandler<AdType>
     {
         /// <summary>
         /// Constructor of AdTypeDataHandler class

@@ -98,9 +98,9 @@ namespace EvdeLor.DAL.DataHandlers
                             v.AdvertiseName,
                             v.Id
                         };
-            // Keyed by name, so two active ads with the same name make ToDictionary throw. Each
+            // Keyed by name, so of two active ads with the same name only the first is listed. Each
             // value is the Id boxed as object and must be cast back to int.
-            return query.ToDictionary(t => t.AdvertiseName, t => Convert.ChangeType(t.Id, typeof(object)));
+            return query.AsEnumerable().GroupBy(t => t.AdvertiseName).ToDictionary(g => g.Key, g => Convert.ChangeType(g.First().Id, typeof(object)));
         }
 
 
@@ -119,7 +119,7 @@ namespace EvdeLor.DAL.DataHandlers
                             v.AdvertiseName,
                             v.Id
                         };
-            return query.ToDictionary(t => t.AdvertiseName, t => Convert.ChangeType(t.Id, typeof(object)));
+            return query.AsEnumerable().GroupBy(t => t.AdvertiseName).ToDictionary(g => g.Key, g => Convert.ChangeType(g.First().Id, typeof(object)));
         }
 
         #endregion

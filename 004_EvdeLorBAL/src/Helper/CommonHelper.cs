@@ -30,7 +30,8 @@ namespace EvdeLor.BAL.Helper
             var htmlView = new ContentType("text/html");
             AlternateView alternateView = AlternateView.CreateAlternateViewFromString(replaceData, htmlView);
             msg.AlternateViews.Add(alternateView);
-            SendMail(msg);
+            using (msg)
+                SendMail(msg);
         }
         /// <summary>
         /// Method to Send Email
@@ -51,7 +52,8 @@ namespace EvdeLor.BAL.Helper
             oSmtpClient.DeliveryMethod = SmtpDeliveryMethod.Network;
             oSmtpClient.EnableSsl = bool.Parse(useSsl);
             oSmtpClient.Credentials = new NetworkCredential(username, password);
-            oSmtpClient.Send(mail);
+            using (oSmtpClient)
+                oSmtpClient.Send(mail);
         }
     }
 }

@@ -313,9 +313,9 @@ namespace EvdeLor.BAL.Managers
             lFrontDeviceModel.UpdatedDate = pDeviceModel.UpdatedDate;
             lFrontDeviceModel.IsLandscape = pDeviceModel.IsLandscape;
             lFrontDeviceModel.ThemeId = pDeviceModel.ThemeId;
-            // ThemeId.Value throws when the device has no theme; every device passed here needs a
-            // ThemeId. A new ThemeManager is created for each device.
-            lFrontDeviceModel.Theme = new ThemeManager().SelectTheme(lFrontDeviceModel.ThemeId.Value);
+            // A device with no theme gets no Theme. A new ThemeManager is created for each device.
+            if (lFrontDeviceModel.ThemeId.HasValue)
+                lFrontDeviceModel.Theme = new ThemeManager().SelectTheme(lFrontDeviceModel.ThemeId.Value);
 
             return lFrontDeviceModel;
 

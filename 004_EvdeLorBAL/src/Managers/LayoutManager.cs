@@ -63,8 +63,8 @@ namespace EvdeLor.BAL.Managers
                     lLayoutXml = lLayoutDataHandler.GetLayoutXmlById(id);
                 }
             }
-            // ConvertLayoutObjectToLayoutModel has no null check, so an unknown id throws here.
-            return ConvertLayoutObjectToLayoutModel(lLayoutXml).LayoutXml;
+            // An unknown id gives null.
+            return ConvertLayoutObjectToLayoutModel(lLayoutXml)?.LayoutXml;
         }
 
 
@@ -113,8 +113,9 @@ namespace EvdeLor.BAL.Managers
         /// <returns></returns>
         public LayoutModel ConvertLayoutObjectToLayoutModel(Layout pLayout)
         {
-            // No null check, unlike the device and resource converters; callers must pass an
-            // existing layout.
+            // Null for no layout, like the device and resource converters.
+            if (pLayout == null)
+                return null;
             LayoutModel lLayoutModel = new LayoutModel
             {
                 Id = pLayout.Id,

@@ -5,6 +5,7 @@ using System.Runtime.CompilerServices;
 using EvdeLor.DAL.UnitOfWork;
 using System.Data.Objects;
 using System.Data.Entity.Validation;
+using System.Data.Entity.Infrastructure;
 
 namespace EvdeLor.BAL.Utils
 {
@@ -90,12 +91,14 @@ namespace EvdeLor.BAL.Utils
         //Deterministic Destruction
         public void Dispose()
         {
+            _dataContainer?.Dispose();
             GC.Collect();
             GC.SuppressFinalize(this);
         }
 
         /// <summary>
-        /// Returns the number of entries written, or 0 when entity validation fails.
+        /// Returns the number of entries written; when entity validation fails, the failure is
+        /// thrown on with each property's message.
         /// </summary>
         public int CommitChanges()
         {
@@ -105,17 +108,20 @@ namespace EvdeLor.BAL.Utils
             }
             catch (DbEntityValidationException e)
             {
+                string sErrors = e.Message;
                 foreach (var eve in e.EntityValidationErrors)
                 {
-
+                    foreach (var ve in eve.ValidationErrors)
+                        sErrors += Environment.NewLine + ve.PropertyName + ": " + ve.ErrorMessage;
                 }
+                throw new DbEntityValidationException(sErrors, e.EntityValidationErrors, e);
             }
             return 0;
         }
 
         public int CommitChanges(SaveOptions pOptions)
         {
-            return _dataContainer.SaveChanges();
+            return ((IObjectContextAdapter)_dataContainer).ObjectContext.SaveChanges((System.Data.Entity.Core.Objects.SaveOptions)pOptions);
         }
     }
 }
