@@ -61,8 +61,10 @@ namespace EvdeLor.Front
                 }
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Log.Error(ex);
+                SingleInstance<App>.Cleanup();
             }
         }
 

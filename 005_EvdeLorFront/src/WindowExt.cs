@@ -11,7 +11,7 @@ public static class WindowExt
     {
         if (!window.IsLoaded)
         {
-            window.WindowStartupLocation = WindowStartupLocation.CenterScreen;
+            window.WindowStartupLocation = WindowStartupLocation.Manual;
         }
 
         window.Left = screenWorkingArea.Left;

@@ -241,7 +241,7 @@ namespace EvdeLor.Front.ViewModel.Config
                     // Sync runs on a thread-pool thread through BeginInvoke; the callback marshals
                     // back to the UI thread to open the display.
                     SynchDelegate del = Synchronization;
-                    del.BeginInvoke(new AsyncCallback(CallBackSynchronization), null);
+                    del.BeginInvoke(new AsyncCallback(CallBackSynchronization), del);
                 }
                 else
                 {
@@ -252,7 +252,7 @@ namespace EvdeLor.Front.ViewModel.Config
             catch (Exception ex)
             {
                 // Only exceptions from starting the sync are caught here; errors inside
-                // Synchronization surface on the worker thread.
+                // Synchronization are caught by CallBackSynchronization.
                 Log.Error("Error occured while synchronization", ex);
                 return;
 
@@ -304,14 +304,15 @@ namespace EvdeLor.Front.ViewModel.Config
 
         /// <summary>
         /// Saves the IP, credentials, selected device, theme, layouts and standby time, then
-        /// persists. Language switches after Connect call this too.
+        /// persists. Language switches after Connect call this too. As in InitalizeConnection,
+        /// credentials left blank keep the saved ones.
         /// </summary>
         private void WriteConfigFile()
         {
             FrontConfiguration oConfig = FrontConfiguration.Instance;
             oConfig.BackOfficeIP = BackOfficeIP;
-            oConfig.User = User;
-            oConfig.Password = Password;
+            oConfig.User = string.IsNullOrEmpty(User) ? oConfig.User : User;
+            oConfig.Password = string.IsNullOrEmpty(Password) ? oConfig.Password : Password;
 
             DeviceConfig oTheme = new DeviceConfig();
             oTheme.Device = SelectedDevice;
@@ -369,12 +370,23 @@ namespace EvdeLor.Front.ViewModel.Config
         }
 
         /// <summary>
-        /// Runs on a worker thread; the display window must be created through the dispatcher.
+        /// Runs on a worker thread; the display window must be created through the dispatcher. A
+        /// failed sync is reported and the configuration window stays open.
         /// </summary>
         public void CallBackSynchronization(IAsyncResult ar)
         {
             IsSyncInProgress = false;
             RaisePropertyChanged("IsSyncInProgress");
+            try
+            {
+                ((SynchDelegate)ar.AsyncState).EndInvoke(ar);
+            }
+            catch (Exception ex)
+            {
+                Log.Error("Error occured while synchronization", ex);
+                System.Windows.Application.Current.Dispatcher.Invoke(() => MessageService.ShowError(ViewCore, ex.Message));
+                return;
+            }
             Log.Info("Synchronization Completed Opening Display Screen.");
             System.Windows.Application.Current.Dispatcher.Invoke(() => OpenDisplayScreen());
         }
@@ -461,6 +473,8 @@ namespace EvdeLor.Front.ViewModel.Config
                     }
                     managementObject.Dispose();
                 }
+                managementObjectCollection.Dispose();
+                managementClass.Dispose();
                 smacaddress = smacaddress.Replace(":", "");
                 return smacaddress;
             }

@@ -22,10 +22,12 @@ namespace EvdeLor.Front.ViewModel.Screen
           {
             _caption = caption;
             // One-shot timer: fires once after timeout, never repeats. Started before Show because
-            // Show blocks until the box closes.
+            // Show blocks until the box closes; disposed once it returns, so a box closed early
+            // leaves no timer to close another window later.
             _timeoutTimer = new System.Threading.Timer(OnTimerElapsed,
                 null, timeout, System.Threading.Timeout.Infinite);
             MessageBox.Show(text, caption);
+            _timeoutTimer.Dispose();
           }
           public static void Show(string text, string caption, int timeout)
           {
@@ -33,12 +35,12 @@ namespace EvdeLor.Front.ViewModel.Screen
           }
           void OnTimerElapsed(object state)
           {
-                // Looks the box up by caption only, so another window with the same title could be
-                // closed instead.
-                IntPtr mbWnd = FindWindow(null, _caption);
+                // Looks the box up by caption and the dialog window class (#32770) message boxes
+                // have, so a window of another kind with the same title is not closed instead.
+                IntPtr mbWnd = FindWindow("#32770", _caption);
                 if (mbWnd != IntPtr.Zero)
                     SendMessage(mbWnd, WM_CLOSE, IntPtr.Zero, IntPtr.Zero);
-             // Disposed here, so the timer is released only after it fires.
+             // Disposed here too, for a box still open when the timer fires.
              _timeoutTimer.Dispose();
           }
     }

@@ -235,9 +235,11 @@ namespace EvdeLor.Front.ViewModel.Screen
         /// </summary>
         private void InitalizeStandByLayoutTimer()
         {
+            // A StandByTime of zero means no standby: no timer is made, as System.Timers.Timer
+            // rejects an Interval of 0, and order updates then leave the layout as it is.
+            if (Convert.ToDouble(CurrentDeviceConfig.StandByTime) <= 0)
+                return;
             oLayoutTimer = new System.Timers.Timer();
-            // A StandByTime of zero makes Interval 0, which System.Timers.Timer rejects with an
-            // exception.
             oLayoutTimer.Interval = Convert.ToDouble(CurrentDeviceConfig.StandByTime) * 1000;
             oLayoutTimer.Elapsed += this.OnLayoutTimerElapsed;
             oLayoutTimer.Enabled = true;
@@ -739,7 +741,9 @@ namespace EvdeLor.Front.ViewModel.Screen
                         new ResourceManager().SelectResource(oResource.ResourceName) :
                         offlineResourcesList.Find(v => v.ResourceName == oResource.ResourceName);
 
-                    oImage.Source = new BitmapImage(new Uri(GetAdvertismentResourceFilePath(resource)));
+                    // A resource that is not found leaves the image empty.
+                    if (resource != null)
+                        oImage.Source = new BitmapImage(new Uri(GetAdvertismentResourceFilePath(resource)));
 
                 }
             }
@@ -755,7 +759,8 @@ namespace EvdeLor.Front.ViewModel.Screen
                         new ResourceManager().SelectResource(oResource.ResourceName) :
                     offlineResourcesList.Find(v => v.ResourceName == oResource.ResourceName);
 
-                    oImage.Source = new BitmapImage(new Uri(GetAdvertismentResourceFilePath(standByCtrlResource)));
+                    if (standByCtrlResource != null)
+                        oImage.Source = new BitmapImage(new Uri(GetAdvertismentResourceFilePath(standByCtrlResource)));
                 }
             }
 
@@ -1047,16 +1052,16 @@ namespace EvdeLor.Front.ViewModel.Screen
         public void InitializeImageControl()
         {
             AddImageToAdvertisementBlock();
-            // VisibilityDuration is in seconds; for example 15 gives a 15000 ms timer. A negative
-            // duration starts no timer, so the advertisement stays on screen until the layout
-            // changes.
-            if (ViewMode == CurrentLayout.BannerAd && BannerCurrentAdvertise.AdvertiseModel.VisibilityDuration >= 0)
+            // VisibilityDuration is in seconds; for example 15 gives a 15000 ms timer. A zero or
+            // negative duration starts no timer, so the advertisement stays on screen until the
+            // layout changes.
+            if (ViewMode == CurrentLayout.BannerAd && BannerCurrentAdvertise.AdvertiseModel.VisibilityDuration > 0)
             {
                 oAdvertiseTimer.Interval = Convert.ToDouble(BannerCurrentAdvertise.AdvertiseModel.VisibilityDuration) * 1000;
                 oAdvertiseTimer.Enabled = true;
                 oAdvertiseTimer.Start();
             }
-            else if (ViewMode != CurrentLayout.BannerAd && StandByCurrentAdvertise.AdvertiseModel.VisibilityDuration >= 0)
+            else if (ViewMode != CurrentLayout.BannerAd && StandByCurrentAdvertise.AdvertiseModel.VisibilityDuration > 0)
             {
                 oAdvertiseTimer.Interval = Convert.ToDouble(StandByCurrentAdvertise.AdvertiseModel.VisibilityDuration) * 1000;
                 oAdvertiseTimer.Enabled = true;
@@ -1073,14 +1078,14 @@ namespace EvdeLor.Front.ViewModel.Screen
         {
             AddTextBoxToAdvertisementBlock();
 
-            if (ViewMode == CurrentLayout.BannerAd && BannerCurrentAdvertise.AdvertiseModel.VisibilityDuration >= 0)
+            if (ViewMode == CurrentLayout.BannerAd && BannerCurrentAdvertise.AdvertiseModel.VisibilityDuration > 0)
             {
                 oAdvertiseTimer.Interval = Convert.ToDouble(BannerCurrentAdvertise.AdvertiseModel.VisibilityDuration) * 1000;
                 oAdvertiseTimer.Enabled = true;
                 oAdvertiseTimer.Start();
                 Log.Debug("textbox timer starts, Interval = {0}", oAdvertiseTimer.Interval);
             }
-            else if (ViewMode != CurrentLayout.BannerAd && StandByCurrentAdvertise.AdvertiseModel.VisibilityDuration >= 0)
+            else if (ViewMode != CurrentLayout.BannerAd && StandByCurrentAdvertise.AdvertiseModel.VisibilityDuration > 0)
             {
                 oAdvertiseTimer.Interval = Convert.ToDouble(StandByCurrentAdvertise.AdvertiseModel.VisibilityDuration) * 1000;
                 oAdvertiseTimer.Enabled = true;
@@ -1093,14 +1098,14 @@ namespace EvdeLor.Front.ViewModel.Screen
         {
             AddWebBrowserToAdvertisementBlock();
 
-            if (ViewMode == CurrentLayout.BannerAd && BannerCurrentAdvertise.AdvertiseModel.VisibilityDuration >= 0)
+            if (ViewMode == CurrentLayout.BannerAd && BannerCurrentAdvertise.AdvertiseModel.VisibilityDuration > 0)
             {
                 oAdvertiseTimer.Interval = Convert.ToDouble(BannerCurrentAdvertise.AdvertiseModel.VisibilityDuration) * 1000;
                 oAdvertiseTimer.Enabled = true;
                 oAdvertiseTimer.Start();
                 Log.Debug("webbrowser timer starts, Interval = {0}", oAdvertiseTimer.Interval);
             }
-            else if (ViewMode != CurrentLayout.BannerAd && StandByCurrentAdvertise.AdvertiseModel.VisibilityDuration >= 0)
+            else if (ViewMode != CurrentLayout.BannerAd && StandByCurrentAdvertise.AdvertiseModel.VisibilityDuration > 0)
             {
                 oAdvertiseTimer.Interval = Convert.ToDouble(StandByCurrentAdvertise.AdvertiseModel.VisibilityDuration) * 1000;
                 oAdvertiseTimer.Enabled = true;
@@ -1171,8 +1176,9 @@ namespace EvdeLor.Front.ViewModel.Screen
 
 
                 // Retries until the player leaves the NothingSpecial or Error state, sleeping 1 s
-                // per pass on the calling thread; a file that never starts playing keeps this loop
-                // running without end.
+                // per pass on the calling thread, three passes at most; a file that still does not
+                // play is then skipped as if it had ended.
+                iRetryCount = 0;
                 do
                 {
                     var filePath = GetAdvertismentResourceFilePath(
@@ -1200,7 +1206,9 @@ namespace EvdeLor.Front.ViewModel.Screen
                     // played.
                     Thread.Sleep(1000);
                     Log.Info("Play is started. Status is {0}", oVideo.MediaPlayer.State);
-                } while (oVideo.MediaPlayer.State == MediaStates.NothingSpecial || oVideo.MediaPlayer.State == MediaStates.Error);
+                } while ((oVideo.MediaPlayer.State == MediaStates.NothingSpecial || oVideo.MediaPlayer.State == MediaStates.Error) && ++iRetryCount < 3);
+                if (oVideo.MediaPlayer.State == MediaStates.NothingSpecial || oVideo.MediaPlayer.State == MediaStates.Error)
+                    Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Background, (Action)AdvertisementCompleted);
             }
             catch (Exception ex)
             {
@@ -1283,7 +1291,8 @@ namespace EvdeLor.Front.ViewModel.Screen
 
             oWebBrowser.Navigated += OnWebBrowserNavigated;
             var html = File.ReadAllText(filePath, enc);
-            // The file content itself, not its path, is passed to Navigate.
+            // The file holds the web link the back office stored; that link, not the file's path,
+            // is passed to Navigate.
             oWebBrowser.Navigate(html);
 
             var _oWindow = (IDisplayScreenView)ViewCore;
@@ -1705,8 +1714,8 @@ namespace EvdeLor.Front.ViewModel.Screen
 
         /// <summary>
         /// Shows the change due and starts a timer that resets the display to zero after
-        /// ChangedSumTimeout milliseconds. It needs an order to have been converted first, because
-        /// Currency is set only there.
+        /// ChangedSumTimeout milliseconds. Currency is set only when an order is converted; without
+        /// one (no order yet, or an order without a currency) the amount has no symbol.
         /// </summary>
         public void ChangeSumUpdated(decimal pChangedSum)
         {
@@ -1715,7 +1724,7 @@ namespace EvdeLor.Front.ViewModel.Screen
             if (IsCurrencySymbol)
                 ChangedSum = Currency.CurrencySymbol + " " + pChangedSum.ToString(Format, Currency);
             else
-                ChangedSum = pChangedSum.ToString(Format, Currency) + " " + Currency.CurrencySymbol;
+                ChangedSum = pChangedSum.ToString(Format, Currency) + " " + Currency?.CurrencySymbol;
 
             IDisplayScreenView oWindow = (IDisplayScreenView)ViewCore;
             oWindow.UpdateChangeSumControl(ChangedSum);
@@ -1739,7 +1748,7 @@ namespace EvdeLor.Front.ViewModel.Screen
                 if (IsCurrencySymbol)
                     ChangedSum = Currency.CurrencySymbol + " " + "0.00";
                 else
-                    ChangedSum = "0.00" + " " + Currency.CurrencySymbol;
+                    ChangedSum = "0.00" + " " + Currency?.CurrencySymbol;
 
                 IDisplayScreenView oWindow = (IDisplayScreenView)ViewCore;
                 oWindow.UpdateChangeSumControl(ChangedSum);
