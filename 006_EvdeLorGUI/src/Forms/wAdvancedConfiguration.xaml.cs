@@ -208,7 +208,7 @@ namespace EvdeLor.GUI.Forms
         private void MarkInvalid(Control pTb, string pErrorMessage)
         {
             // Flags the editor's Value binding by hand so the grid shows the message. No binding
-            // rule clears it.
+            // rule clears it; ValidatePropertyGrid clears it once a valid value is entered.
             var oValidationError = new ValidationError(
                new BaseValidationRule(), pTb.GetBindingExpression(CustomPropertyItem.ValueProperty));
 
@@ -302,6 +302,7 @@ namespace EvdeLor.GUI.Forms
                 default:
                     break;
             }
+            Validation.ClearInvalid(oOriginator.GetBindingExpression(CustomPropertyItem.ValueProperty));
             return true;
         }
 

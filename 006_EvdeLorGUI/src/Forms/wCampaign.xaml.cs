@@ -209,12 +209,12 @@ namespace EvdeLor.GUI.Forms
         private void OnBannerAdvertiseDrop(object sender, DragEventArgs e)
         {
             ListBox _targetLb = sender as ListBox;
-            // Data dragged from outside, or from the other list, that is not a SerializableId
-            // comes back null and the drop is ignored.
+            // Data dragged from outside that is not a SerializableId comes back null, and an ad
+            // dragged from the standby list is not in this list; either drop is ignored.
             var _droppedData = (SerializableId)e.Data.GetData(typeof(SerializableId));
             var _target = (SerializableId)this.GetObjectDataFromPoint(_targetLb, e.GetPosition(_targetLb));
 
-            if (_droppedData != null && _target != null)
+            if (_droppedData != null && _target != null && moCampaignViewModel.ListOfBannerAdvertise.Contains(_droppedData))
             {
                 // The target is located by SerializableItemId rather than by reference, so its
                 // index is taken from the view model list, not from the ListBox.
@@ -294,7 +294,7 @@ namespace EvdeLor.GUI.Forms
             var _droppedData = (SerializableId)e.Data.GetData(typeof(SerializableId));
             var _target = (SerializableId)this.GetObjectDataFromPoint(_targetLb, e.GetPosition(_targetLb));
 
-            if (_droppedData != null && _target != null)
+            if (_droppedData != null && _target != null && moCampaignViewModel.ListOfStandByAdvertise.Contains(_droppedData))
             {
                 // The target is looked up by SerializableItemId in the view model list; its index
                 // is taken before the dropped item is removed.

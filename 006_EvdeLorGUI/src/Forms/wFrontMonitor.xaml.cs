@@ -86,7 +86,6 @@ namespace EvdeLor.GUI.Forms
         private void OtherCheckbox_Checked(object sender, RoutedEventArgs e)
         {
             var lcHeaderCheckBox = FindFirstElementInVisualTree<CheckBox>(dgvDeviceList);
-            lcHeaderCheckBox.IsChecked = false;
             if (moMonitoViewModel.DeviceList.All(x => x.IsSelected))
             {
                 lcHeaderCheckBox.IsChecked = true;

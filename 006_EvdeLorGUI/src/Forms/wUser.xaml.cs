@@ -189,8 +189,9 @@ namespace EvdeLor.GUI.Forms
                 valid = false;
                 this.MarkInvalid(pbConfirmPassword, nonNullRulePwd, true, true, false);
             }
-            else
+            else if (nonNullRule.Validate(pbConfirmPassword.Password, System.Globalization.CultureInfo.CurrentCulture).IsValid)
             {
+                // A blank confirm box keeps its missing-password error.
                 this.ClearInvalid(false);
             }
 

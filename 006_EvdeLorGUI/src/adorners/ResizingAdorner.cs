@@ -57,7 +57,7 @@ namespace adorners
             System.Windows.Controls.Canvas.SetTop(adornedElement, (oldTop - (newHeight - oldHeight)));
             if (SizeUpdated != null)
             {
-                SizeUpdated(adornedElement, new SizeEventArgs(newHeight, 0, true, false));
+                SizeUpdated(adornedElement, new SizeEventArgs(newHeight, adornedElement.Width, true, true));
             }
         }
 
@@ -82,7 +82,7 @@ namespace adorners
 
             if (SizeUpdated != null)
             {
-                SizeUpdated(adornedElement, new SizeEventArgs(newHeight, 0, true, false));
+                SizeUpdated(adornedElement, new SizeEventArgs(newHeight, newWidth, true, true));
             }
         }
         private void HandleBottomLeft(object sender, System.Windows.Controls.Primitives.DragDeltaEventArgs args)
@@ -102,7 +102,7 @@ namespace adorners
 
             if (SizeUpdated != null)
             {
-                SizeUpdated(adornedElement, new SizeEventArgs(0, newWidth, false, true));
+                SizeUpdated(adornedElement, new SizeEventArgs(adornedElement.Height, newWidth, true, true));
             }
         }
 

@@ -353,9 +353,8 @@ namespace EvdeLor.GUI.ViewModel.Advertise
             AdvertiseList = oAdvertiseManager.SelectAllAdvertises();
             if (ViewMode == Mode.Edit)
             {
-                // Only exactly one other match counts as a duplicate here. If two or more rows
-                // share the name, this returns true.
-                if (AdvertiseList.Where(x => x.AdvertiseName.ToLower().Trim() == AdvertiseModel.AdvertiseName.ToLower().Trim() && x.Id != AdvertiseModel.Id).Count() == 1)
+                // Any other advert with the name counts as a duplicate here.
+                if (AdvertiseList.Where(x => x.AdvertiseName.ToLower().Trim() == AdvertiseModel.AdvertiseName.ToLower().Trim() && x.Id != AdvertiseModel.Id).Count() > 0)
                 {
                     return false;
                 }

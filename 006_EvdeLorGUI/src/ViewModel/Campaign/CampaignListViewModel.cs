@@ -192,12 +192,12 @@ namespace EvdeLor.GUI.ViewModel.Campaign
             }
             else
             {
-                // Name matching ignores case; dates match against their default ToString text, so
+                // Matching ignores case; dates match against their default ToString text, so
                 // a term only hits if it appears in that culture-formatted form.
                 searchResult = copyList.FindAll(v =>
                     v.CampaignName.ToLower().Contains(SearchTerms.ToLower()) ||
-                    v.StartDate.ToString().Contains(SearchTerms.ToLower()) ||
-                    v.EndDate.ToString().Contains(SearchTerms.ToLower())).ToList();
+                    v.StartDate.ToString().ToLower().Contains(SearchTerms.ToLower()) ||
+                    v.EndDate.ToString().ToLower().Contains(SearchTerms.ToLower())).ToList();
             }
 
             ((View.Campaign.ICampaignListView)ViewCore).RefreshGrid(searchResult);

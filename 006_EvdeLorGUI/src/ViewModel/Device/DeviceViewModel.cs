@@ -198,8 +198,8 @@ namespace EvdeLor.GUI.ViewModel.Device
             DeviceList = oDeviceManager.SelectAllDevices();
             if (ViewMode == Base.ViewModel.Mode.Edit)
             {
-                // Only a count of exactly one other match counts as a duplicate here.
-                if (DeviceList.Where(x => x.DeviceName.ToLower().Trim() == DeviceModel.DeviceName.ToLower().Trim() && (x.Id != DeviceModel.Id)).Count() == 1)
+                // Any other device with the name counts as a duplicate here.
+                if (DeviceList.Where(x => x.DeviceName.ToLower().Trim() == DeviceModel.DeviceName.ToLower().Trim() && (x.Id != DeviceModel.Id)).Count() > 0)
                 {
                     return false;
                 }

@@ -219,10 +219,9 @@ namespace EvdeLor.GUI.ViewModel.Resource
                     {
                         osFileName = oOpenDialog.FileName;
                         string sExtension = Path.GetExtension(osFileName);
-                        // The check uses Contains on the extension and is case-sensitive. For
-                        // example, ".JPG" is rejected, while ".jpgx" is accepted because it
-                        // contains ".jpg".
-                        if (!ImageFilter.Any(s => sExtension.Contains(s)))
+                        // The whole extension must match one in the list, in any case. For
+                        // example, ".JPG" is accepted, while ".jpgx" is rejected.
+                        if (!ImageFilter.Any(s => sExtension.Equals(s, StringComparison.OrdinalIgnoreCase)))
                         {
                             MessageService.ShowError(ViewCore, Properties.Resource.ProperExtension);
                             return;
@@ -232,7 +231,7 @@ namespace EvdeLor.GUI.ViewModel.Resource
                     {
                         osFileName = oOpenDialog.FileName;
                         string sExtension = Path.GetExtension(osFileName);
-                        if (!VideoFilter.Any(s => sExtension.Contains(s)))
+                        if (!VideoFilter.Any(s => sExtension.Equals(s, StringComparison.OrdinalIgnoreCase)))
                         {
                             MessageService.ShowError(ViewCore, Properties.Resource.ProperExtension);
                             return;
@@ -287,14 +286,16 @@ namespace EvdeLor.GUI.ViewModel.Resource
             if (SelectedResourceType == Properties.Resource.TextWebBrowser)
             {
                 ResourceModel.Extension = TextBoxExtension;
-                // A null link skips the URL check entirely. Resource1 then stays null, and the
-                // later null check warns the user.
+                // Bytes of a file browsed under another type are dropped. A null link skips the
+                // URL check entirely. Resource1 then stays null, and the later null check warns
+                // the user.
+                ResourceModel.Resource1 = null;
                 if (ResourceWebBrowser != null)
                 {
-                    ResourceWebBrowser = ResourceWebBrowser.Trim().ToLower();
+                    ResourceWebBrowser = ResourceWebBrowser.Trim();
                     if (CheckUrlExists(ResourceWebBrowser))
                     {
-                        if (!ResourceWebBrowser.Contains("http://") && !ResourceWebBrowser.Contains("https://"))
+                        if (!ResourceWebBrowser.ToLower().Contains("http://") && !ResourceWebBrowser.ToLower().Contains("https://"))
                         {
                             ResourceWebBrowser = "http://" + ResourceWebBrowser;
                         }
@@ -310,6 +311,7 @@ namespace EvdeLor.GUI.ViewModel.Resource
             else if (SelectedResourceType == Properties.Resource.TextTextBox)
             {
                 ResourceModel.Extension = TextBoxExtension;
+                ResourceModel.Resource1 = null;
 
                 if (UpdatedtextblockXaml != null)
                 {
@@ -380,8 +382,10 @@ namespace EvdeLor.GUI.ViewModel.Resource
             request.Timeout = 15000; //set the timeout to 15 seconds to keep the user from waiting too long for the page to load
             try
             {
-                HttpWebResponse response = (HttpWebResponse)request.GetResponse();
-                return response.StatusCode == HttpStatusCode.Found;
+                using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+                {
+                    return response.StatusCode == HttpStatusCode.Found;
+                }
             }
             catch (Exception ex) { return false; }
         }
@@ -392,8 +396,8 @@ namespace EvdeLor.GUI.ViewModel.Resource
         /// </summary>
         private bool CheckUrlExists(string url)
         {
-            url=url.Trim().ToLower();
-           if (!url.Contains("http://")&&!url.Contains("https://"))
+            url=url.Trim();
+           if (!url.ToLower().Contains("http://")&&!url.ToLower().Contains("https://"))
             {
                 url = "http://" + url;
             }
@@ -402,7 +406,11 @@ namespace EvdeLor.GUI.ViewModel.Resource
                 //   verify url
                 WebRequest WebRequestObject = WebRequest.Create(new Uri(url));
                 WebRequestObject.Timeout = 3000;
-                string sURL = WebRequestObject.GetResponse().ResponseUri.ToString();
+                // The response is closed so its connection is free for the next check.
+                using (WebResponse oResponse = WebRequestObject.GetResponse())
+                {
+                    string sURL = oResponse.ResponseUri.ToString();
+                }
                 return true;
             }
             catch (Exception ex)

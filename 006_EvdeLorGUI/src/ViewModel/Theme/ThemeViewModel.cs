@@ -320,11 +320,11 @@ namespace EvdeLor.GUI.ViewModel.Theme
             ThemeList = oManager.SelectAllThemes();
 
             // When editing, the theme's own record is left out of the comparison by Id, so saving
-            // without renaming is not reported as a duplicate. The result is false only when
-            // exactly one other theme has the same name.
+            // without renaming is not reported as a duplicate. The result is false when any
+            // other theme has the same name.
             if (ViewMode == Mode.Edit)
             {
-                if (ThemeList.Where(x => x.ThemeName.ToLower().Trim() == ThemeModel.ThemeName.ToLower().Trim() && x.Id != ThemeModel.Id).Count() == 1)
+                if (ThemeList.Where(x => x.ThemeName.ToLower().Trim() == ThemeModel.ThemeName.ToLower().Trim() && x.Id != ThemeModel.Id).Count() > 0)
                     return false;
 
                 return true;

@@ -147,7 +147,7 @@ namespace EvdeLor.GUI.ViewModel.User
 
             if (ViewMode == Mode.Edit)
             {
-                if (UserList.Where(x => x.Username.ToLower().Trim() == UserModel.Username.ToLower().Trim() && x.Id != UserModel.Id).Count() == 1)
+                if (UserList.Where(x => x.Username.ToLower().Trim() == UserModel.Username.ToLower().Trim() && x.Id != UserModel.Id).Count() > 0)
                 
                     return false;
 
