@@ -1,19 +1,28 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Waf.Applications.Services;
 using EvdeLor.BAL.Model;
+using EvdeLor.GUI.View.Advertise;
+using EvdeLor.GUI.View.Campaign;
 using EvdeLor.GUI.View.Device;
 using EvdeLor.GUI.View.Monitor;
+using EvdeLor.GUI.View.Resource;
+using EvdeLor.GUI.View.Theme;
 using EvdeLor.GUI.View.User;
+using EvdeLor.GUI.ViewModel.Advertise;
+using EvdeLor.GUI.ViewModel.Campaign;
 using EvdeLor.GUI.ViewModel.Device;
 using EvdeLor.GUI.ViewModel.Monitor;
+using EvdeLor.GUI.ViewModel.Resource;
+using EvdeLor.GUI.ViewModel.Theme;
 using EvdeLor.GUI.ViewModel.User;
 using Xunit;
 
 namespace EvdeLor.Tests
 {
     /// <summary>
-    /// The back office's list searches, driven through the view models' own SearchCommand with a
-    /// view that records what the grid would be given.
+    /// The back office's list searches and deletes, driven through the view models' own commands
+    /// with a view that records what the grid would be given.
     /// </summary>
     public class GuiListSearchTests
     {
@@ -44,6 +53,28 @@ namespace EvdeLor.Tests
             public object DataContext { get; set; }
         }
 
+        class OtherListView : ICampaignListView, IAdvertiseListView, IThemeListView, IResourceListView
+        {
+            public int Refreshed;
+            public void RefreshGrid() { }
+            public void RefreshGrid(List<CampaignModel> pSearchResults) { Refreshed++; }
+            public void RefreshGrid(List<AdvertiseModel> pSearchResults) { Refreshed++; }
+            public void RefreshGrid(List<ThemeModel> pSearchResults) { Refreshed++; }
+            public void RefreshGrid(List<ResourceModel> pSearchResults) { Refreshed++; }
+            public bool ValidateData() { return true; }
+            public object DataContext { get; set; }
+        }
+
+        // Answers Yes to every question and counts them.
+        class YesMessageService : IMessageService
+        {
+            public int Asked;
+            public void ShowMessage(object owner, string message) { }
+            public void ShowWarning(object owner, string message) { }
+            public void ShowError(object owner, string message) { }
+            public bool ShowYesNoQuestion(object owner, string message) { Asked++; return true; }
+        }
+
         // Sync reads the ticks from DeviceList, so a filtered grid must show the list's own devices.
         [Fact]
         public void Monitor_SearchShowsTheListsOwnDevicesSoTicksReachSync()
@@ -51,6 +82,11 @@ namespace EvdeLor.Tests
             var view = new MonitorView();
             var vm = new MonitorViewModel(view);
             vm.Init();
+            // Init's load fails here (no database), so DeviceList stays null: the commands do nothing.
+            vm.SearchCommand.Execute(null);
+            vm.SynchronizeCommand.Execute(null);
+            vm.RefreshCommand.Execute(null);
+            Assert.Null(view.Shown);
             var bar = new MonitorDevice { Id = 1, DeviceName = "Front Bar 2" };
             vm.DeviceList = new List<MonitorDevice> { bar, new MonitorDevice { Id = 2, DeviceName = "Hall" } };
 
@@ -90,6 +126,9 @@ namespace EvdeLor.Tests
             var view = new DeviceListView();
             var vm = new DeviceListViewModel(view);
             vm.Init();
+            // Init's load fails here (no database), so DeviceList stays null: search shows nothing.
+            vm.SearchCommand.Execute(null);
+            Assert.Null(view.Shown);
             vm.DeviceList = new List<DeviceModel>
             {
                 new DeviceModel { Id = 1, DeviceName = "Bar", TableNumber = 12, Resolution = "800x600" },
@@ -109,6 +148,40 @@ namespace EvdeLor.Tests
             vm.SearchTerms = "";
             vm.SearchCommand.Execute(null);
             Assert.Equal(4, view.Shown.Count);
+        }
+
+        // Init's load fails here (no database), so the list stays null, as it is while it loads.
+        [Fact]
+        public void Lists_SearchBeforeTheListHasLoadedShowsNothing()
+        {
+            var view = new OtherListView();
+            var campaigns = new CampaignListViewModel(view);
+            campaigns.Init();
+            campaigns.SearchCommand.Execute(null);
+            var adverts = new AdvertiseListViewModel(view);
+            adverts.Init();
+            adverts.SearchCommand.Execute(null);
+            Assert.Equal(0, view.Refreshed);
+        }
+
+        [Fact]
+        public void Lists_DeleteWithNothingSelectedAsksNothing()
+        {
+            var messages = new YesMessageService();
+            var view = new OtherListView();
+            var devices = new DeviceListViewModel(new DeviceListView()) { MessageService = messages };
+            devices.Init();
+            devices.DeleteDeviceCommand.Execute(null);
+            var adverts = new AdvertiseListViewModel(view) { MessageService = messages };
+            adverts.Init();
+            adverts.DeleteAdvertiseCommand.Execute(null);
+            var themes = new ThemeListViewModel(view) { MessageService = messages };
+            themes.Init();
+            themes.DeleteThemeCommand.Execute(null);
+            var resources = new ResourceListViewModel(view) { MessageService = messages };
+            resources.Init();
+            resources.DeleteResourceCommand.Execute(null);
+            Assert.Equal(0, messages.Asked);
         }
     }
 }

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Waf.Applications;
 using System.Waf.Presentation.Services;
+using CommonUtility.Logging;
 using GarbeRel.CommonUtility.Helper;
 using EvdeLor.BAL.Managers;
 using EvdeLor.BAL.Model;
@@ -20,6 +21,7 @@ namespace EvdeLor.GUI.ViewModel.Advertise
     {
         #region Variables
 
+        private static readonly ILog Log = RestoLogManager.GetLogger<AdvertiseListViewModel>();
         private bool _isBusy = false;
         private List<AdvertiseModel> _oAdvertiseList = null;
         private AdvertiseModel _selectedAdvertise = null;
@@ -138,9 +140,8 @@ namespace EvdeLor.GUI.ViewModel.Advertise
             // below are created before the list has loaded. AdvertiseList stays null until it
             // arrives.
             delFillAdvertiseList moInit = FillAdvertiseList;
-            // The callback only clears IsBusy. EndInvoke is never called, so an exception thrown
-            // while loading is not reported here.
-            moInit.BeginInvoke(CallBackAdvertiseList, null);
+            // The callback ends the call, logs an exception thrown while loading, and clears IsBusy.
+            moInit.BeginInvoke(CallBackAdvertiseList, moInit);
 
             LoadNewAdvertiseCommand = new DelegateCommand(LoadNewAdvertise);
             EditAdvertiseCommand = new DelegateCommand(EditAdvertise);
@@ -155,6 +156,8 @@ namespace EvdeLor.GUI.ViewModel.Advertise
         /// </summary>
         private void Search()
         {
+            // Nothing to search until the load has filled the list.
+            if (AdvertiseList == null) return;
             var oAdvertiseList = AdvertiseList.ConvertAll(x => (AdvertiseModel)x.Clone());
             List<AdvertiseModel> oSearchedAdvertiseList;
             if (SearchTerms.Trim() != "")
@@ -179,6 +182,8 @@ namespace EvdeLor.GUI.ViewModel.Advertise
             AdvertiseManager oAdvertiseManager = new AdvertiseManager();
             IAdvertiseListView oAdvertiseViewCore = (IAdvertiseListView)ViewCore;
 
+            // Delete without a selection does nothing and asks nothing.
+            if (SelectedAdvertise == null) return;
             if (MessageService.ShowYesNoQuestion(ViewCore, Properties.Resource.DeleteAdvertiseConfirmation))
             {
                 if (CanAdvertiseDeleted())
@@ -285,7 +290,8 @@ namespace EvdeLor.GUI.ViewModel.Advertise
             moAdvertise.Init();
             moAdvertise.OpenView(ViewCore);
 
-            if (moAdvertise.DialogResult)
+            // The list is updated only once it has loaded.
+            if (moAdvertise.DialogResult && AdvertiseList != null)
             {
                 IAdvertiseListView iAdvertiseListView = (IAdvertiseListView)ViewCore;
 
@@ -334,8 +340,9 @@ namespace EvdeLor.GUI.ViewModel.Advertise
         public void FillAdvertiseList()
         {
             AdvertiseManager moAdvertise = new AdvertiseManager();
-            AdvertiseList = moAdvertise.SelectAllAdvertises();
-            foreach (AdvertiseModel item in AdvertiseList)
+            // The list is published only once every media type holds its display text.
+            List<AdvertiseModel> oAdvertiseList = moAdvertise.SelectAllAdvertises();
+            foreach (AdvertiseModel item in oAdvertiseList)
             {
 
                 // Each check compares against an enum name. The display texts come from resources,
@@ -359,6 +366,7 @@ namespace EvdeLor.GUI.ViewModel.Advertise
                     item.MediaType = Properties.Resource.TextWebBrowser;
                 }
             }
+            AdvertiseList = oAdvertiseList;
         }
 
         private delegate void delFillAdvertiseList();
@@ -369,6 +377,14 @@ namespace EvdeLor.GUI.ViewModel.Advertise
         /// <param name="ar"></param>
         public void CallBackAdvertiseList(System.IAsyncResult ar)
         {
+            try
+            {
+                ((delFillAdvertiseList)ar.AsyncState).EndInvoke(ar);
+            }
+            catch (System.Exception ex)
+            {
+                Log.Error(ex);
+            }
             IsBusy = false;
             // The IsBusy setter already raises this notification. The call here raises it a second
             // time.

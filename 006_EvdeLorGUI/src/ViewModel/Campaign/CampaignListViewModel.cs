@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Waf.Applications;
 using System.Windows;
+using CommonUtility.Logging;
 using EvdeLor.BAL;
 using EvdeLor.BAL.Model;
 using EvdeLor.DAL;
@@ -26,6 +27,8 @@ namespace EvdeLor.GUI.ViewModel.Campaign
     /// </summary>
     public class CampaignListViewModel : Base.ViewModel
     {
+        private static readonly ILog Log = RestoLogManager.GetLogger<CampaignListViewModel>();
+
         public bool IsBusy
         {
             get
@@ -167,8 +170,8 @@ namespace EvdeLor.GUI.ViewModel.Campaign
             IsBusy = true;
             delFillCampaignList d = FillCampaignList;
             // IsBusy is cleared in CallBackCampaignList on the worker thread once FillCampaignList
-            // ends, whether it succeeded or threw.
-            d.BeginInvoke(CallBackCampaignList, null);
+            // ends, whether it succeeded or threw; a throw is logged there.
+            d.BeginInvoke(CallBackCampaignList, d);
 
             LoadNewCampaignCommand = new DelegateCommand(LoadNewCampaign);
             EditCampaignCommand = new DelegateCommand(EditCampaign);
@@ -183,6 +186,12 @@ namespace EvdeLor.GUI.ViewModel.Campaign
         private void Search()
         {
             var searchResult = new List<CampaignModel>();
+
+            // Nothing to search until the load has filled the list.
+            if (CampaignList == null)
+            {
+                return;
+            }
 
             var copyList = CampaignList.ConvertAll(x => (CampaignModel)x.Clone());
 
@@ -276,8 +285,8 @@ namespace EvdeLor.GUI.ViewModel.Campaign
             moCampaign.OpenView(base.ViewCore);
 
             // DialogResult is the view model's flag, set by SaveCampaign, not the window's
-            // ShowDialog result.
-            if (moCampaign.DialogResult == true)
+            // ShowDialog result. The list is updated only once it has loaded.
+            if (moCampaign.DialogResult == true && CampaignList != null)
             {
                 View.Campaign.ICampaignListView view = (View.Campaign.ICampaignListView)ViewCore;
 
@@ -308,6 +317,14 @@ namespace EvdeLor.GUI.ViewModel.Campaign
         private delegate void delFillCampaignList();
         public void CallBackCampaignList(IAsyncResult ar)
         {
+            try
+            {
+                ((delFillCampaignList)ar.AsyncState).EndInvoke(ar);
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex);
+            }
             IsBusy = false;
             RaisePropertyChanged("IsBusy");
         }

@@ -6,6 +6,7 @@ namespace EvdeLor.GUI.ViewModel.Device
     using System.Waf.Applications;
     using System.Waf.Presentation;
 
+    using CommonUtility.Logging;
     using EvdeLor.BAL.Managers;
     using EvdeLor.BAL.Model;
     using EvdeLor.GUI.View.Base;
@@ -20,6 +21,7 @@ namespace EvdeLor.GUI.ViewModel.Device
     /// </summary>
     public class DeviceListViewModel : ViewModel
     {
+        private static readonly ILog Log = RestoLogManager.GetLogger<DeviceListViewModel>();
         private delegate void delFillDeviceList();
         private bool _isBusy;
         public bool IsBusy
@@ -139,7 +141,7 @@ namespace EvdeLor.GUI.ViewModel.Device
             // only in the callback, so DeviceList stays null until the load finishes.
             IsBusy = true;
             delFillDeviceList oDel = new delFillDeviceList(FillDeviceList);
-            oDel.BeginInvoke(new AsyncCallback(CallBackDeviceList), null);
+            oDel.BeginInvoke(new AsyncCallback(CallBackDeviceList), oDel);
 
             LoadNewDeviceCommand = new DelegateCommand(LoadNewDevice);
             EditDeviceCommand = new DelegateCommand(EditDevice);
@@ -152,6 +154,11 @@ namespace EvdeLor.GUI.ViewModel.Device
         /// </summary>
         void Search()
         {
+            // Nothing to search until the load has filled the list.
+            if (DeviceList == null)
+            {
+                return;
+            }
             List<DeviceModel> oList = (DeviceList.ConvertAll(x => (DeviceModel)x.Clone()));
             List<DeviceModel> oResult;
             if (SearchTerms.Trim() == "")
@@ -182,6 +189,11 @@ namespace EvdeLor.GUI.ViewModel.Device
         {
             DeviceManager oManager = new DeviceManager();
             IDeviceListView oView = (IDeviceListView)this.ViewCore;
+            // Delete with nothing selected does nothing and asks nothing.
+            if (SelectedDevice == null)
+            {
+                return;
+            }
             // Confirmation comes first; the campaign check runs only after the user agrees, and it
             // can still stop the delete with an error.
             if (this.MessageService.ShowYesNoQuestion(this.ViewCore, GUI.Properties.Resource.DeleteDeviceConfirmation))
@@ -238,9 +250,9 @@ namespace EvdeLor.GUI.ViewModel.Device
 
             oView.DataContext = moDevice;
             moDevice.OpenView(this.ViewCore);
-            // Only a confirmed dialog updates the list; a new device is appended, and an edited
-            // one replaces the entry with the same Id.
-            if (moDevice.DialogResult == false)
+            // Only a confirmed dialog updates the list, and only once the list has loaded; a new
+            // device is appended, and an edited one replaces the entry with the same Id.
+            if (moDevice.DialogResult == false || DeviceList == null)
             {
                 return;
             }
@@ -263,10 +275,19 @@ namespace EvdeLor.GUI.ViewModel.Device
 
         }
         /// <summary>
-        /// Runs on the worker thread that filled the list, not on the UI thread.
+        /// Runs on the worker thread that filled the list, not on the UI thread. A failed load is
+        /// logged here, since nothing would catch it on this thread.
         /// </summary>
         public void CallBackDeviceList(IAsyncResult ar)
         {
+            try
+            {
+                ((delFillDeviceList)ar.AsyncState).EndInvoke(ar);
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex);
+            }
             IsBusy = false;
             RaisePropertyChanged("IsBusy");
         }

@@ -15,6 +15,7 @@ using EvdeLor.GUI.View.Monitor;
 using System.Data;
 using System.Windows.Forms;
 
+using CommonUtility.Logging;
 using EvdeLor.BAL.Managers;
 using EvdeLor.BAL.Model;
 using EvdeLor.GUI.Properties;
@@ -29,6 +30,8 @@ namespace EvdeLor.GUI.ViewModel.Monitor
     public class MonitorViewModel : Base.ViewModel, IDisposable
     {
         #region Properties
+
+        private static readonly ILog Log = RestoLogManager.GetLogger<MonitorViewModel>();
 
         bool _isBusy = false;
 
@@ -163,7 +166,7 @@ namespace EvdeLor.GUI.ViewModel.Monitor
             // FillDeviceList runs on a thread-pool thread through the delegate's BeginInvoke, so
             // the device query and the first status check do not block the UI. CallBackDeviceList
             // runs when it finishes, and it runs even if FillDeviceList throws.
-            objFillDeviceList.BeginInvoke(new AsyncCallback(CallBackDeviceList), null);
+            objFillDeviceList.BeginInvoke(new AsyncCallback(CallBackDeviceList), objFillDeviceList);
 
             SynchronizeCommand = new DelegateCommand(MarkAsSyncRequired);
             RefreshCommand = new DelegateCommand(UpdateDeviceOnlineStatus);
@@ -177,6 +180,8 @@ namespace EvdeLor.GUI.ViewModel.Monitor
         /// <purpose>Mark as sync required</purpose>
         private void MarkAsSyncRequired()
         {
+            // Nothing to mark until the load has filled the list.
+            if (DeviceList == null) return;
             // The selected devices are read from DeviceList; Search hands the grid the same
             // objects, so ticks made on a filtered grid are seen here.
             List<MonitorDevice> oSelectedDeviceList = DeviceList.Where(v => v.IsSelected).ToList();
@@ -219,12 +224,15 @@ namespace EvdeLor.GUI.ViewModel.Monitor
             // This first status pass runs before the timer is enabled, so the grid shows online
             // flags straight away instead of waiting five seconds.
             UpdateDeviceOnlineStatus();
+            // A view closed while the list loaded has already been disposed; its timer stays off.
+            if (mbDisposed) return;
             oTimer.Enabled = true;
             oTimer.Start();
 
         }
 
         System.Timers.Timer oTimer;
+        bool mbDisposed;
 
         /// <summary>
         /// System.Timers.Timer raises Elapsed on a thread-pool thread. The timer is stopped while
@@ -245,6 +253,8 @@ namespace EvdeLor.GUI.ViewModel.Monitor
         /// <purpose>For update device online status</purpose>
         public void UpdateDeviceOnlineStatus()
         {
+            // Nothing to check until the load has filled the list.
+            if (DeviceList == null) return;
 
             // This is called both from the timer thread and, through RefreshCommand, from the UI.
             // RefreshGrid is therefore reached from either thread.
@@ -264,8 +274,16 @@ namespace EvdeLor.GUI.ViewModel.Monitor
         /// <purpose>For call back device List</purpose>
         public void CallBackDeviceList(IAsyncResult ar)
         {
-            // This runs on the worker thread once FillDeviceList returns. The setter already
-            // raises IsBusy, so the raise on the next line sends the notification a second time.
+            // This runs on the worker thread once FillDeviceList returns, so a throw is logged
+            // here. The setter already raises IsBusy, so the raise below sends it a second time.
+            try
+            {
+                ((delFillDeviceList)ar.AsyncState).EndInvoke(ar);
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex);
+            }
             IsBusy = false;
             RaisePropertyChanged("IsBusy");
         }
@@ -277,6 +295,8 @@ namespace EvdeLor.GUI.ViewModel.Monitor
         private void Search()
         {
             List<MonitorDevice> oItemList;
+            // Nothing to search until the load has filled the list.
+            if (DeviceList == null) return;
             // The grid receives the objects of DeviceList, not clones, so ticks made on a filtered
             // view and the timer's online flags reach the list that Sync and RefreshGrid read.
             List<MonitorDevice> oClonedDeviceList = DeviceList.ToList();
@@ -304,7 +324,8 @@ namespace EvdeLor.GUI.ViewModel.Monitor
         public void Dispose()
         {
             // oTimer stays null until FillDeviceList runs, so Dispose may be called before the
-            // background load has created it.
+            // background load has created it; the flag keeps that load from starting it.
+            mbDisposed = true;
             if (oTimer != null)
             {
                 oTimer.Stop();

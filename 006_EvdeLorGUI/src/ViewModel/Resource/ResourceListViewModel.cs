@@ -146,10 +146,9 @@ namespace EvdeLor.GUI.ViewModel.Resource
             // CallBackResourceList runs on that same worker thread, so IsBusy is cleared there and
             // not on the UI thread.
             delFillResourceList ofillResourceList = new delFillResourceList(FillResourceList);
-            ofillResourceList.BeginInvoke(new AsyncCallback(CallBackResourceList), null);
+            ofillResourceList.BeginInvoke(new AsyncCallback(CallBackResourceList), ofillResourceList);
             // The commands are created after the load has started, so they exist before the list
-            // is filled. Search and delete read ResourceList directly, so running them before the
-            // load finishes would find it null.
+            // is filled. Search and add leave ResourceList alone while it is still null.
             LoadNewResourceCommand = new DelegateCommand(LoadNewResource);
             DeleteResourceCommand = new DelegateCommand(DeleteResource);
             PreviewResourceCommand = new DelegateCommand(PreviewResource);
@@ -160,6 +159,12 @@ namespace EvdeLor.GUI.ViewModel.Resource
         private void Search()
         {
             List<ResourceModel> oResourceModel;
+
+            // Nothing to search until the load has filled the list.
+            if (ResourceList == null)
+            {
+                return;
+            }
 
             // Search filters a cloned copy of ResourceList, so changing a row in the filtered grid
             // never touches the master list, and clearing the search brings back the full,
@@ -282,6 +287,11 @@ namespace EvdeLor.GUI.ViewModel.Resource
         //method used to delete resources
         private void DeleteResource()
         {
+            // Delete with nothing selected does nothing and asks nothing.
+            if (SelectedResource == null)
+            {
+                return;
+            }
             // IsBusy is reset on every path out of this method, including a No answer or a refused
             // delete. An exception in the manager would skip the reset.
             IsBusy = true;
@@ -318,7 +328,8 @@ namespace EvdeLor.GUI.ViewModel.Resource
             oResourceViewModel.ResourceModel = oNewResourceModel;
             oNewResource.DataContext = oResourceViewModel;
             oResourceViewModel.OpenView(ViewCore);
-            if (oResourceViewModel.DialogResult)
+            // The list is updated only once it has loaded.
+            if (oResourceViewModel.DialogResult && ResourceList != null)
             {
                 IResourceListView viewResourceList = ((IResourceListView)ViewCore);
                 // A new item comes back from the add dialog with its enum type name. It is turned
@@ -353,8 +364,9 @@ namespace EvdeLor.GUI.ViewModel.Resource
             List<ResourceModel> oResource = new List<ResourceModel>();
             // The manager returns types as enum names. Each is replaced with its localized label
             // in place, and Search and the type checks in preview compare against these labels.
-            ResourceList = oResourceManager.SelectAllResources();
-            foreach (ResourceModel oResourceModel in ResourceList)
+            // The list is published only once every label is set.
+            oResource = oResourceManager.SelectAllResources();
+            foreach (ResourceModel oResourceModel in oResource)
             {
                 if (oResourceModel.Type == EnumsHelper.ResourceTypesEnum.IMAGE.ToString())
                 {
@@ -376,17 +388,26 @@ namespace EvdeLor.GUI.ViewModel.Resource
                     oResourceModel.Type = Properties.Resource.TextWebBrowser;
                 }
             }
-
+            ResourceList = oResource;
 
         }
 
 
         /// <summary>
-        /// This is the AsyncCallback for BeginInvoke, so it runs on a worker thread. The IsBusy
-        /// setter already raises the change, so the second raise only repeats it.
+        /// This is the AsyncCallback for BeginInvoke, so it runs on a worker thread, where a failed
+        /// load is logged. The IsBusy setter already raises the change, so the second raise only
+        /// repeats it.
         /// </summary>
         public void CallBackResourceList(IAsyncResult ar)
         {
+            try
+            {
+                ((delFillResourceList)ar.AsyncState).EndInvoke(ar);
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex);
+            }
             IsBusy = false;
             RaisePropertyChanged("IsBusy");
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Waf.Applications;
+using CommonUtility.Logging;
 using EvdeLor.BAL.Managers;
 using EvdeLor.BAL.Model;
 using EvdeLor.GUI.Properties;
@@ -19,6 +20,7 @@ namespace EvdeLor.GUI.ViewModel.Theme
 {
     public class ThemeListViewModel : Base.ViewModel
     {
+        private static readonly ILog Log = RestoLogManager.GetLogger<ThemeListViewModel>();
 
         private bool _isBusy;
         private List<ThemeModel> _oThemeList;
@@ -183,7 +185,8 @@ namespace EvdeLor.GUI.ViewModel.Theme
         public void Init()
         {
             IsBusy = true;
-            new delFillThemeList(FillThemeList).BeginInvoke(new AsyncCallback(CallBackThemeList), null);
+            delFillThemeList oFillThemeList = new delFillThemeList(FillThemeList);
+            oFillThemeList.BeginInvoke(new AsyncCallback(CallBackThemeList), oFillThemeList);
 
             LoadNewThemeCommand = new DelegateCommand(LoadNewTheme);
             EditThemeCommand = new DelegateCommand(EditTheme);
@@ -618,6 +621,11 @@ namespace EvdeLor.GUI.ViewModel.Theme
         private void Search()
         {
             List<ThemeModel> searchResult;
+            // Nothing to search until the load has filled the list.
+            if (ThemeList == null)
+            {
+                return;
+            }
             var oCachedThemeList =
                 ThemeList.ConvertAll(x => (ThemeModel)x.Clone());
 
@@ -642,10 +650,18 @@ namespace EvdeLor.GUI.ViewModel.Theme
         }
 
         /// <summary>
-        /// Runs on the worker thread once FillThemeList has returned or thrown.
+        /// Runs on the worker thread once FillThemeList has returned or thrown; a throw is logged.
         /// </summary>
         public void CallBackThemeList(IAsyncResult ar)
         {
+            try
+            {
+                ((delFillThemeList)ar.AsyncState).EndInvoke(ar);
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex);
+            }
             IsBusy = false;
             RaisePropertyChanged("IsBusy");
         }
@@ -661,6 +677,11 @@ namespace EvdeLor.GUI.ViewModel.Theme
             var oThemeManager = new ThemeManager();
 
             var viewCore = (IThemeListView)ViewCore;
+            // Delete with nothing selected does nothing and asks nothing.
+            if (SelectedTheme == null)
+            {
+                return;
+            }
             if (MessageService.ShowYesNoQuestion(ViewCore, Properties.Resource.DeleteThemeConfirmation))
             {
                 if (CanThemeDeleted())
@@ -732,7 +753,8 @@ namespace EvdeLor.GUI.ViewModel.Theme
 
             moTheme.OpenView(this.ViewCore);
 
-            if (moTheme.DialogResult)
+            // The list is updated only once it has loaded.
+            if (moTheme.DialogResult && ThemeList != null)
             {
                 IThemeListView viewCore = (IThemeListView)ViewCore;
 

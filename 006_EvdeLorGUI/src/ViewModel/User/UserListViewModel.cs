@@ -5,6 +5,7 @@ using EvdeLor.GUI.View.Base;
 using System.Waf.Applications;
 
 using System;
+using CommonUtility.Logging;
 using EvdeLor.BAL.Model;
 using EvdeLor.BAL.Managers;
 using System.Collections.Generic;
@@ -13,6 +14,8 @@ namespace EvdeLor.GUI.ViewModel.User
 {
     public class UserListViewModel : Base.ViewModel
     {
+        private static readonly ILog Log = RestoLogManager.GetLogger<UserListViewModel>();
+
         #region Constructor
 
         public UserListViewModel(IChildDialogView view)
@@ -120,7 +123,8 @@ namespace EvdeLor.GUI.ViewModel.User
         public void Init()
         {
             IsBusy = true;
-            new delFillUserList(FillUsers).BeginInvoke(new AsyncCallback(CallBackUserList), null);
+            delFillUserList oFillUsers = new delFillUserList(FillUsers);
+            oFillUsers.BeginInvoke(new AsyncCallback(CallBackUserList), oFillUsers);
             
 
             LoadNewUserCommand = new DelegateCommand(LoadNewUser);
@@ -134,6 +138,7 @@ namespace EvdeLor.GUI.ViewModel.User
 
         private void Search()
         {
+            if (UserList == null) return;
             var v = UserList.ConvertAll<UserModel>(x => (UserModel)x.Clone());
             var v1 = SearchTerms.Trim() == "" ? v : v.FindAll(v2 => (v2.FirstName.ToLower().Contains(SearchTerms.ToLower()) || v2.LastName.ToLower().Contains(SearchTerms.ToLower())
                         || v2.EmailAddress.ToLower().Contains(SearchTerms.ToLower()))).ToList<UserModel>();
@@ -180,6 +185,15 @@ namespace EvdeLor.GUI.ViewModel.User
 
         public void CallBackUserList(IAsyncResult ar)
         {
+            // Runs on the worker thread: a failed load is logged here.
+            try
+            {
+                ((delFillUserList)ar.AsyncState).EndInvoke(ar);
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex);
+            }
             IsBusy = false;
             RaisePropertyChanged("IsBusy");
         }
@@ -216,7 +230,7 @@ namespace EvdeLor.GUI.ViewModel.User
             oUserWindow.DataContext = moUser;
 
             moUser.OpenView(ViewCore);
-            if (moUser.DialogResult)
+            if (moUser.DialogResult && UserList != null)
             {
                 IUserListView ViewBaseCustomer = (IUserListView)ViewCore;
 
