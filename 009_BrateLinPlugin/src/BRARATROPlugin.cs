@@ -141,6 +141,7 @@ namespace BrateLin.Plugin
         {
             // Detaches from every notification stream subscribed to in the constructor.
             subscriptions.ForEach(subscription => subscription.Dispose());
+            oOrderNotification?.Dispose();
             if (serviceHost?.State == CommunicationState.Faulted)
                 serviceHost.Abort();
             else

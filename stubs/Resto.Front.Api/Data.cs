@@ -38,8 +38,10 @@ namespace Resto.Front.Api.Data.Screens
         IOrder Order { get; }
     }
 
-    public interface IOrderEditScreen : IScreenWithOrder
+    /// <summary>Not a screen-with-order: the plug-in reads its order on its own.</summary>
+    public interface IOrderEditScreen : IScreen
     {
+        IOrder Order { get; }
     }
 
     public class ScreenData : IScreen

@@ -39,6 +39,12 @@ namespace EvdeLor.Tests
         }
     }
 
+    /// <summary>An order edit screen that is not a screen-with-order.</summary>
+    public class EditScreen : IOrderEditScreen
+    {
+        public IOrder Order { get; set; }
+    }
+
     // Both tests use the fixed ports 8523 and 8524, so they run one after the other.
     [Collection("till links on localhost:8523/8524")]
     public class BrateLinPluginTests
@@ -105,6 +111,13 @@ namespace EvdeLor.Tests
 
                     notifications.ChangeSumChanged.Push(50.5m);
                     Assert.Equal(50.5m, display.Next(display.ChangeSums));
+
+                    var edited = NewOrder(Item("Tea", 450));
+                    edited.Number = 43;
+                    notifications.ScreenChanged.Push(new EditScreen { Order = edited });
+                    while (sent.Number != 43)
+                        sent = display.Next(display.Orders);
+                    Assert.Equal("Tea", sent.Guests.Single().Items.Single().Name);
                 }
             }
             finally
@@ -114,10 +127,11 @@ namespace EvdeLor.Tests
         }
 
         [Fact]
-        public void DuplexService_AnswersARegisteredDisplayWithTheCurrentOrder()
+        public void DuplexService_AnswersAndNotifiesARegisteredDisplay()
         {
             NewTill().Orders.Add(NewOrder(Item("Tea", 450)));
-            PluginContext.Notifications = new NotificationService();
+            var notifications = new NotificationService();
+            PluginContext.Notifications = notifications;
             using (new BRARATROPlugin())
             {
                 var display = new DisplayEnd();
@@ -131,6 +145,29 @@ namespace EvdeLor.Tests
                     Order sent = display.Next(display.Answers);
                     Assert.Equal(42, sent.Number);
                     Assert.Equal("Tea", sent.Guests.Single().Items.Single().Name);
+
+                    // Orders and change sums reach the registered display through its callback.
+                    notifications.ScreenChanged.Push(new ScreenWithOrderData { Order = NewOrder(Item("Soup", 450)) });
+                    Assert.Equal("Soup", display.Next(display.Orders).Guests.Single().Items.Single().Name);
+                    notifications.ChangeSumChanged.Push(50.5m);
+                    Assert.Equal(50.5m, display.Next(display.ChangeSums));
+
+                    // A failed order lookup (here: no operations service) is caught and logged where its
+                    // result is read: thrown on the pool thread it would end the till's process (the test
+                    // host alone swallows it). The stand-in's log writes to standard error.
+                    var log = new System.IO.StringWriter();
+                    var stderr = Console.Error;
+                    Console.SetError(log);
+                    try
+                    {
+                        PluginContext.Operations = null;
+                        front.GetOrderInformation("00-80-CA-28-99-3F");
+                        Assert.True(System.Threading.SpinWait.SpinUntil(() => log.ToString().Contains("TargetInvocationException"), TimeSpan.FromSeconds(20)));
+                    }
+                    finally
+                    {
+                        Console.SetError(stderr);
+                    }
                 }
                 finally
                 {
@@ -170,6 +207,26 @@ namespace EvdeLor.Tests
 
             withCombo.ResultSum = 700;
             Assert.Equal(700m, InitDataContractObjects.GetDataContractOrderFromIOrder(withCombo).ResultSum);
+
+            // VAT excluded: a 10% item discounted from 120 to 110 costs 100 net; a deleted item's tax is not summed.
+            var settings = (System.Configuration.ApplicationSettingsBase)typeof(BRARATROPlugin).Assembly
+                .GetType("BrateLin.Plugin.Properties.Settings").GetProperty("Default").GetValue(null);
+            settings["ExcludeVat"] = true;
+            try
+            {
+                var steak = Item("Steak", 110);
+                steak.Price = 120;
+                steak.TaxPercent = 10;
+                var wine = Item("Wine", 55, deleted: true);
+                wine.TaxPercent = 10;
+                Order net = InitDataContractObjects.GetDataContractOrderFromIOrder(NewOrder(steak, wine));
+                Assert.Equal(100m, net.Guests.Single().Items.Single().Cost);
+                Assert.Equal(10m, net.TaxSum);
+            }
+            finally
+            {
+                settings["ExcludeVat"] = false;
+            }
         }
     }
 }

@@ -31,7 +31,7 @@ namespace BrateLin.Plugin.Initializers
                     DataContractOrder.FullSum = braratroOrder.FullSum;
                     DataContractOrder.ResultSum = braratroOrder.ResultSum;
                     if (BrateLin.Plugin.Properties.Settings.Default.ExcludeVat)
-                        DataContractOrder.TaxSum = braratroOrder.Items.OfType<IOrderProductItem>().Where(a => a.TaxPercent.HasValue).Select(item => item.TaxPercent.Value * item.ResultSum / (100m + item.TaxPercent.Value)).Sum();
+                        DataContractOrder.TaxSum = braratroOrder.Items.OfType<IOrderProductItem>().Where(a => a.TaxPercent.HasValue && !a.Deleted).Select(item => item.TaxPercent.Value * item.ResultSum / (100m + item.TaxPercent.Value)).Sum();
                     DataContractOrder.DiscountSum = braratroOrder.AppliedDiscounts.Sum(a => a.DiscountSum);
                     DataContractOrder.ProcessedPayment = braratroOrder.ProcessedPaymentsSum;
                     if (braratroOrder.CloseTime != null)
@@ -145,8 +145,6 @@ namespace BrateLin.Plugin.Initializers
                         if (gu.Items.Count == 0)
                         {
                             gu.Items = null;
-                            break;
-
                         }
                     }
 
@@ -320,12 +318,11 @@ namespace BrateLin.Plugin.Initializers
                 DataContractOrderItem.Quantity = braratroOrderItem.Amount;
                 DataContractOrderItem.Cost = braratroOrderItem.ResultSum;
                 DataContractOrderItem.Price = braratroOrderItem.Price;
-                // When VAT is excluded, the displayed cost is replaced according to the item's tax
-                // percent and price, instead of its result sum.
+                // When VAT is excluded, the displayed cost is the item's result sum without its tax
+                // percent.
                 if (BrateLin.Plugin.Properties.Settings.Default.ExcludeVat)
                 {
                     DataContractOrderItem.Cost = braratroOrderItem.ResultSum * 100.0m / (100.0m + (braratroOrderItem.TaxPercent ?? 0));
-                    DataContractOrderItem.Cost = braratroOrderItem.Price * braratroOrderItem.Amount;
                 }
                 DataContractOrderItem.OrderedItemId = braratroOrderItem.Id.ToString();
                 DataContractOrderItem.ItemDeleted = braratroOrderItem.Deleted;

@@ -29,7 +29,7 @@ namespace BrateLin.Plugin.NotificationService
     public class OrderNotification : IObserver<EntityChangedEventArgs<IOrder>>, IPluginHost,
         IObserver<decimal>, 
         IObserver<IScreen>, 
-        IObserver<EntityChangedEventArgs<IDeliveryOrder>>
+        IObserver<EntityChangedEventArgs<IDeliveryOrder>>, IDisposable
     {
         private int order_num = 0;
         /*
@@ -84,6 +84,13 @@ namespace BrateLin.Plugin.NotificationService
                 PluginContext.Log.Error(ex.ToString());                
             }
         }
+        /// <summary>
+        /// Stops the timer when the plug-in is disposed.
+        /// </summary>
+        public void Dispose()
+        {
+            processTimer.Dispose();
+        }
         public void OnCompleted()
         {
             PluginContext.Log.Info("Order notification completed");
@@ -100,13 +107,15 @@ namespace BrateLin.Plugin.NotificationService
         }
 
         /// <summary>
-        /// Sends the whole order to the display endpoint. A null order is ignored.
+        /// Sends the whole order to the display endpoint and, through ProductAdded, to the displays
+        /// registered with the front service. A null order is ignored.
         /// </summary>
         private void OnProductAdded(BRARATRO_Plugin.DataContract.Order order)
         {
             if (order != null)
             {
                 PluginContext.Log.Info("Sending info!");
+                ProductAdded?.Invoke(this, new EventArgs<BRARATRO_Plugin.DataContract.Order>(order));
                 try
                 {
                     using (var client = new IIKOCD_WCF.OrderWcf.BRARATROFrontCallbackClient(new System.ServiceModel.BasicHttpBinding(),
@@ -145,10 +154,12 @@ namespace BrateLin.Plugin.NotificationService
         }
 
         /// <summary>
-        /// The change due is sent as it is, and any error is logged rather than thrown.
+        /// The change due is sent as it is, also through ChangeSumUpdated to the registered
+        /// displays, and any error is logged rather than thrown.
         /// </summary>
         private void OnChangeSumUpdate(decimal value)
         {
+            ChangeSumUpdated?.Invoke(this, new EventArgs<decimal>(value));
             try
             {
                 using (var client = new IIKOCD_WCF.OrderWcf.BRARATROFrontCallbackClient(new System.ServiceModel.BasicHttpBinding(),
@@ -189,7 +200,7 @@ namespace BrateLin.Plugin.NotificationService
 
             if (value is IOrderEditScreen editScreen)
             {
-                PluginContext.Log.InfoFormat("Screen with edit order " + screenWithOrder.Order.Number, Array.Empty<object>());
+                PluginContext.Log.InfoFormat("Screen with edit order " + editScreen.Order.Number, Array.Empty<object>());
                 // The edit screen's order is used only when the screen gave no order.
                 if (currentBraratroOrder is null)
                     currentBraratroOrder = editScreen.Order;

@@ -33,41 +33,15 @@ namespace BrateLin.Plugin.WCFImplementation
 
         private void ChangeSumUpdated(object sender, EventArgs<decimal> e)
         {
-            try
-            {
-                // A new client is created for each call, and the using block closes it after that
-                // one call.
-                using (var client = new IIKOCD_WCF.OrderWcf.BRARATROFrontCallbackClient(new BasicHttpBinding(),
-                    new EndpointAddress("http://localhost:8523/order")))
-                {
-                    client.ChangeSumUpdated(e.Data);
-                }
-            }
-            catch (CommunicationObjectFaultedException)
-            {
-            }
-            catch (CommunicationObjectAbortedException)
-            {
-            }
-            catch (Exception ex)
-            {
-                PluginContext.Log.Error(ex.ToString());
-            }
-        }
-
-        private void HostApplicationProductAdded(object sender,
-            EventArgs<BRARATRO_Plugin.DataContract.Order> e)
-        {
-            // A null order is not sent.
-            if (e.Data != null)
+            List<IIKOCD_WCF.IIIKOFrontCallback> callbacks;
+            lock (oDeviceCallbackList) callbacks = oDeviceCallbackList.Values.SelectMany(a => a).ToList();
+            // Each registered display is told through its own callback; a closed one (such as one
+            // left from before its display reconnected) is skipped.
+            foreach (var callback in callbacks)
             {
                 try
                 {
-                    using (var client = new IIKOCD_WCF.OrderWcf.BRARATROFrontCallbackClient(new BasicHttpBinding(),
-                               new EndpointAddress("http://localhost:8523/order")))
-                    {
-                        client.OrderUpdated(e.Data);
-                    }
+                    callback.ChangeSumUpdated(e.Data);
                 }
                 catch (CommunicationObjectFaultedException)
                 {
@@ -78,6 +52,34 @@ namespace BrateLin.Plugin.WCFImplementation
                 catch (Exception ex)
                 {
                     PluginContext.Log.Error(ex.ToString());
+                }
+            }
+        }
+
+        private void HostApplicationProductAdded(object sender,
+            EventArgs<BRARATRO_Plugin.DataContract.Order> e)
+        {
+            // A null order is not sent.
+            if (e.Data != null)
+            {
+                List<IIKOCD_WCF.IIIKOFrontCallback> callbacks;
+                lock (oDeviceCallbackList) callbacks = oDeviceCallbackList.Values.SelectMany(a => a).ToList();
+                foreach (var callback in callbacks)
+                {
+                    try
+                    {
+                        callback.OrderUpdated(e.Data);
+                    }
+                    catch (CommunicationObjectFaultedException)
+                    {
+                    }
+                    catch (CommunicationObjectAbortedException)
+                    {
+                    }
+                    catch (Exception ex)
+                    {
+                        PluginContext.Log.Error(ex.ToString());
+                    }
                 }
             }
 
@@ -93,14 +95,17 @@ namespace BrateLin.Plugin.WCFImplementation
             {
                 PluginContext.Log.Info("Callback is not null");
                 // Registering again from the same address adds another callback. Duplicates are
-                // not checked.
-                if (oDeviceCallbackList.Keys.Contains(pMACAddress))
+                // not checked. The list is locked, as the host's notifications read it.
+                lock (oDeviceCallbackList)
                 {
-                    oDeviceCallbackList[pMACAddress].Add(callback);    
-                }
-                else
-                {
-                    oDeviceCallbackList.Add(pMACAddress, new List<IIKOCD_WCF.IIIKOFrontCallback>{callback});
+                    if (oDeviceCallbackList.Keys.Contains(pMACAddress))
+                    {
+                        oDeviceCallbackList[pMACAddress].Add(callback);    
+                    }
+                    else
+                    {
+                        oDeviceCallbackList.Add(pMACAddress, new List<IIKOCD_WCF.IIIKOFrontCallback>{callback});
+                    }
                 }
             }
             else
@@ -127,9 +132,18 @@ namespace BrateLin.Plugin.WCFImplementation
         private void BackgroundWorkerRunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
             // The result is the same ArgumentObject that was passed in, now with Order filled in.
-            var argument = e.Result as ArgumentObject;
-            if (argument != null)
-                argument.Callback.ProductInformationCallback(argument.Order);
+            // A failed lookup (e.Result rethrows it) or a failed callback is logged here: this runs
+            // on a pool thread, where an exception would end the host's process.
+            try
+            {
+                var argument = e.Result as ArgumentObject;
+                if (argument != null)
+                    argument.Callback.ProductInformationCallback(argument.Order);
+            }
+            catch (Exception ex)
+            {
+                PluginContext.Log.Error(ex.ToString());
+            }
         }
 
         private void BackgroundWorkerDoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
