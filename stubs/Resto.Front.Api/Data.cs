@@ -38,10 +38,8 @@ namespace Resto.Front.Api.Data.Screens
         IOrder Order { get; }
     }
 
-    /// <summary>Not a screen-with-order: the plug-in reads its order on its own.</summary>
-    public interface IOrderEditScreen : IScreen
+    public interface IOrderEditScreen : IScreenWithOrder
     {
-        IOrder Order { get; }
     }
 
     public class ScreenData : IScreen

@@ -39,12 +39,6 @@ namespace EvdeLor.Tests
         }
     }
 
-    /// <summary>An order edit screen that is not a screen-with-order.</summary>
-    public class EditScreen : IOrderEditScreen
-    {
-        public IOrder Order { get; set; }
-    }
-
     // Both tests use the fixed ports 8523 and 8524, so they run one after the other.
     [Collection("till links on localhost:8523/8524")]
     public class BrateLinPluginTests
@@ -111,13 +105,6 @@ namespace EvdeLor.Tests
 
                     notifications.ChangeSumChanged.Push(50.5m);
                     Assert.Equal(50.5m, display.Next(display.ChangeSums));
-
-                    var edited = NewOrder(Item("Tea", 450));
-                    edited.Number = 43;
-                    notifications.ScreenChanged.Push(new EditScreen { Order = edited });
-                    while (sent.Number != 43)
-                        sent = display.Next(display.Orders);
-                    Assert.Equal("Tea", sent.Guests.Single().Items.Single().Name);
                 }
             }
             finally

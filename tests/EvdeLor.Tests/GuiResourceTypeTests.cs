@@ -80,6 +80,9 @@ namespace EvdeLor.Tests
                 // Closing the listener ends the loop.
                 catch (System.Exception) { }
             }) { IsBackground = true }.Start();
+            // A first request outside the timed checks: the web stack starts slowly.
+            using (var client = new WebClient())
+                client.DownloadString(root.TrimEnd('/') + pPath);
 
             var messages = new Messages();
             var vm = new ResourceViewModel(new ResourceView());
