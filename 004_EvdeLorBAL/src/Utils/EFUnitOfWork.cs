@@ -116,7 +116,6 @@ namespace EvdeLor.BAL.Utils
                 }
                 throw new DbEntityValidationException(sErrors, e.EntityValidationErrors, e);
             }
-            return 0;
         }
 
         public int CommitChanges(SaveOptions pOptions)
