@@ -89,8 +89,8 @@ namespace EvdeLor.Tests
 
             // The schema script seeds exactly one row per model property (SelectAll fails on any other key).
             var dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(dir, "003_EvdeLorDAL"))) dir = Path.GetDirectoryName(dir);
-            var script = File.ReadAllText(Path.Combine(dir, "003_EvdeLorDAL", "src", "DataContext", "EvdeLorScreen.sql"));
+            while (!Directory.Exists(Path.Combine(dir, "EvdeLor.DAL"))) dir = Path.GetDirectoryName(dir);
+            var script = File.ReadAllText(Path.Combine(dir, "EvdeLor.DAL", "DataContext", "EvdeLorScreen.sql"));
             var block = Regex.Match(script, @"INSERT INTO \[dbo\]\.\[AppSetting\][^;]*;").Value;
             var seeded = Regex.Matches(block, @"\(N'(\w+)', N'([^']*)'\)").Cast<Match>().ToDictionary(m => m.Groups[1].Value, m => m.Groups[2].Value);
             Assert.Equal(props.OrderBy(n => n), seeded.Keys.OrderBy(n => n));

@@ -20,11 +20,11 @@ namespace EvdeLor.Tests
         private static Dictionary<string, string> SeedRows()
         {
             var dir = new DirectoryInfo(System.AppDomain.CurrentDomain.BaseDirectory);
-            while (!Directory.Exists(Path.Combine(dir.FullName, "003_EvdeLorDAL")))
+            while (!Directory.Exists(Path.Combine(dir.FullName, "EvdeLor.DAL")))
             {
                 dir = dir.Parent;
             }
-            string script = File.ReadAllText(Path.Combine(dir.FullName, "003_EvdeLorDAL", "src", "DataContext", "EvdeLorScreen.sql"));
+            string script = File.ReadAllText(Path.Combine(dir.FullName, "EvdeLor.DAL", "DataContext", "EvdeLorScreen.sql"));
             return Regex.Matches(script, @"INSERT INTO \[dbo\]\.\[BaseTemplate\][^\n]*VALUES \(N'([^']*)', N'([^']*)'\)")
                 .Cast<Match>().ToDictionary(m => m.Groups[1].Value, m => m.Groups[2].Value);
         }
