@@ -8,7 +8,6 @@ namespace Microsoft.Shell
     [SuppressUnmanagedCodeSecurity]
     internal static class NativeMethods
     {
-        // Methods
         [DllImport("shell32.dll", CharSet = CharSet.Unicode, EntryPoint = "CommandLineToArgvW")]
         private static extern IntPtr _CommandLineToArgvW([MarshalAs(UnmanagedType.LPWStr)] string cmdLine, out int numArgs);
         [DllImport("kernel32.dll", SetLastError = true, EntryPoint = "LocalFree")]
@@ -40,7 +39,6 @@ namespace Microsoft.Shell
             }
         }
 
-        // Nested Types
         public delegate IntPtr MessageHandler(WM uMsg, IntPtr wParam, IntPtr lParam, out bool handled);
     }
 }

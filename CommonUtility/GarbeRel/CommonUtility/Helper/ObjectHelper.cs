@@ -193,7 +193,7 @@ namespace GarbeRel.CommonUtility.Helper
         /// <returns></returns>
         public static byte[] StringToBase64ByteArray(string pString)
         {
-            return Convert.FromBase64String(pString); ;
+            return Convert.FromBase64String(pString);
         }
         /// <summary>
         /// Base64ByteArrayToString

@@ -86,8 +86,8 @@ namespace GarbeRel.CommonUtility.Helper
             }
             // A new serializer is built for typeof(T) on each call, so T, not the runtime type,
             // decides the root element.
-            XmlSerializer Instance = new XmlSerializer(typeof(T));
-            Instance.Serialize(writer, pObject);
+            XmlSerializer serializer = new XmlSerializer(typeof(T));
+            serializer.Serialize(writer, pObject);
         }
         #endregion
 
@@ -129,8 +129,8 @@ namespace GarbeRel.CommonUtility.Helper
             {
                 throw new ArgumentNullException("reader");
             }
-            XmlSerializer Instance = new XmlSerializer(typeof(T));
-            return (T)Instance.Deserialize(reader);
+            XmlSerializer serializer = new XmlSerializer(typeof(T));
+            return (T)serializer.Deserialize(reader);
         }
         #endregion
 

@@ -65,7 +65,7 @@ namespace CommonUtility.Logging
         /// <returns></returns>
         public static bool Trace(this ILog logger, Exception exception)
         {
-            return Trace(logger, (IFormatProvider)null, (string)null, exception, new object[0]);
+            return Trace(logger, null, null, exception, new object[0]);
         }
         #endregion
 
@@ -130,7 +130,7 @@ namespace CommonUtility.Logging
         /// <returns></returns>
         public static bool Debug(this ILog logger, Exception exception)
         {
-            return Debug(logger, (IFormatProvider)null, (string)null, exception, new object[0]);
+            return Debug(logger, null, null, exception, new object[0]);
         }
         #endregion
 
@@ -195,7 +195,7 @@ namespace CommonUtility.Logging
         /// <returns></returns>
         public static bool Info(this ILog logger, Exception exception)
         {
-            return Info(logger, (IFormatProvider)null, (string)null, exception, new object[0]);
+            return Info(logger, null, null, exception, new object[0]);
         }
         #endregion
 
@@ -260,7 +260,7 @@ namespace CommonUtility.Logging
         /// <returns></returns>
         public static bool Warn(this ILog logger, Exception exception)
         {
-            return Warn(logger, (IFormatProvider)null, (string)null, exception, new object[0]);
+            return Warn(logger, null, null, exception, new object[0]);
         }
         #endregion
 
@@ -289,7 +289,7 @@ namespace CommonUtility.Logging
         /// <returns></returns>
         public static bool Error(this ILog logger, string format, Exception exception, params object[] args)
         {
-            return Error(logger, (IFormatProvider)null, format, exception, args);
+            return Error(logger, null, format, exception, args);
         }
 
         /// <summary>
@@ -301,7 +301,7 @@ namespace CommonUtility.Logging
         /// <returns></returns>
         public static bool Error(this ILog logger, string format, params object[] args)
         {
-            return Error(logger, (IFormatProvider)null, format, (Exception)null, args);
+            return Error(logger, null, format, null, args);
         }
 
         /// <summary>
@@ -325,7 +325,7 @@ namespace CommonUtility.Logging
         /// <returns></returns>
         public static bool Error(this ILog logger, Exception exception)
         {
-            return Error(logger, (IFormatProvider)null, (string)null, exception, new object[0]);
+            return Error(logger, null, null, exception, new object[0]);
         }
         #endregion
 
@@ -390,7 +390,7 @@ namespace CommonUtility.Logging
         /// <returns></returns>
         public static bool Fatal(this ILog logger, Exception exception)
         {
-            return Fatal(logger, (IFormatProvider)null, (string)null, exception, new object[0]);
+            return Fatal(logger, null, null, exception, new object[0]);
         }
         #endregion
 
@@ -414,8 +414,6 @@ namespace CommonUtility.Logging
             return logger.Log(level, formatProvider, handler =>
              {
                handler(format, args);
-
-               return;
              }, exception);
         }
         #endregion

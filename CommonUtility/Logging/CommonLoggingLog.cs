@@ -7,12 +7,12 @@ namespace CommonUtility.Logging
   {
     private Common.Logging.ILog InternalLogger { get; set; }
 
-    private CommonLoggingLog(Common.Logging.ILog internalLoger)
+    private CommonLoggingLog(Common.Logging.ILog internalLogger)
     {
-      if (internalLoger == null)
-        throw new ArgumentNullException("internalLoger");
+      if (internalLogger == null)
+        throw new ArgumentNullException("internalLogger");
 
-      this.InternalLogger = internalLoger;
+      this.InternalLogger = internalLogger;
     }
 
     internal static ILog Create(string key)
@@ -26,8 +26,8 @@ namespace CommonUtility.Logging
         return true;
 
 
-      Action<Common.Logging.FormatMessageHandler> messageAction = _ =>
-        messageFunc((format, args) => _(format, args));
+      Action<Common.Logging.FormatMessageHandler> messageAction = handler =>
+        messageFunc((format, args) => handler(format, args));
 
       switch (logLevel)
       {
