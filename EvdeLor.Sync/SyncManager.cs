@@ -37,7 +37,7 @@ namespace EvdeLor.Sync
         public void InitSync(DeviceConfig deviceConfiguration, string resourcesLocation)
         {
             if (deviceConfiguration == null)
-                throw new ArgumentNullException("oFrontDevice");
+                throw new ArgumentNullException(nameof(deviceConfiguration));
             if (resourcesLocation == null)
                 throw new ArgumentNullException(nameof(resourcesLocation));
 
@@ -85,15 +85,15 @@ namespace EvdeLor.Sync
                 var oCampaignDetail = new CampaignDetail { CampaignModel = oFutureCampaign };
 
                 //FutureCampaign içindeki deviceId deserialize et
-                var seriliazableIdList = SerializationHelper.DeserializeObjectsByXmlSerializer<SerializableId>(oFutureCampaign.DeviceId);
+                var serializableIdList = SerializationHelper.DeserializeObjectsByXmlSerializer<SerializableId>(oFutureCampaign.DeviceId);
 
                 //FutureCampaign içinde kampanyanın oluştuğu cihaz var ise
-                if (seriliazableIdList.Find(v => v.SerializableItemId == DeviceConfiguration.Device.Id) != null)
+                if (serializableIdList.Find(v => v.SerializableItemId == DeviceConfiguration.Device.Id) != null)
                 {
                     #region Theme Device Op
 
                     //Tüm cihazları dön, cihaz setini oluştur
-                    foreach (SerializableId oItem in seriliazableIdList)
+                    foreach (SerializableId oItem in serializableIdList)
                     {
                         // One entry per device in the campaign's id list, but every entry is
                         // filled from this device's own configuration, so the layouts of the
@@ -195,7 +195,7 @@ namespace EvdeLor.Sync
                         // The file carries the resource's own date, so only the back office's clock is compared.
                         if (dResourceDate.HasValue)
                             File.SetLastWriteTime(strFullPath, dResourceDate.Value);
-                        Log.Info("Resource: {0}, сompleted.", strFileName);
+                        Log.Info("Resource: {0}, completed.", strFileName);
                     }
                 }
                 catch (Exception exception)
