@@ -9,8 +9,7 @@ namespace EvdeLor.BAL.Extension
 
         public static string ToBase64String(this byte[] oByteArray)
         {
-            string sStr = null;
-            sStr = string.Empty;
+            string sStr = string.Empty;
             try
             {
                 sStr = Convert.ToBase64String(oByteArray);
@@ -24,8 +23,7 @@ namespace EvdeLor.BAL.Extension
         }
         public static string ToUtf8String(this byte[] oByteArray)
         {
-            string sStr = null;
-            sStr = string.Empty;
+            string sStr = string.Empty;
             try
             {
                 sStr = System.Text.Encoding.UTF8.GetString(oByteArray);

@@ -10,7 +10,6 @@ namespace EvdeLor.BAL.Extension
         public static byte[] FromBase64String(this string sBase64)
         {
             byte[] bBytes = null;
-            bBytes = null;
             try
             {
                 bBytes = Convert.FromBase64String(sBase64);
@@ -26,7 +25,6 @@ namespace EvdeLor.BAL.Extension
         public static byte[] FromUtf8String(this string sUtf8)
         {
             byte[] bBytes = null;
-            bBytes = null;
             try
             {
                 bBytes = System.Text.Encoding.UTF8.GetBytes(sUtf8);

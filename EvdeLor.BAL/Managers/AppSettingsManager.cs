@@ -71,10 +71,10 @@ namespace EvdeLor.BAL.Managers
         /// </summary>
         public string GetValueFromAppSettings(EnumsHelper.AppSettingsEnum pEnum)
         {
-            var lstAppSettings = EnumsHelper.getAppSettingsEnumToString(pEnum);
+            var appSettingKey = EnumsHelper.getAppSettingsEnumToString(pEnum);
             using (var unitOfWork = new EFUnitOfWork())
             using (var appSettingsHandler = new AppSettingsDataHandler(unitOfWork.DataContainer))
-                return appSettingsHandler.GetValueFromAppSettings(lstAppSettings);
+                return appSettingsHandler.GetValueFromAppSettings(appSettingKey);
                 
         }
         public List<string> GetLanguageListFromHelper()

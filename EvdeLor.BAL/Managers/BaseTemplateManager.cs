@@ -15,9 +15,9 @@ namespace EvdeLor.BAL.Managers
         {
             BaseTemplate baseTemplateDAL;
             using (var unitOfWork = new EFUnitOfWork())
-            using (var layoutHandler = new BaseTemplateDataHandler(unitOfWork.DataContainer))
+            using (var baseTemplateHandler = new BaseTemplateDataHandler(unitOfWork.DataContainer))
             {
-                baseTemplateDAL = layoutHandler.SelectBaseTemplate(baseTemplateName);
+                baseTemplateDAL = baseTemplateHandler.SelectBaseTemplate(baseTemplateName);
             }
             // Only the XML is returned; a name with no match gives a null record and the
             // conversion throws.

@@ -361,11 +361,11 @@ namespace EvdeLor.BAL.Managers
                 DateTime lValidDateTime = lLastDateTime.Value;
                 // Uses local time, matching the local DateTime.Now used elsewhere in these
                 // managers for timestamps.
-                TimeSpan lCurrentTimeStamp = DateTime.Now.Subtract(lValidDateTime);
+                TimeSpan lElapsedTime = DateTime.Now.Subtract(lValidDateTime);
                 // Threshold is 62 seconds (4 * 15 + 2). A heartbeat 61 seconds old counts as
                 // alive; one 62 seconds old or older does not.
                 TimeSpan lThresholdTime = new TimeSpan(0, 0, 4*15 + 2);
-                if (lCurrentTimeStamp >= lThresholdTime)
+                if (lElapsedTime >= lThresholdTime)
                     return false;
                 else return true;
             }

@@ -53,18 +53,18 @@ namespace EvdeLor.BAL.Managers
         /// <returns></returns>
         public string GetLayoutXmlById(int id)
         {
-            Layout  lLayoutXml;
+            Layout  lLayout;
             using (EFUnitOfWork lEFUnitOfWork = new EFUnitOfWork())
             {
                 using (LayoutDataHandler lLayoutDataHandler = new LayoutDataHandler(lEFUnitOfWork.DataContainer))
                 {
                     // Despite its name, the data-layer call returns the full Layout entity; only
                     // LayoutXml is passed back.
-                    lLayoutXml = lLayoutDataHandler.GetLayoutXmlById(id);
+                    lLayout = lLayoutDataHandler.GetLayoutXmlById(id);
                 }
             }
             // An unknown id gives null.
-            return ConvertLayoutObjectToLayoutModel(lLayoutXml)?.LayoutXml;
+            return ConvertLayoutObjectToLayoutModel(lLayout)?.LayoutXml;
         }
 
 
@@ -97,9 +97,7 @@ namespace EvdeLor.BAL.Managers
             }
             foreach (Layout  lLayout in lLayoutList)
             {
-                // The freshly created model is discarded by the next assignment.
-                LayoutModel lLayoutModel = new LayoutModel();
-                lLayoutModel = ConvertLayoutObjectToLayoutModel(lLayout);
+                LayoutModel lLayoutModel = ConvertLayoutObjectToLayoutModel(lLayout);
                        lLayoutModelList.Add(lLayoutModel);
             }
             return lLayoutModelList;

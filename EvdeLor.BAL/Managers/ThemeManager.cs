@@ -33,15 +33,13 @@ namespace EvdeLor.BAL.Managers
                     pThemeModel.CreatedBy = ConfigurationManager.CurrentUser.Id;
                     pThemeModel.CreatedDate = DateTime.Now;
                     
-                    LayoutModel oInsertLayoutModel = new LayoutModel();
-                    oInsertLayoutModel = pThemeModel.Layout_BannerAdId;
-                    oInsertLayoutModel.Id = oLayoutManager.InsertLayout(oInsertLayoutModel);
-                    pThemeModel.BannerAdId = oInsertLayoutModel.Id;
+                    LayoutModel oBannerLayoutModel = pThemeModel.Layout_BannerAdId;
+                    oBannerLayoutModel.Id = oLayoutManager.InsertLayout(oBannerLayoutModel);
+                    pThemeModel.BannerAdId = oBannerLayoutModel.Id;
 
-                    LayoutModel oInsertLayoutModel1 = new LayoutModel();
-                    oInsertLayoutModel1 = pThemeModel.Layout_StandByAdId;
-                    oInsertLayoutModel1.Id = oLayoutManager.InsertLayout(oInsertLayoutModel1);
-                    pThemeModel.StandByAdId = oInsertLayoutModel1.Id;
+                    LayoutModel oStandByLayoutModel = pThemeModel.Layout_StandByAdId;
+                    oStandByLayoutModel.Id = oLayoutManager.InsertLayout(oStandByLayoutModel);
+                    pThemeModel.StandByAdId = oStandByLayoutModel.Id;
                     
                     oThemeObj = ConvertThemeModelToThemeObject(pThemeModel);
                     oThemeDataHandler.InsertTheme(oThemeObj);
@@ -67,15 +65,13 @@ namespace EvdeLor.BAL.Managers
                     pThemeModel.UpdatedDate = DateTime.Now;
                     LayoutManager oLayoutManager = new LayoutManager();
                    
-                    LayoutModel oUpdateLayoutModel = new LayoutModel();
-                    oUpdateLayoutModel = pThemeModel.Layout_BannerAdId;
-                    if (oUpdateLayoutModel != null)
-                        oLayoutManager.UpdateLayout(oUpdateLayoutModel);
+                    LayoutModel oBannerLayoutModel = pThemeModel.Layout_BannerAdId;
+                    if (oBannerLayoutModel != null)
+                        oLayoutManager.UpdateLayout(oBannerLayoutModel);
 
-                    LayoutModel oUpdateLayoutModel1 = new LayoutModel();
-                    oUpdateLayoutModel1 = pThemeModel.Layout_StandByAdId;
-                    if (oUpdateLayoutModel1 != null)
-                        oLayoutManager.UpdateLayout(oUpdateLayoutModel1);
+                    LayoutModel oStandByLayoutModel = pThemeModel.Layout_StandByAdId;
+                    if (oStandByLayoutModel != null)
+                        oLayoutManager.UpdateLayout(oStandByLayoutModel);
                     oThemeObj = ConvertThemeModelToThemeObject(pThemeModel);
                     oThemeDataHandler.UpdateTheme(oThemeObj);
                     oEFUnitOfWork.CommitChanges();
@@ -130,15 +126,15 @@ namespace EvdeLor.BAL.Managers
         /// <returns>ThemeModel object.</returns>
         public ThemeModel SelectTheme(int id)
         {
-            Theme tempThemes;
+            Theme tempTheme;
             using (EFUnitOfWork oEFUnitOfWork = new EFUnitOfWork())
             {
                 using (ThemeDataHandler oThemeDataHandler = new ThemeDataHandler(oEFUnitOfWork.DataContainer))
                 {
-                    tempThemes = oThemeDataHandler.SelectTheme(id);
+                    tempTheme = oThemeDataHandler.SelectTheme(id);
                 }
             }
-            return ConvertThemeObjectToThemeModel(tempThemes);
+            return ConvertThemeObjectToThemeModel(tempTheme);
         }
 
         /// <summary>

@@ -81,8 +81,8 @@ namespace EvdeLor.BAL.Managers
             foreach (User item in oUserList)
             {
                 oUserModel = ConvertUserObjectToUserModel(item);
-                object decriptedPassword = SecurityHandler.Decrypt(oUserModel.Password, AppConstant.SECURITY_KEY);
-                oUserModel.Password = Convert.ToString(decriptedPassword);
+                object decryptedPassword = SecurityHandler.Decrypt(oUserModel.Password, AppConstant.SECURITY_KEY);
+                oUserModel.Password = Convert.ToString(decryptedPassword);
                 oUsers.Add(oUserModel);
             }
             return oUsers;
@@ -90,17 +90,17 @@ namespace EvdeLor.BAL.Managers
 
         public UserModel SelectUser(int id)
         {
-            User oUserList;
+            User oUser;
             using (EFUnitOfWork oEFUnitOfWork = new EFUnitOfWork())
             {
                 using (UsersDataHandler oUserDataHandler = new UsersDataHandler(oEFUnitOfWork.DataContainer))
                 {
-                    oUserList = oUserDataHandler.SelectOne(id);
+                    oUser = oUserDataHandler.SelectOne(id);
                 }
             }
-            var userToReturn =  ConvertUserObjectToUserModel(oUserList);
-            var decriptedPassword = SecurityHandler.Decrypt(userToReturn.Password, AppConstant.SECURITY_KEY);
-            userToReturn.Password = Convert.ToString(decriptedPassword);
+            var userToReturn =  ConvertUserObjectToUserModel(oUser);
+            var decryptedPassword = SecurityHandler.Decrypt(userToReturn.Password, AppConstant.SECURITY_KEY);
+            userToReturn.Password = Convert.ToString(decryptedPassword);
             return userToReturn;
         }
 
@@ -157,22 +157,22 @@ namespace EvdeLor.BAL.Managers
         #endregion Convert
         public bool ValidateLogin(UserModel pUserModel)
         {
-            User oUserList;
+            User oUser;
             using (EFUnitOfWork oEFUnitOfWork = new EFUnitOfWork())
             {
                 using (UsersDataHandler oUserDataHandler = new UsersDataHandler(oEFUnitOfWork.DataContainer))
                 {
-                    oUserList = oUserDataHandler.ValidateLogin(pUserModel.Username);
+                    oUser = oUserDataHandler.ValidateLogin(pUserModel.Username);
                 }
             }
-            if (oUserList != null)
+            if (oUser != null)
             {
                 // validating login with password
-                string password = SecurityHandler.Decrypt(oUserList.Password, AppConstant.SECURITY_KEY).ToString();
+                string password = SecurityHandler.Decrypt(oUser.Password, AppConstant.SECURITY_KEY).ToString();
                 string loginPassword = pUserModel.Password;
                 if (password.Equals(loginPassword))
                 {
-                    ConfigurationManager.CurrentUser = oUserList;
+                    ConfigurationManager.CurrentUser = oUser;
                     return true;
                 }
                 else

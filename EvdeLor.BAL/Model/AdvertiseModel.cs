@@ -9,8 +9,7 @@ namespace EvdeLor.BAL.Model
         /// </summary>
         public AdvertiseModel()
         {
-            int visibleDuration = 30;
-            VisibilityDuration = visibleDuration;
+            VisibilityDuration = 30;
             IsActive = true;
         }
         public int Id { get; set; }

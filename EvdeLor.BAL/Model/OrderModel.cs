@@ -34,7 +34,7 @@ namespace EvdeLor.BAL.Model
         public decimal MinimumDenomination { get; set; }
         public bool ShowFractionalPart { get; set; }
         public string OrderStatus { get; set; }
-        public bool StartWithCurrencySymboal { get; set; }
+        public bool StartWithCurrencySymbol { get; set; }
         public string Tax { get; set; }
         #endregion
 

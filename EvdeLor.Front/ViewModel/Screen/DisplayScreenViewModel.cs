@@ -1459,9 +1459,9 @@ namespace EvdeLor.Front.ViewModel.Screen
 
             if (oOrderModel.CurrencySymbol != null)
             {
-                oOrderModel.StartWithCurrencySymboal = oOrderModel.CurrencySymbol.StartsWithCurrencySymbol();
+                oOrderModel.StartWithCurrencySymbol = oOrderModel.CurrencySymbol.StartsWithCurrencySymbol();
 
-                if (oOrderModel.StartWithCurrencySymboal)
+                if (oOrderModel.StartWithCurrencySymbol)
                 {
                     oOrderModel.Total = oOrderModel.CurrencySymbol.CurrencySymbol + " "
                                         + pOrder.ResultSum.ToString(qFormat, oOrderModel.CurrencySymbol);
@@ -1532,7 +1532,7 @@ namespace EvdeLor.Front.ViewModel.Screen
             // The currency and format of the latest order are kept so ChangeSumUpdated can format
             // change the same way.
             this.Currency = oOrderModel.CurrencySymbol;
-            this.IsCurrencySymbol = oOrderModel.StartWithCurrencySymboal;
+            this.IsCurrencySymbol = oOrderModel.StartWithCurrencySymbol;
             this.Format = qFormat;
 
             return oOrderModel;
