@@ -28,7 +28,7 @@ namespace BRARATRO_Plugin.DataContract
         private string msItemId;
         private string msname;
         private string msitemname;
-        private decimal msitemprice;
+        private decimal mditemprice;
         private string mscategoryid;
         private string msitemdescription;
         private string msforeignname;
@@ -47,7 +47,7 @@ namespace BRARATRO_Plugin.DataContract
         {
             msItemId = "";
             msitemname = "";
-            msitemprice = 0.0m;
+            mditemprice = 0.0m;
             mscategoryid = "";
             msitemdescription = "";
             msfullname = "";
@@ -72,8 +72,8 @@ namespace BRARATRO_Plugin.DataContract
         [DataMember]
         public decimal Price
         {
-            get { return msitemprice; }
-            set { msitemprice = value; }
+            get { return mditemprice; }
+            set { mditemprice = value; }
         }
         [DataMember]
         public string CategoryId

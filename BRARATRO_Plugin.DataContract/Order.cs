@@ -148,7 +148,7 @@ namespace BRARATRO_Plugin.DataContract
         private string msid;
         private string msname;
         private decimal mdquantity;
-        private List<ItemModifiers> msModifiers;
+        private List<ItemModifiers> mlModifiers;
         private ItemStatus mestatus;
         private string mscomment;
         private decimal mdcost;
@@ -159,7 +159,7 @@ namespace BRARATRO_Plugin.DataContract
         /// </summary>
         public OrderItem()
         {
-            msModifiers = null;
+            mlModifiers = null;
             mestatus = ItemStatus.Normal;
         }
 
@@ -184,8 +184,8 @@ namespace BRARATRO_Plugin.DataContract
         [DataMember]
         public List<ItemModifiers> AppliedModifiers
         {
-            get { return msModifiers; }
-            set { msModifiers = value; }
+            get { return mlModifiers; }
+            set { mlModifiers = value; }
         }
         [DataMember]
         public ItemStatus Status

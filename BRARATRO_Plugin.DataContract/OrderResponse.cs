@@ -22,7 +22,7 @@ namespace BRARATRO_Plugin.DataContract
         /// OrderId starts empty, while ErrorMessage and ConfirmOrder start null.
         /// </summary>
         private string msorderid = "";
-        private int msorderno;
+        private int miorderno;
         private Order moconfirmorder;
         [DataMember]
         public string OrderId
@@ -51,8 +51,8 @@ namespace BRARATRO_Plugin.DataContract
         [DataMember]
         public int OrderNumber
         {
-            get { return msorderno; }
-            set { msorderno = value; }
+            get { return miorderno; }
+            set { miorderno = value; }
         }
     }
 }

@@ -31,7 +31,7 @@ namespace BrateLin.Plugin
         /// </summary>
         private const string PROCESS_NAME = "EvdeLor.Front";
         private static OrderNotification oOrderNotification = null;
-        private BRARATROFrontServiceImplementation productService1 = null;
+        private BRARATROFrontServiceImplementation frontNotificationService = null;
         private ServiceHost serviceHost = null;
 
         private readonly List<IDisposable> subscriptions = new List<IDisposable>();
@@ -126,9 +126,9 @@ namespace BrateLin.Plugin
         /// </summary>
         private void StartHost()
         {
-            productService1 =
+            frontNotificationService =
                 new BRARATROFrontServiceImplementation(oOrderNotification);
-            serviceHost = new ServiceHost(productService1);
+            serviceHost = new ServiceHost(frontNotificationService);
             serviceHost.AddServiceEndpoint(typeof(IIKOCD_WCF.IIIKOFrontNotification),
                 new NetTcpBinding(SecurityMode.None), IIKOCD_WCF.FrontNotificationEndpoint.Address);
             serviceHost.Open();

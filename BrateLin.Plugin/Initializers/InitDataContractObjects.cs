@@ -90,7 +90,7 @@ namespace BrateLin.Plugin.Initializers
                             {
                                 if (guest.Id == combo.GuestId.ToString())
                                 {
-                                    guest.Combos.Add(GetDataContractOrderItemFromIOrderItemProduct(combo, allRootItems));
+                                    guest.Combos.Add(GetDataContractComboFromIOrderCombo(combo, allRootItems));
                                     // Remembers every root item that belongs to a combo. The item
                                     // loop below then leaves these items out of the guest's plain
                                     // list, so they are not shown or counted twice.
@@ -103,7 +103,7 @@ namespace BrateLin.Plugin.Initializers
                     }
                     // Adds up the costs of the items outside combos only. The combo sum further
                     // down uses this total.
-                    decimal totalCombo = 0;
+                    decimal totalOutsideCombos = 0;
                     //items
                     foreach (var item in allRootItems)
                     {
@@ -121,14 +121,14 @@ namespace BrateLin.Plugin.Initializers
                                         if (item is IOrderProductItem)
                                         {
                                             OrderItem nOrderItem = GetDataContractOrderItemFromIOrderItemProduct(item as IOrderProductItem);
-                                            totalCombo += nOrderItem.Cost;
+                                            totalOutsideCombos += nOrderItem.Cost;
                                             guest.Items.Add(nOrderItem);
                                         }
 
                                         if (item is IOrderCompoundItem)
                                         {
                                             var list = GetDataContractOrderItemFromIOrderItemProduct(item as IOrderCompoundItem);
-                                            totalCombo += list.Sum(a => a.Cost);
+                                            totalOutsideCombos += list.Sum(a => a.Cost);
                                             guest.Items.AddRange(list);
                                         }
 
@@ -161,7 +161,7 @@ namespace BrateLin.Plugin.Initializers
 
                         }
 
-                        totalSum += totalCombo;
+                        totalSum += totalOutsideCombos;
                         //hack fix orders with combos
                         DataContractOrder.ResultSum = totalSum;
                     }
@@ -190,7 +190,7 @@ namespace BrateLin.Plugin.Initializers
 
         }
 
-        private static Combo GetDataContractOrderItemFromIOrderItemProduct(IOrderCombo combo, List<IOrderRootItem> items)
+        private static Combo GetDataContractComboFromIOrderCombo(IOrderCombo combo, List<IOrderRootItem> items)
         {
             Combo dataContractCombo = new Combo();
             dataContractCombo.ComboItem = new OrderItem
@@ -206,10 +206,10 @@ namespace BrateLin.Plugin.Initializers
             // taken from the order.
             foreach (var item in combo.OrderRootItemsByGroups)
             {
-                var o = items.FirstOrDefault(a => a.Id == item.Value);
-                if (o is IOrderProductItem)
+                var rootItem = items.FirstOrDefault(a => a.Id == item.Value);
+                if (rootItem is IOrderProductItem)
                 {
-                    OrderItem nOrderItem = GetDataContractOrderItemFromIOrderItemProduct(o as IOrderProductItem);
+                    OrderItem nOrderItem = GetDataContractOrderItemFromIOrderItemProduct(rootItem as IOrderProductItem);
                     // A combo component shows a zero cost, because the combo line already carries
                     // the price. Without this, the component would be charged twice on the
                     // display.
@@ -217,13 +217,13 @@ namespace BrateLin.Plugin.Initializers
                     dataContractCombo.Items.Add(nOrderItem);
 
                 }
-                else if (o is IOrderCompoundItem)
+                else if (rootItem is IOrderCompoundItem)
                 {
-                    dataContractCombo.Items.AddRange(GetDataContractOrderItemFromIOrderItemProduct(o as IOrderCompoundItem));
+                    dataContractCombo.Items.AddRange(GetDataContractOrderItemFromIOrderItemProduct(rootItem as IOrderCompoundItem));
                 }
                 else
                 {
-                    PluginContext.Log.ErrorFormat("Unknown type {0}", o.GetType().Name);
+                    PluginContext.Log.ErrorFormat("Unknown type {0}", rootItem.GetType().Name);
                 }
 
 
@@ -271,10 +271,10 @@ namespace BrateLin.Plugin.Initializers
                 {
                     foreach (var ingredient in modifiers)
                     {
-                        var modifiretContract = GetDataContractItemModifireFromIOrderItemModifier(ingredient);
+                        var modifierContract = GetDataContractItemModifierFromIOrderItemModifier(ingredient);
                         if (ingredient.ProductGroup != null)
-                            modifiretContract.GroupId = ingredient.ProductGroup.Id.ToString();
-                        DataContractOrderItem.AppliedModifiers.Add(modifiretContract);
+                            modifierContract.GroupId = ingredient.ProductGroup.Id.ToString();
+                        DataContractOrderItem.AppliedModifiers.Add(modifierContract);
                     }
                 }
                 if (appliedModifiers.Count != 0)
@@ -283,10 +283,10 @@ namespace BrateLin.Plugin.Initializers
                     foreach (var ingredient in appliedModifiers)
                     {
 
-                        var modifiretContract = GetDataContractItemModifireFromIOrderItemModifier(ingredient);
+                        var modifierContract = GetDataContractItemModifierFromIOrderItemModifier(ingredient);
                         if (ingredient.ProductGroup != null)
-                            modifiretContract.GroupId = ingredient.ProductGroup.Id.ToString();
-                        DataContractOrderItem.AppliedModifiers.Add(modifiretContract);
+                            modifierContract.GroupId = ingredient.ProductGroup.Id.ToString();
+                        DataContractOrderItem.AppliedModifiers.Add(modifierContract);
 
                     }
                 }
@@ -359,7 +359,7 @@ namespace BrateLin.Plugin.Initializers
                 // Finds modifiers that belong to a group, are free, sit at their default amount
                 // and are flagged to hide at that amount. The loop below skips them, so the screen
                 // shows no unchanged default options.
-                var current = appliedModifiers.Where(v => v.ProductGroup != null && v.Cost == decimal.Zero
+                var hiddenDefaultModifiers = appliedModifiers.Where(v => v.ProductGroup != null && v.Cost == decimal.Zero
                     && braratroOrderItem.AvailableGroupModifiers.SelectMany(g => g.Items).Any(i => i.Product.Equals(v.Product) && i.DefaultAmount == v.Amount && i.HideIfDefaultAmount)).ToList();
 
                 // Finds default group modifiers that were never applied to the item at all. Those
@@ -371,20 +371,20 @@ namespace BrateLin.Plugin.Initializers
                 {
                     if (modifier.HideIfDefaultAmount)
                     {
-                        var itemModifiret = GetDataContractItemModifireFromIFixedChildModifier(modifier);
-                        DataContractOrderItem.AppliedModifiers.Add(itemModifiret);
+                        var itemModifier = GetDataContractItemModifierFromIFixedChildModifier(modifier);
+                        DataContractOrderItem.AppliedModifiers.Add(itemModifier);
                     }
                 }
 
                 foreach (var ingredient in appliedModifiers)
                 {
-                    if (current.Find(v => v.Id == ingredient.Id) != null)
+                    if (hiddenDefaultModifiers.Find(v => v.Id == ingredient.Id) != null)
                         continue;
 
-                    var modifiretContract = GetDataContractItemModifireFromIOrderItemModifier(ingredient);
+                    var modifierContract = GetDataContractItemModifierFromIOrderItemModifier(ingredient);
                     if (ingredient.ProductGroup != null)
-                        modifiretContract.GroupId = ingredient.ProductGroup.Id.ToString();
-                    DataContractOrderItem.AppliedModifiers.Add(modifiretContract);
+                        modifierContract.GroupId = ingredient.ProductGroup.Id.ToString();
+                    DataContractOrderItem.AppliedModifiers.Add(modifierContract);
                 }
 
 
@@ -399,7 +399,7 @@ namespace BrateLin.Plugin.Initializers
         }
 
 
-        private static ItemModifiers GetDataContractItemModifireFromIOrderItemModifier(IOrderModifierItem braratroOrderItemModifier)
+        private static ItemModifiers GetDataContractItemModifierFromIOrderItemModifier(IOrderModifierItem braratroOrderItemModifier)
         {
 
             ItemModifiers DataContractItemModifier = new ItemModifiers();
@@ -423,7 +423,7 @@ namespace BrateLin.Plugin.Initializers
 
         }
 
-        private static ItemModifiers GetDataContractItemModifireFromIFixedChildModifier(IFixedChildModifier braratroOrderItemModifier)
+        private static ItemModifiers GetDataContractItemModifierFromIFixedChildModifier(IFixedChildModifier braratroOrderItemModifier)
         {
 
             ItemModifiers DataContractItemModifier = new ItemModifiers();
@@ -460,17 +460,17 @@ namespace BrateLin.Plugin.Initializers
                 Number = Convert.ToInt16(braratroITable.Number),
                 Id = braratroITable.Id.ToString()
             };
-            IReadOnlyList<IRestaurantSection> section = PluginContext.Operations.GetRestaurantSections();
+            IReadOnlyList<IRestaurantSection> sections = PluginContext.Operations.GetRestaurantSections();
             try
             {
-                foreach (IRestaurantSection _section in section)
+                foreach (IRestaurantSection section in sections)
                 {
                     // The first section that contains the table wins. Later sections are not
                     // checked once a section id is set.
-                    if (_section.Tables.Any(_table => _table.Id.ToString() == nTable.Id))
+                    if (section.Tables.Any(_table => _table.Id.ToString() == nTable.Id))
                     {
-                        nTable.SectionId = _section.Id.ToString();
-                        nTable.SectionName = _section.Name;
+                        nTable.SectionId = section.Id.ToString();
+                        nTable.SectionName = section.Name;
                     }
                     if (!string.IsNullOrEmpty(nTable.SectionId))
                         break;
@@ -527,7 +527,7 @@ namespace BrateLin.Plugin.Initializers
             return DataContractItem;
         }
 
-        public static Order GetCurrentOrders(string pTableNo)
+        public static Order GetCurrentOrder(string pMACAddress)
         {
             IReadOnlyList<IOrder> orders = PluginContext.Operations.GetOrders(false, false);
             // The fallback is the last order that is neither closed nor deleted, or null when
@@ -539,8 +539,8 @@ namespace BrateLin.Plugin.Initializers
                 if (item.Status != OrderStatus.Closed && item.Status != OrderStatus.Deleted)
                 {
                     Order order = GetDataContractOrderFromIOrder(item);
-                    // The first open order whose MACAddress equals pTableNo replaces the fallback.
-                    if (order.MACAddress == pTableNo)
+                    // The first open order whose MACAddress equals pMACAddress replaces the fallback.
+                    if (order.MACAddress == pMACAddress)
                     {
                         DataContractOrder = order;
                         break;

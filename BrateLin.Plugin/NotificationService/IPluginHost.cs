@@ -20,6 +20,6 @@ namespace BrateLin.Plugin.NotificationService
         /// Raised with the new change amount.
         /// </summary>
         event EventHandler<EventArgs<decimal>> ChangeSumUpdated;
-        Order GetCurrentOrder(string pTableNo);
+        Order GetCurrentOrder(string pMACAddress);
     }
 }

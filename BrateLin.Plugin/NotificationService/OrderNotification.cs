@@ -56,7 +56,7 @@ namespace BrateLin.Plugin.NotificationService
             processTimer = new System.Threading.Timer(
                 Timer_Elapsed, null, TimeSpan.FromSeconds(0), TimeSpan.FromSeconds(3));
         }
-        private void Timer_Elapsed(object sender)
+        private void Timer_Elapsed(object state)
         {
             try
             {
@@ -139,10 +139,10 @@ namespace BrateLin.Plugin.NotificationService
 
         #region IPluginHost
         //IPluginHost
-        public BRARATRO_Plugin.DataContract.Order GetCurrentOrder(string pTableNo)
+        public BRARATRO_Plugin.DataContract.Order GetCurrentOrder(string pMACAddress)
         {
-            // The argument is passed straight to GetCurrentOrders.
-            return InitDataContractObjects.GetCurrentOrders(pTableNo);
+            // The argument is passed straight to InitDataContractObjects.GetCurrentOrder.
+            return InitDataContractObjects.GetCurrentOrder(pMACAddress);
         }
         #endregion
 
@@ -191,7 +191,7 @@ namespace BrateLin.Plugin.NotificationService
             var screenWithOrder = value as IScreenWithOrder;
             if (screenWithOrder != null)
             {
-                PluginContext.Log.InfoFormat("Screen with order " + screenWithOrder.Order.Number, Array.Empty<object>());
+                PluginContext.Log.InfoFormat("Screen with order " + screenWithOrder.Order.Number);
             }
 
             // Any screen without an order clears the current order, which also stops the timer
@@ -200,7 +200,7 @@ namespace BrateLin.Plugin.NotificationService
 
             if (value is IOrderEditScreen editScreen)
             {
-                PluginContext.Log.InfoFormat("Screen with edit order " + editScreen.Order.Number, Array.Empty<object>());
+                PluginContext.Log.InfoFormat("Screen with edit order " + editScreen.Order.Number);
                 // The edit screen's order is used only when the screen gave no order.
                 if (currentBraratroOrder is null)
                     currentBraratroOrder = editScreen.Order;

@@ -28,10 +28,10 @@ namespace BrateLin.Plugin.WCFImplementation
             // The host's events are subscribed at construction, so changes are pushed to the
             // display from then on.
             this.hostApplication.ProductAdded += HostApplicationProductAdded;
-            this.hostApplication.ChangeSumUpdated += ChangeSumUpdated;
+            this.hostApplication.ChangeSumUpdated += HostApplicationChangeSumUpdated;
         }
 
-        private void ChangeSumUpdated(object sender, EventArgs<decimal> e)
+        private void HostApplicationChangeSumUpdated(object sender, EventArgs<decimal> e)
         {
             List<IIKOCD_WCF.IIIKOFrontCallback> callbacks;
             lock (oDeviceCallbackList) callbacks = oDeviceCallbackList.Values.SelectMany(a => a).ToList();
