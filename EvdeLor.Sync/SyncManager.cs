@@ -61,7 +61,7 @@ namespace EvdeLor.Sync
             var resourceList = new List<ResourceModel>();
 
             //FutureCampaign listesini al
-            var oFutureCampaignList = new CampaignManager().SelectFutureCampagins();
+            var oFutureCampaignList = new CampaignManager().SelectFutureCampaigns();
 
             //Layout'tan Resource çekme tüm layoutlarda resource var ise al
             IEnumerable<ControlXmlTemplate> oBannerControlListTemp = SerializationHelper.DeserializeObjectsByXmlSerializer<ControlXmlTemplate>(DeviceConfiguration.Theme.Layout_BannerAdId.ControlXml).FindAll(v => v.ControlType == "ImageTemplate").ToList();

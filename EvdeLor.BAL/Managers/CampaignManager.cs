@@ -87,14 +87,14 @@ namespace EvdeLor.BAL.Managers
             return campaignModel;
         }
 
-        public List<CampaignModel> SelectFutureCampagins()
+        public List<CampaignModel> SelectFutureCampaigns()
         {
             CampaignModel campaignModel;
             var lstCampaignModel = new List<CampaignModel>();
             List<Campaign> lstCampaignDAL;
             using (var unitOfWork = new EFUnitOfWork())
             using (var campaignHandler = new CampaignDataHandler(unitOfWork.DataContainer))
-                lstCampaignDAL = campaignHandler.SelectFutureCampagins().ToList();
+                lstCampaignDAL = campaignHandler.SelectFutureCampaigns().ToList();
             foreach (var item in lstCampaignDAL)
             {
                 campaignModel = ConvertCampaignObjectToCampaignModel(item);
@@ -163,14 +163,14 @@ namespace EvdeLor.BAL.Managers
         /// Which campaigns count as today's is decided by the handler; this method only converts
         /// them.
         /// </summary>
-        public List<CampaignModel> SelectTodaysCampagin()
+        public List<CampaignModel> SelectTodaysCampaign()
         {
             CampaignModel campaignModel;
             var lstCampaignModel = new List<CampaignModel>();
             List<Campaign> lstCampaignDAL;
             using (var unitOfWork = new EFUnitOfWork())
             using (var campaignHandler = new CampaignDataHandler(unitOfWork.DataContainer))
-                lstCampaignDAL = campaignHandler.SelectTodaysCampagin().ToList();
+                lstCampaignDAL = campaignHandler.SelectTodaysCampaign().ToList();
             foreach (var item in lstCampaignDAL)
             {
                 campaignModel = ConvertCampaignObjectToCampaignModel(item);

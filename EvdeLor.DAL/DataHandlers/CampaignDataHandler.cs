@@ -83,7 +83,7 @@ namespace EvdeLor.DAL.DataHandlers
         /// Selects today's campaign which are active in Campaign table.
         /// </summary>
         /// <returns></returns>
-        public List<Campaign> SelectTodaysCampagin()
+        public List<Campaign> SelectTodaysCampaign()
         {
             // Campaigns running now, with both bounds inclusive; IsEnabled is not checked.
             // Example: a campaign from 09:00 to 17:00 is still included at exactly 17:00.
@@ -95,7 +95,7 @@ namespace EvdeLor.DAL.DataHandlers
         /// Selects future campaigns which are active in Campaign table.
         /// </summary>
         /// <returns></returns>
-        public List<Campaign> SelectFutureCampagins()
+        public List<Campaign> SelectFutureCampaigns()
         {
 
             // Needs both IsActive and IsEnabled. Only the end has to lie ahead, so a campaign that

@@ -248,8 +248,8 @@ namespace EvdeLor.DAL.DataHandlers
 
         public void DeleteResource(int pID)
         {
-            Resource tReturnValue = SelectResource(pID);
-            Delete(tReturnValue);
+            Resource tResource = SelectResource(pID);
+            Delete(tResource);
         }
     }
 }

@@ -56,7 +56,7 @@ namespace EvdeLor.DAL.DataHandlers
         /// <returns></returns>
         public User SelectOne(int id)
         {
-            // Hides the base SelectOne; returns null for inactive or unknown ids, and throws if
+            // Overloads the base SelectOne; returns null for inactive or unknown ids, and throws if
             // several rows match.
             return base.SelectOne(o => o.Id == id && o.IsActive == true);
         }
