@@ -23,13 +23,13 @@ namespace EvdeLor.GUI
 
         public static string GetTempFolder()
         {
-            string tmpFoler = System.IO.Path.Combine(AssetFolderPath, "Temp");
-            if (Directory.Exists(tmpFoler))
-                Directory.Delete(tmpFoler, true);
+            string tmpFolder = System.IO.Path.Combine(AssetFolderPath, "Temp");
+            if (Directory.Exists(tmpFolder))
+                Directory.Delete(tmpFolder, true);
 
-            Directory.CreateDirectory(tmpFoler);
+            Directory.CreateDirectory(tmpFolder);
 
-            return tmpFoler;
+            return tmpFolder;
         }
 
     }

@@ -13,7 +13,7 @@ namespace EvdeLor.GUI.ControlTemplates
         public string ResourceName { get; set; }
 
         [XmlIgnore]
-        public ImageTemplate ImageTemlate { get; set; }
+        public ImageTemplate ImageTemplate { get; set; }
 
         [XmlIgnore]
         public AdvertisementTemplate AdvertisementTemplate { get; set; }

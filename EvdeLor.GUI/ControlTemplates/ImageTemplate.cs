@@ -59,7 +59,7 @@ namespace EvdeLor.GUI.ControlTemplates
             /// Holds the combo box built by the last ResolveEditor call; the button handler adds to
             /// and selects in this one.
             /// </summary>
-            private ComboBox tbSource;
+            private ComboBox cbSource;
 
             public System.Windows.FrameworkElement ResolveEditor(Xceed.Wpf.Toolkit.PropertyGrid.PropertyItem propertyItem)
             {
@@ -76,7 +76,7 @@ namespace EvdeLor.GUI.ControlTemplates
 
                 container.Children.Add(bt);
 
-                tbSource = new ComboBox();
+                cbSource = new ComboBox();
                 ResourceManager manager = new ResourceManager();
                 // Limits the list to resources of the image type; the enum value is turned back
                 // into a string for the query.
@@ -84,10 +84,10 @@ namespace EvdeLor.GUI.ControlTemplates
                 System.Collections.Generic.IList<string> images = manager.SelectResourceNameForLayout(resourceType);
                 foreach (string image in images)
                 {
-                    tbSource.Items.Add(image);
+                    cbSource.Items.Add(image);
                 }
 
-                container.Children.Add(tbSource);
+                container.Children.Add(cbSource);
 
                 Binding binding = new Binding("Value");
                 binding.Source = propertyItem;
@@ -95,7 +95,7 @@ namespace EvdeLor.GUI.ControlTemplates
                 binding.ValidatesOnDataErrors = true;
                 // Read-only items bind one way, so the combo box can never write back to them.
                 binding.Mode = propertyItem.IsReadOnly ? BindingMode.OneWay : BindingMode.TwoWay;
-                BindingOperations.SetBinding(tbSource, ComboBox.SelectedItemProperty, binding);
+                BindingOperations.SetBinding(cbSource, ComboBox.SelectedItemProperty, binding);
 
                 return container;
             }
@@ -116,10 +116,10 @@ namespace EvdeLor.GUI.ControlTemplates
                 // the list and the value unchanged.
                 if (viewModelResource.DialogResult == true)
                 {
-                    tbSource.Items.Add(modelResource.ResourceName);
-                    tbSource.SelectedItem = modelResource.ResourceName;
+                    cbSource.Items.Add(modelResource.ResourceName);
+                    cbSource.SelectedItem = modelResource.ResourceName;
                     // Writes the new selection into the property item's Value.
-                    tbSource.GetBindingExpression(ComboBox.SelectedItemProperty).UpdateSource();
+                    cbSource.GetBindingExpression(ComboBox.SelectedItemProperty).UpdateSource();
                 }
             }
         }

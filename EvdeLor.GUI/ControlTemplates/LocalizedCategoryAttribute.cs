@@ -24,8 +24,7 @@ namespace EvdeLor.GUI.ControlTemplates
             base.GetLocalizedString(value);
             ResourceManager resmgr = new ResourceManager(typeof(Resource));
             // An unknown key yields null.
-            string str = resmgr.GetString(resourceName);
-            return str;
+            return resmgr.GetString(resourceName);
         }
     }
 }

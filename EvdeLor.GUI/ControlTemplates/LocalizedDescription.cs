@@ -25,8 +25,7 @@ namespace EvdeLor.GUI.ControlTemplates
             get
             {
                 ResourceManager resmgr = new ResourceManager(typeof(Resource));
-                string str = resmgr.GetString(resourceName);
-                return str;
+                return resmgr.GetString(resourceName);
             }
         }
     }

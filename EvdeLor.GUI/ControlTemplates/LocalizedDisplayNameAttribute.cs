@@ -24,8 +24,7 @@ namespace EvdeLor.GUI.ControlTemplates
             {
                 // A new ResourceManager is created on every read; an unknown key yields null.
                 ResourceManager resmgr = new ResourceManager(typeof(Resource));
-                string str = resmgr.GetString(resourceName);
-                return str;
+                return resmgr.GetString(resourceName);
             }
         }
     }

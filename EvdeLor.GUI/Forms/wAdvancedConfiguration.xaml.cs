@@ -232,11 +232,11 @@ namespace EvdeLor.GUI.Forms
         /// <summary>
         /// This method is used to add children to the canvas
         /// </summary>
-        /// <param name="pXml">canvas Object</param>
-        public void AddChildrenToTextBoxPreview(Canvas pXml)
+        /// <param name="pCanvas">canvas Object</param>
+        public void AddChildrenToTextBoxPreview(Canvas pCanvas)
         {
-            cTextBoxPreview.Children.Add(pXml);//loadAsync returns a canvas or its a serializedChild Object - for now its a canvas
-            string blah = XamlWriter.Save(cTextBoxPreview);
+            cTextBoxPreview.Children.Add(pCanvas);//loadAsync returns a canvas or its a serializedChild Object - for now its a canvas
+            XamlWriter.Save(cTextBoxPreview);
         }
 
         /// <summary>
@@ -252,8 +252,8 @@ namespace EvdeLor.GUI.Forms
                 return null;
             }
             // The XAML is read from UTF-8 bytes in memory.
-            var oFileStream = new MemoryStream(Encoding.UTF8.GetBytes(pXaml));
-            var oSR = new StreamReader(oFileStream);
+            var oMemoryStream = new MemoryStream(Encoding.UTF8.GetBytes(pXaml));
+            var oSR = new StreamReader(oMemoryStream);
             XamlReader oXml = new XamlReader();
 
             // The root element of the markup must be a Canvas, or the cast throws.
@@ -314,7 +314,7 @@ namespace EvdeLor.GUI.Forms
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void OnAdvanvedConfigurationLoaded(object sender, RoutedEventArgs e)
+        private void OnAdvancedConfigurationLoaded(object sender, RoutedEventArgs e)
         {
             moAdvancedConfigurationViewModel = (AdvancedConfigurationViewModel)this.DataContext;
             // The view model must be captured first because LoadTextBoxLayout reads TextBlockXaml

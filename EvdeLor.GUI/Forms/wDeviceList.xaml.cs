@@ -69,7 +69,7 @@ namespace EvdeLor.GUI.Forms
             this.DeviceListViewModel.SearchCommand.Execute(null);
         }
 
-        private void OnDevceListLoaded(object sender, RoutedEventArgs e)
+        private void OnDeviceListLoaded(object sender, RoutedEventArgs e)
         {
             this.DeviceListViewModel = (DeviceListViewModel)this.DataContext;
         }

@@ -30,7 +30,7 @@ namespace EvdeLor.GUI.Forms
 
         #region Fields
 
-        private MonitorViewModel moMonitoViewModel;
+        private MonitorViewModel moMonitorViewModel;
         private UpdateDeviceStatus oDelObj;
 
         #endregion
@@ -69,11 +69,11 @@ namespace EvdeLor.GUI.Forms
             {
                 // ToList copies the list so setting IsSelected cannot disturb enumeration of
                 // DeviceList.
-                moMonitoViewModel.DeviceList.ToList().ForEach(v => v.IsSelected = true);
+                moMonitorViewModel.DeviceList.ToList().ForEach(v => v.IsSelected = true);
             }
             else
             {
-                moMonitoViewModel.DeviceList.ToList().ForEach(v => v.IsSelected = false);
+                moMonitorViewModel.DeviceList.ToList().ForEach(v => v.IsSelected = false);
             }
             // The rows need a refresh to show the new ticks.
             dgvDeviceList.Items.Refresh();
@@ -86,11 +86,11 @@ namespace EvdeLor.GUI.Forms
         private void OtherCheckbox_Checked(object sender, RoutedEventArgs e)
         {
             var lcHeaderCheckBox = FindFirstElementInVisualTree<CheckBox>(dgvDeviceList);
-            if (moMonitoViewModel.DeviceList.All(x => x.IsSelected))
+            if (moMonitorViewModel.DeviceList.All(x => x.IsSelected))
             {
                 lcHeaderCheckBox.IsChecked = true;
             }
-            else if (moMonitoViewModel.DeviceList.All(x => !x.IsSelected))
+            else if (moMonitorViewModel.DeviceList.All(x => !x.IsSelected))
             {
                 lcHeaderCheckBox.IsChecked = false;
             }
@@ -123,7 +123,7 @@ namespace EvdeLor.GUI.Forms
 
         private void MetroWindow_Loaded_1(object sender, RoutedEventArgs e)
         {
-            moMonitoViewModel = (MonitorViewModel)DataContext;
+            moMonitorViewModel = (MonitorViewModel)DataContext;
         }
 
         #endregion
@@ -146,19 +146,19 @@ namespace EvdeLor.GUI.Forms
         public void RefreshGrid(List<MonitorDevice> pSearchResults)
         {
             //Find selected devices from old list
-            var lcSelected = moMonitoViewModel.DeviceList.Where(v => v.IsSelected).ToList();
+            var lcSelected = moMonitorViewModel.DeviceList.Where(v => v.IsSelected).ToList();
 
             dgvDeviceList.ItemsSource = pSearchResults;
             dgvDeviceList.Items.Refresh();
 
             //Show selected devices
-            foreach (MonitorDevice get in moMonitoViewModel.DeviceList)
+            foreach (MonitorDevice lcDevice in moMonitorViewModel.DeviceList)
             {
                 // Matching by Id rather than by reference lets a freshly built MonitorDevice with
                 // the same Id keep its tick.
-                if (lcSelected.Find(v => v.Id == get.Id) != null)
+                if (lcSelected.Find(v => v.Id == lcDevice.Id) != null)
                 {
-                    get.IsSelected = true;
+                    lcDevice.IsSelected = true;
                 }
             }
         }
@@ -170,8 +170,8 @@ namespace EvdeLor.GUI.Forms
         {
             // The first status pass, sent from Init's worker, may run before the window has loaded,
             // so the view model is taken here, not only in the Loaded handler.
-            moMonitoViewModel = (MonitorViewModel)DataContext;
-            var lcSelected = moMonitoViewModel.DeviceList.Where(v => v.IsSelected).ToList();
+            moMonitorViewModel = (MonitorViewModel)DataContext;
+            var lcSelected = moMonitorViewModel.DeviceList.Where(v => v.IsSelected).ToList();
             // Cancels any edit in progress first, because refreshing items while a cell is in edit
             // mode throws.
             dgvDeviceList.CancelEdit();
@@ -179,12 +179,12 @@ namespace EvdeLor.GUI.Forms
             // turned back on at the end.
             dgvDeviceList.IsReadOnly = true;
             dgvDeviceList.Items.Refresh();
-            foreach (MonitorDevice get in moMonitoViewModel.DeviceList)
+            foreach (MonitorDevice lcDevice in moMonitorViewModel.DeviceList)
             {
                 //Re-tick last selected.
-                if (lcSelected.Find(v => v.Id == get.Id) != null)
+                if (lcSelected.Find(v => v.Id == lcDevice.Id) != null)
                 {
-                    get.IsSelected = true;
+                    lcDevice.IsSelected = true;
                 }
             }
             dgvDeviceList.IsReadOnly = false;
@@ -194,7 +194,7 @@ namespace EvdeLor.GUI.Forms
 
         private void OnTextChanged(object sender, TextChangedEventArgs e)
         {
-            moMonitoViewModel.SearchCommand.Execute(null);
+            moMonitorViewModel.SearchCommand.Execute(null);
         }
 
         #endregion

@@ -95,9 +95,9 @@ namespace EvdeLor.GUI.Forms
             pgControlProperties.IsEnabled = false;
         }
 
-        public void AddChildrenToScreenPreview(Canvas pGrid)
+        public void AddChildrenToScreenPreview(Canvas pCanvas)
         {
-            gScreenPreview.Children.Add(pGrid);
+            gScreenPreview.Children.Add(pCanvas);
         }
 
         /// <summary>

@@ -79,14 +79,14 @@ namespace EvdeLor.GUI.Forms
             tbWebBrowser.Visibility = bVisible ? Visibility.Visible : Visibility.Collapsed;
         }
 
-        public void SetVisibilityForBrowseButton(bool pResult)
+        public void SetVisibilityForBrowseButton(bool bVisible)
         {
-            btnBrowse.Visibility = pResult ? Visibility.Visible : Visibility.Collapsed;
+            btnBrowse.Visibility = bVisible ? Visibility.Visible : Visibility.Collapsed;
         }
 
-        public void SetVisibilityForAdvancedConfigurationButton(bool pResult)
+        public void SetVisibilityForAdvancedConfigurationButton(bool bVisible)
         {
-            btnAdvancedConfiguration.Visibility = pResult ? Visibility.Visible : Visibility.Collapsed;
+            btnAdvancedConfiguration.Visibility = bVisible ? Visibility.Visible : Visibility.Collapsed;
         }
         #endregion
     }

@@ -50,8 +50,7 @@ namespace EvdeLor.GUI.Forms
         /// </summary>
         public bool ValidateData()
         {
-            bool valid = true;
-            return valid;
+            return true;
         }
 
         #endregion

@@ -166,14 +166,14 @@ namespace adorners
         public double Height { get; internal set; }
         public double Width { get; internal set; }
         public bool IsHeightUpdated { get; internal set; }
-        public bool IsWidthtUpdated { get; internal set; }
+        public bool IsWidthUpdated { get; internal set; }
 
-        public SizeEventArgs(double pHeight, double pWidth, bool pIsHeightUpdated, bool pIsWidthtUpdated)
+        public SizeEventArgs(double pHeight, double pWidth, bool pIsHeightUpdated, bool pIsWidthUpdated)
         {
             this.Height = pHeight;
             this.Width = pWidth;
             this.IsHeightUpdated = pIsHeightUpdated;
-            this.IsWidthtUpdated = pIsWidthtUpdated;
+            this.IsWidthUpdated = pIsWidthUpdated;
         }
 
 

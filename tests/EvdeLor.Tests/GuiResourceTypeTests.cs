@@ -35,8 +35,8 @@ namespace EvdeLor.Tests
         class ResourceView : IResourceView
         {
             public void SetVisibilityForWebBrowserTextBox(bool bVisible) { }
-            public void SetVisibilityForBrowseButton(bool pResult) { }
-            public void SetVisibilityForAdvancedConfigurationButton(bool pResult) { }
+            public void SetVisibilityForBrowseButton(bool bVisible) { }
+            public void SetVisibilityForAdvancedConfigurationButton(bool bVisible) { }
             public bool ValidateData() { return true; }
             public object DataContext { get; set; }
         }

@@ -11,7 +11,7 @@ namespace EvdeLor.GUI.View.Advertise
         /// <summary>
         /// Sets the visibility for numeric up down.
         /// </summary>
-        /// <param name="pResult">The result.</param>
-        void SetVisibilityForNumericUpDown(bool pResult);
+        /// <param name="bEnabled">The enabled state.</param>
+        void SetVisibilityForNumericUpDown(bool bEnabled);
     }
 }

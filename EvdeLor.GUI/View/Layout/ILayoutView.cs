@@ -49,7 +49,7 @@ namespace EvdeLor.GUI.View.Layout
         /// <summary>
         /// The canvas passed in holds the children to place on the screen preview.
         /// </summary>
-        void AddChildrenToScreenPreview(Canvas pGrid);
+        void AddChildrenToScreenPreview(Canvas pCanvas);
 
         /// <summary>
         /// Returns the current layout as markup text.

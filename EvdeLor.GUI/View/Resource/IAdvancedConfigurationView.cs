@@ -20,7 +20,7 @@ namespace EvdeLor.GUI.View.Resource
 
         void ClearPropertyGrid();
 
-        void AddChildrenToTextBoxPreview(Canvas pXml);
+        void AddChildrenToTextBoxPreview(Canvas pCanvas);
 
         /// <summary>
         /// Turns markup text into a canvas, which can then be passed to

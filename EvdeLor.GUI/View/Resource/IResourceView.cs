@@ -12,8 +12,8 @@ namespace EvdeLor.GUI.View.Resource
         /// </summary>
         void SetVisibilityForWebBrowserTextBox(bool bVisible);
 
-        void SetVisibilityForBrowseButton(bool pResult);
+        void SetVisibilityForBrowseButton(bool bVisible);
 
-        void SetVisibilityForAdvancedConfigurationButton(bool pResult);
+        void SetVisibilityForAdvancedConfigurationButton(bool bVisible);
     }
 }

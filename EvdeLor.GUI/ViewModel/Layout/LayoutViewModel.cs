@@ -329,7 +329,7 @@ namespace EvdeLor.GUI.ViewModel.Layout
                     var oImage = (Image)((ContentControl)SelectedElement).Content;
                     oImageTemplate.Source = _selectedControl.ResourceName;
                     oImageTemplate.Stretch = oImage.Stretch;
-                    _selectedControl.ImageTemlate = oImageTemplate;
+                    _selectedControl.ImageTemplate = oImageTemplate;
                     ShowTemplate(oImageTemplate);
                     oView.OnExistingImageControlSelectionChanged();
                     break;
