@@ -16,7 +16,7 @@ namespace EvdeLor.Front
 {
     public class Test : IIKOCD_WCF.IIIKOFrontCallback
     {
-        public void OrderUpdated(Order pMACAddress)
+        public void OrderUpdated(Order pOrder)
         {
             
         }
@@ -76,7 +76,7 @@ namespace EvdeLor.Front
         {
             try
             {
-                var baseAddress = new Uri(string.Format("http://localhost:8523/order", new object[] { }));
+                var baseAddress = new Uri("http://localhost:8523/order");
                 host = new ServiceHost(pService, baseAddress);
                 host.AddServiceEndpoint(typeof(IIKOCD_WCF.IIIKOFrontCallback), new BasicHttpBinding(), "");
                 ServiceMetadataBehavior mdb = new ServiceMetadataBehavior();

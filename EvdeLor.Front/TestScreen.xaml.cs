@@ -25,8 +25,7 @@ namespace EvdeLor.Front
 
         public bool ValidateData()
         {            
-            bool valid = true;
-            return valid;
+            return true;
         }
         private void Button_Click(object sender, RoutedEventArgs e)
         {

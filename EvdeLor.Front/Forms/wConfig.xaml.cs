@@ -23,7 +23,7 @@ namespace EvdeLor.Front.Forms
         private static readonly ILog Log = RestoLogManager.GetLogger<wConfig>();
 
         /// <summary>
-        /// The view model is created, initialized and bound before InitalizeFrontScreen, which may
+        /// The view model is created, initialized and bound before InitializeFrontScreen, which may
         /// close this window and open the display immediately.
         /// </summary>
         public wConfig()
@@ -37,7 +37,7 @@ namespace EvdeLor.Front.Forms
             moConfigViewModel.Init();
 
             DataContext = moConfigViewModel;
-            moConfigViewModel.InitalizeFrontScreen();
+            moConfigViewModel.InitializeFrontScreen();
         }
 
         /// <summary>
@@ -75,7 +75,7 @@ namespace EvdeLor.Front.Forms
             if (!oNotNullOrWhiteSpaceRule.Validate(moConfigViewModel.BackOfficeIP, System.Globalization.CultureInfo.CurrentCulture).IsValid)
             {
                 isValid = false;
-                MarkInvalid(tbUsername, oNotNullOrWhiteSpaceRule);
+                MarkInvalid(tbBackOfficeIP, oNotNullOrWhiteSpaceRule);
             }
             oNotNullOrWhiteSpaceRule.ErrorMessage = Properties.Resources.ErrorBackOfficeIPBlank;
 
@@ -89,14 +89,14 @@ namespace EvdeLor.Front.Forms
             {
                 moConfigViewModel.SelectedDevice = moConfigViewModel.DeviceList[0];
             }
-            btnLogin.IsEnabled = true;
+            btnSave.IsEnabled = true;
         }
 
-        public void SetVisibilityForEnglishComamnd(bool bVisible)
+        public void SetVisibilityForEnglishCommand(bool bVisible)
         {
             this.btnEnglish.Visibility = bVisible ? Visibility.Visible : Visibility.Hidden;
         }
-        public void SetVisibilityForRussianComamnd(bool bVisible)
+        public void SetVisibilityForRussianCommand(bool bVisible)
         {
             this.btnRussian.Visibility = bVisible ? Visibility.Visible : Visibility.Hidden;
         }
@@ -114,7 +114,7 @@ namespace EvdeLor.Front.Forms
             }
         }
 
-        private void btnLogin_Click(object sender, RoutedEventArgs e)
+        private void btnSave_Click(object sender, RoutedEventArgs e)
         {
 
         }

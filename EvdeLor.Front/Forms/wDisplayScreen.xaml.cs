@@ -58,7 +58,7 @@ namespace EvdeLor.Front.Forms
         /// <summary>
         /// A new layout (banner or standby) shows the current order at once.
         /// </summary>
-        public void AddChildrenToCanvas(Canvas pCanvas)
+        public void ShowLayoutCanvas(Canvas pCanvas)
         {
             Dispatcher.Invoke(() =>
             {
@@ -68,7 +68,7 @@ namespace EvdeLor.Front.Forms
             UpdateOrderGrid();
         }
 
-        public Canvas GetChildrenOfCanvas()
+        public Canvas GetLayoutCanvas()
         {
             return moCanvas;
         }

@@ -18,7 +18,7 @@ namespace EvdeLor.Tests
 {
     public class DataLayerTests
     {
-        // Built as 005 ConfigViewModel.InitalizeConnection builds it; the server is a closed local port.
+        // Built as ConfigViewModel.InitializeConnection builds it; the server is a closed local port.
         static string EntityConnectionString()
         {
             var sql = new SqlConnectionStringBuilder { ["Data Source"] = "127.0.0.1,1", ["User ID"] = "cds_client", ["Password"] = "<db-password>" };

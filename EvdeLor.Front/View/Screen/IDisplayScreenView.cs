@@ -12,11 +12,11 @@ namespace EvdeLor.Front.View.Screen
         void ClearDisplayScreen();
 
         /// <summary>
-        /// Shows the layout canvas; GetChildrenOfCanvas returns this same canvas.
+        /// Shows the layout canvas; GetLayoutCanvas returns this same canvas.
         /// </summary>
-        void AddChildrenToCanvas(Canvas pCanvas);
+        void ShowLayoutCanvas(Canvas pCanvas);
 
-        Canvas GetChildrenOfCanvas();
+        Canvas GetLayoutCanvas();
 
         /// <summary>
         /// Fills the order controls of the layout from the view model's current order.

@@ -157,7 +157,7 @@ namespace EvdeLor.Front.ViewModel.Config
                         return;
                     }
                     WriteConfigFile();
-                    InitalizeFrontScreen();
+                    InitializeFrontScreen();
                 }
             }
         }
@@ -169,12 +169,12 @@ namespace EvdeLor.Front.ViewModel.Config
             IConfigView cView = (IConfigView)ViewCore;
 
             if (cView.ValidateData())
-            {   InitalizeConnection();
+            {   InitializeConnection();
 
                 if (IsServerConnectionAvailable)
                 {
-                    DeviceManager oDevice = new DeviceManager();
-                    DeviceList = oDevice.SelectAllDevices();
+                    DeviceManager oDeviceManager = new DeviceManager();
+                    DeviceList = oDeviceManager.SelectAllDevices();
                     RaisePropertyChanged("DeviceList");
                     // Enables the device combo and Save button and preselects the first device.
                     cView.UpdateGUI();
@@ -182,12 +182,11 @@ namespace EvdeLor.Front.ViewModel.Config
                 else
                 {
                     MessageService.ShowError(ViewCore, Resources.DisconnectedBackOffice);
-                    return;
                 }
             }
         }
 
-        public void InitalizeFrontScreen()
+        public void InitializeFrontScreen()
         {
             Log.Info("InitalizeFrontScreen ");
 
@@ -203,7 +202,7 @@ namespace EvdeLor.Front.ViewModel.Config
          if(oConfig.BackOfficeIP == null)
             return;
 
-        // Trimmed before being copied to BackOfficeIP, because InitalizeConnection uses
+        // Trimmed before being copied to BackOfficeIP, because InitializeConnection uses
         // BackOfficeIP as the data source.
         oConfig.BackOfficeIP = oConfig.BackOfficeIP.Trim();
         BackOfficeIP = oConfig.BackOfficeIP;
@@ -215,7 +214,7 @@ namespace EvdeLor.Front.ViewModel.Config
             }
 
 
-            InitalizeConnection();
+            InitializeConnection();
 
             // Offline, no device lookup is done; the saved Settings are shown as they are.
             if (IsServerConnectionAvailable)
@@ -254,15 +253,13 @@ namespace EvdeLor.Front.ViewModel.Config
                 // Only exceptions from starting the sync are caught here; errors inside
                 // Synchronization are caught by CallBackSynchronization.
                 Log.Error("Error occured while synchronization", ex);
-                return;
-
             }
         }
 
         /// <summary>
         /// Typed User and Password win over saved values, which win over built-in defaults.
         /// </summary>
-        public void InitalizeConnection()
+        public void InitializeConnection()
         {
             Log.Info("Initilizing connection on IP: {0}", BackOfficeIP);
             Log.Info("User {0}", FrontConfiguration.Instance.User);
@@ -304,7 +301,7 @@ namespace EvdeLor.Front.ViewModel.Config
 
         /// <summary>
         /// Saves the IP, credentials, selected device, theme, layouts and standby time, then
-        /// persists. Language switches after Connect call this too. As in InitalizeConnection,
+        /// persists. Language switches after Connect call this too. As in InitializeConnection,
         /// credentials left blank keep the saved ones.
         /// </summary>
         private void WriteConfigFile()
@@ -314,19 +311,19 @@ namespace EvdeLor.Front.ViewModel.Config
             oConfig.User = string.IsNullOrEmpty(User) ? oConfig.User : User;
             oConfig.Password = string.IsNullOrEmpty(Password) ? oConfig.Password : Password;
 
-            DeviceConfig oTheme = new DeviceConfig();
-            oTheme.Device = SelectedDevice;
+            DeviceConfig oDeviceConfig = new DeviceConfig();
+            oDeviceConfig.Device = SelectedDevice;
 
 
             if(SelectedDevice != null)
             { 
                 // ThemeId, BannerAdId and StandByAdId are read with .Value and throw when null.
-                oTheme.Theme = new ThemeManager().SelectTheme(SelectedDevice.ThemeId.Value);
-                oTheme.Theme.Layout_BannerAdId = new LayoutManager().SelectLayout(oTheme.Theme.BannerAdId.Value);
-                oTheme.Theme.Layout_StandByAdId = new LayoutManager().SelectLayout(oTheme.Theme.StandByAdId.Value);
+                oDeviceConfig.Theme = new ThemeManager().SelectTheme(SelectedDevice.ThemeId.Value);
+                oDeviceConfig.Theme.Layout_BannerAdId = new LayoutManager().SelectLayout(oDeviceConfig.Theme.BannerAdId.Value);
+                oDeviceConfig.Theme.Layout_StandByAdId = new LayoutManager().SelectLayout(oDeviceConfig.Theme.StandByAdId.Value);
             }
-            oTheme.StandByTime = new AppSettingsManager().GetValueFromAppSettings(BAL.Helper.EnumsHelper.AppSettingsEnum.STANDBYTIME);
-            oConfig.Settings = oTheme;
+            oDeviceConfig.StandByTime = new AppSettingsManager().GetValueFromAppSettings(BAL.Helper.EnumsHelper.AppSettingsEnum.STANDBYTIME);
+            oConfig.Settings = oDeviceConfig;
             FrontConfiguration.Persist();
         }
 
@@ -337,28 +334,28 @@ namespace EvdeLor.Front.ViewModel.Config
         private void Synchronization()
         {
 
-            DeviceConfig oTheme = FrontConfiguration.Instance.Settings;
+            DeviceConfig oDeviceConfig = FrontConfiguration.Instance.Settings;
 
             if (IsServerConnectionAvailable)
             {
-                oTheme.Device = new DeviceManager().SelectDevice(oTheme.Device.Id);
+                oDeviceConfig.Device = new DeviceManager().SelectDevice(oDeviceConfig.Device.Id);
 
                 // If the device was removed from the database, it returns before CurrentDevice is
                 // set, and the callback still opens the display.
-                if (oTheme.Device == null)
+                if (oDeviceConfig.Device == null)
                 {
                     return;
                 }
 
-                oTheme.Theme = new ThemeManager().SelectTheme(oTheme.Device.ThemeId.Value);
-                oTheme.Theme.Layout_BannerAdId = new LayoutManager().SelectLayout(oTheme.Theme.BannerAdId.Value);
-                oTheme.Theme.Layout_StandByAdId = new LayoutManager().SelectLayout(oTheme.Theme.StandByAdId.Value);
+                oDeviceConfig.Theme = new ThemeManager().SelectTheme(oDeviceConfig.Device.ThemeId.Value);
+                oDeviceConfig.Theme.Layout_BannerAdId = new LayoutManager().SelectLayout(oDeviceConfig.Theme.BannerAdId.Value);
+                oDeviceConfig.Theme.Layout_StandByAdId = new LayoutManager().SelectLayout(oDeviceConfig.Theme.StandByAdId.Value);
 
-                oTheme.StandByTime = new AppSettingsManager().GetValueFromAppSettings(BAL.Helper.EnumsHelper.AppSettingsEnum.STANDBYTIME);
+                oDeviceConfig.StandByTime = new AppSettingsManager().GetValueFromAppSettings(BAL.Helper.EnumsHelper.AppSettingsEnum.STANDBYTIME);
                 FrontConfiguration.Persist();
             }
-            CurrentDevice = oTheme;
-            SyncManager.Instance.InitSync(oTheme, FrontConfiguration.OfflineResourcesFolderPath);
+            CurrentDevice = oDeviceConfig;
+            SyncManager.Instance.InitSync(oDeviceConfig, FrontConfiguration.OfflineResourcesFolderPath);
             Log.Info("Start Sync");
             SyncManager.Instance.StartSync(FrontConfiguration.CampaignFilePath, FrontConfiguration.ResourceFilePath);
 
@@ -405,12 +402,10 @@ namespace EvdeLor.Front.ViewModel.Config
             // height "1080"; without an "x", res[1] throws.
             var resolution = screenModel.CurrentDeviceConfig.Theme.Resolution;
 
-            string s = "Display Screen: Resolution: "+ resolution;
+            Log.Trace("Display Screen: Resolution: " + resolution);
 
-            Log.Trace(s);
-
-            string[] spearator = {"x"};
-            string[] res = resolution.Split(spearator, System.StringSplitOptions.None);
+            string[] separator = {"x"};
+            string[] res = resolution.Split(separator, System.StringSplitOptions.None);
 
 
             ResolutionWidth = res[0];

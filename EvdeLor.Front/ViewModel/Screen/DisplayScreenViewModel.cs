@@ -114,7 +114,7 @@ namespace EvdeLor.Front.ViewModel.Screen
         private object video_lock = new object();
 
         public string BannerLayoutXml;
-        public string StandByLayoutxml;
+        public string StandByLayoutXml;
 
         public string BannerControlXml;
         public string StandByControlXml;
@@ -140,9 +140,9 @@ namespace EvdeLor.Front.ViewModel.Screen
                 this.IsBusy = true;
                 this.SyncStartedEvent += OnSyncStarted;
 
-                CommonUtility.Logging.LogExtensions.Debug(Log, "Display Screen: GetMACAddress: Start");
+                Log.Debug("Display Screen: GetMACAddress: Start");
                 MACAddress = GetMACAddress();
-                CommonUtility.Logging.LogExtensions.Debug(Log, "Display Screen: GetMACAddress: End. Result = {0} ", MACAddress);
+                Log.Debug("Display Screen: GetMACAddress: End. Result = {0} ", MACAddress);
 
                 // Heartbeat and remote resync polling run only when the server is reachable;
                 // offline the screen runs from local files only.
@@ -215,7 +215,7 @@ namespace EvdeLor.Front.ViewModel.Screen
             // Layout XAML and control lists are copied to fields because UpdateResourceName
             // rewrites the layout XAML with resolved image paths.
             BannerLayoutXml = oDevice.Theme.Layout_BannerAdId.LayoutXml;
-            StandByLayoutxml = oDevice.Theme.Layout_StandByAdId.LayoutXml;
+            StandByLayoutXml = oDevice.Theme.Layout_StandByAdId.LayoutXml;
 
             BannerControlXml = oDevice.Theme.Layout_BannerAdId.ControlXml;
             StandByControlXml = oDevice.Theme.Layout_StandByAdId.ControlXml;
@@ -226,14 +226,14 @@ namespace EvdeLor.Front.ViewModel.Screen
             ViewMode = CurrentLayout.BannerAd;
             UpdateResourceName();
             UpdateLayout();
-            InitalizeStandByLayoutTimer();
+            InitializeStandByLayoutTimer();
         }
 
         /// <summary>
         /// StandByTime is in seconds; for example 60 gives a 60000 ms idle timeout before the
         /// standby layout is shown.
         /// </summary>
-        private void InitalizeStandByLayoutTimer()
+        private void InitializeStandByLayoutTimer()
         {
             // A StandByTime of zero means no standby: no timer is made, as System.Timers.Timer
             // rejects an Interval of 0, and order updates then leave the layout as it is.
@@ -300,7 +300,7 @@ namespace EvdeLor.Front.ViewModel.Screen
             try
             {
                 IsSyncInProgress = true;
-                StartSynchronizationDel startSyncDel = InitilizeSync;
+                StartSynchronizationDel startSyncDel = InitializeSync;
                 startSyncDel.BeginInvoke(CallBackSyncCompleted, null);
 
             }
@@ -313,7 +313,7 @@ namespace EvdeLor.Front.ViewModel.Screen
         }
 
         /// <summary>
-        /// Restarts sync polling after InitilizeSync returns, which happens only if App.Restart
+        /// Restarts sync polling after InitializeSync returns, which happens only if App.Restart
         /// returns.
         /// </summary>
         private void CallBackSyncCompleted(IAsyncResult ar)
@@ -328,7 +328,7 @@ namespace EvdeLor.Front.ViewModel.Screen
         /// The server flag is cleared before the restart, so the new process does not see the same
         /// request and restart again.
         /// </summary>
-        private void InitilizeSync()
+        private void InitializeSync()
         {
             DeviceManager deviceManager = new DeviceManager();
             deviceManager.UpdateIsSyncRequiredFlagByMACAddress(this.MACAddress, false);
@@ -678,20 +678,20 @@ namespace EvdeLor.Front.ViewModel.Screen
         {
             Log.Info("UpdateLayout");
             LayoutChangeInProgress = true;
-            string pXaml;
+            string sXaml;
             if (ViewMode == CurrentLayout.BannerAd)
-                pXaml = BannerLayoutXml;
+                sXaml = BannerLayoutXml;
             else
-                pXaml = StandByLayoutxml;
+                sXaml = StandByLayoutXml;
 
 
             var oWindow = (IDisplayScreenView)ViewCore;
 
             oWindow.ClearDisplayScreen();
 
-            var oCanvas = GetCanvasFromXaml(pXaml);
+            var oCanvas = GetCanvasFromXaml(sXaml);
 
-            oWindow.AddChildrenToCanvas(oCanvas);
+            oWindow.ShowLayoutCanvas(oCanvas);
             LayoutChangeInProgress = false;
         }
 
@@ -705,17 +705,14 @@ namespace EvdeLor.Front.ViewModel.Screen
         public void UpdateResourceName()
         {
             Log.Info("UpdateResourceName: Start");
-            List<ControlXmlTemplate> controlLst = new List<ControlXmlTemplate>();
-            controlLst = SerializationHelper.DeserializeObjectsByXmlSerializer<ControlXmlTemplate>(BannerControlXml);
+            List<ControlXmlTemplate> controlLst = SerializationHelper.DeserializeObjectsByXmlSerializer<ControlXmlTemplate>(BannerControlXml);
             // If either control list cannot be read, no image is resolved and both layouts stay as
             // loaded.
             if (controlLst == null)
                 return;
-            var imageControlList = new List<ResourceModel>();
 
             List<ControlXmlTemplate> imageLst = controlLst.FindAll(v => v.ControlType == "ImageTemplate").ToList();
-            List<ControlXmlTemplate> standByControlLst = new List<ControlXmlTemplate>();
-            standByControlLst = SerializationHelper.DeserializeObjectsByXmlSerializer<ControlXmlTemplate>(StandByControlXml);
+            List<ControlXmlTemplate> standByControlLst = SerializationHelper.DeserializeObjectsByXmlSerializer<ControlXmlTemplate>(StandByControlXml);
             if (standByControlLst == null)
                 return;
             List<ControlXmlTemplate> standByImageLst = standByControlLst.FindAll(v => v.ControlType == "ImageTemplate").ToList();
@@ -743,12 +740,12 @@ namespace EvdeLor.Front.ViewModel.Screen
 
                     // A resource that is not found leaves the image empty.
                     if (resource != null)
-                        oImage.Source = new BitmapImage(new Uri(GetAdvertismentResourceFilePath(resource)));
+                        oImage.Source = new BitmapImage(new Uri(GetAdvertisementResourceFilePath(resource)));
 
                 }
             }
 
-            var standByCanvas = GetCanvasFromXaml(StandByLayoutxml);
+            var standByCanvas = GetCanvasFromXaml(StandByLayoutXml);
             Log.Info("UpdateResourceName: Starting Renaming Stand By Advertise Resource");
             foreach (var oResource in standByImageLst)
             {
@@ -760,13 +757,13 @@ namespace EvdeLor.Front.ViewModel.Screen
                     offlineResourcesList.Find(v => v.ResourceName == oResource.ResourceName);
 
                     if (standByCtrlResource != null)
-                        oImage.Source = new BitmapImage(new Uri(GetAdvertismentResourceFilePath(standByCtrlResource)));
+                        oImage.Source = new BitmapImage(new Uri(GetAdvertisementResourceFilePath(standByCtrlResource)));
                 }
             }
 
 
             BannerLayoutXml = System.Windows.Markup.XamlWriter.Save(bannerCanvas);
-            StandByLayoutxml = System.Windows.Markup.XamlWriter.Save(standByCanvas);
+            StandByLayoutXml = System.Windows.Markup.XamlWriter.Save(standByCanvas);
 
 
             Log.Info("UpdateResourceName: End");
@@ -907,9 +904,6 @@ namespace EvdeLor.Front.ViewModel.Screen
                     if (ViewMode == CurrentLayout.BannerAd)
                         return;
 
-
-
-                    var widthHeightMsg = Properties.Resources.ThemeAndScreenResolutionMismatch;
                     UpdateCampaignList();
                     if (StandByCurrentAdvertise != null)
                     {
@@ -1002,7 +996,6 @@ namespace EvdeLor.Front.ViewModel.Screen
             {
                 RaisePropertyChanged("StandByCurrentCampaign");
             }
-            return;
         }
 
         /// <summary>
@@ -1033,14 +1026,14 @@ namespace EvdeLor.Front.ViewModel.Screen
             SelectNextAdvertise();
         }
 
-        public string GetAdvertismentResourceFilePath(AdvertiseVsResource source)
+        public string GetAdvertisementResourceFilePath(AdvertiseVsResource source)
         {
             if (source == null)
                 throw new ArgumentNullException("source");
-            return GetAdvertismentResourceFilePath(source.ResourceModel);
+            return GetAdvertisementResourceFilePath(source.ResourceModel);
         }
 
-        public string GetAdvertismentResourceFilePath(ResourceModel source)
+        public string GetAdvertisementResourceFilePath(ResourceModel source)
         {
             if (source == null)
                 throw new ArgumentNullException("source");
@@ -1119,14 +1112,14 @@ namespace EvdeLor.Front.ViewModel.Screen
             Image oImage = new Image();
             oImage.Stretch = System.Windows.Media.Stretch.Fill;
 
-            var imageSource = GetAdvertismentResourceFilePath(
+            var imageSource = GetAdvertisementResourceFilePath(
                 ViewMode == CurrentLayout.BannerAd ? BannerCurrentAdvertise : StandByCurrentAdvertise);
             oImage.Source = new BitmapImage(new Uri(imageSource));
             Log.Info("CurrentAdvertise: ViewMode = {0}, oImage.Source = {1} ", this.ViewMode, oImage.Source);
 
 
             var oWindow = (IDisplayScreenView)ViewCore;
-            var wCanvas = oWindow.GetChildrenOfCanvas();
+            var wCanvas = oWindow.GetLayoutCanvas();
             var oControl = (ucAdvertisement)wCanvas.FindName("Advertisement");
 
             oImage.Height = oControl.Height;
@@ -1167,7 +1160,7 @@ namespace EvdeLor.Front.ViewModel.Screen
                 }
 
                 var oWindow = (IDisplayScreenView)ViewCore;
-                var wCanvas = oWindow.GetChildrenOfCanvas();
+                var wCanvas = oWindow.GetLayoutCanvas();
                 var oControl = (ucAdvertisement)wCanvas.FindName("Advertisement");
 
                 oVideo.MediaPlayer.Height = (int)oControl.Height;
@@ -1181,7 +1174,7 @@ namespace EvdeLor.Front.ViewModel.Screen
                 iRetryCount = 0;
                 do
                 {
-                    var filePath = GetAdvertismentResourceFilePath(
+                    var filePath = GetAdvertisementResourceFilePath(
                                         this.ViewMode == CurrentLayout.BannerAd ?
                                         BannerCurrentAdvertise : StandByCurrentAdvertise);
                     oVideo.MediaPlayer.SetMedia(new FileInfo(filePath));
@@ -1231,9 +1224,9 @@ namespace EvdeLor.Front.ViewModel.Screen
             var currentAssembly = Assembly.GetEntryAssembly();
             var currentDirectory = Path.GetDirectoryName(currentAssembly.Location);
             Log.Trace("Startup directory: {0}", currentDirectory);
-            var dir1 = Path.Combine(currentDirectory, currentAssembly.GetName().ProcessorArchitecture == ProcessorArchitecture.X86 ? "lib\\x86\\" : "lib\\x64\\");
+            var vlcLibDirectory = Path.Combine(currentDirectory, currentAssembly.GetName().ProcessorArchitecture == ProcessorArchitecture.X86 ? "lib\\x86\\" : "lib\\x64\\");
 
-            e.VlcLibDirectory = new DirectoryInfo(dir1);
+            e.VlcLibDirectory = new DirectoryInfo(vlcLibDirectory);
             Log.Trace("Resolved VLC Libs path: {0}", e.VlcLibDirectory.FullName);
         }
 
@@ -1254,7 +1247,7 @@ namespace EvdeLor.Front.ViewModel.Screen
 
         public void AddTextBoxToAdvertisementBlock()
         {
-            string oFilePath = GetAdvertismentResourceFilePath(
+            string oFilePath = GetAdvertisementResourceFilePath(
                     ViewMode == CurrentLayout.BannerAd ? BannerCurrentAdvertise : StandByCurrentAdvertise);
 
 
@@ -1271,10 +1264,10 @@ namespace EvdeLor.Front.ViewModel.Screen
             oCanvas.Children.Remove(formattedText);
 
             var oWindow = (IDisplayScreenView)ViewCore;
-            var wCanvas = oWindow.GetChildrenOfCanvas();
+            var wCanvas = oWindow.GetLayoutCanvas();
             var oControl = (ucAdvertisement)wCanvas.FindName("Advertisement");
-            var oCanvas1 = (Canvas)oControl.Content;
-            oCanvas1.Children.Add(formattedText);
+            var oAdvertisementCanvas = (Canvas)oControl.Content;
+            oAdvertisementCanvas.Children.Add(formattedText);
 
             XamlWriter.Save(oCanvas);
         }
@@ -1283,7 +1276,7 @@ namespace EvdeLor.Front.ViewModel.Screen
         {
             WebBrowser oWebBrowser = new WebBrowser();
 
-            var filePath = GetAdvertismentResourceFilePath(
+            var filePath = GetAdvertisementResourceFilePath(
                     ViewMode == CurrentLayout.BannerAd ? BannerCurrentAdvertise : StandByCurrentAdvertise);
             Log.Info("CurrentAdvertise: ViewMode = {0}, WebBrowser.Source = {1} ", this.ViewMode, filePath);
             System.Text.UnicodeEncoding enc = new System.Text.UnicodeEncoding(false, false);
@@ -1295,13 +1288,13 @@ namespace EvdeLor.Front.ViewModel.Screen
             // is passed to Navigate.
             oWebBrowser.Navigate(html);
 
-            var _oWindow = (IDisplayScreenView)ViewCore;
-            var _wCanvas = _oWindow.GetChildrenOfCanvas();
-            var _oControl = (ucAdvertisement)_wCanvas.FindName("Advertisement");
-            oWebBrowser.Height = _oControl.Height;
-            oWebBrowser.Width = _oControl.Width;
-            var oCanvas1 = (Canvas)_oControl.Content;
-            oCanvas1.Children.Add(oWebBrowser);
+            var oWindow = (IDisplayScreenView)ViewCore;
+            var wCanvas = oWindow.GetLayoutCanvas();
+            var oControl = (ucAdvertisement)wCanvas.FindName("Advertisement");
+            oWebBrowser.Height = oControl.Height;
+            oWebBrowser.Width = oControl.Width;
+            var oAdvertisementCanvas = (Canvas)oControl.Content;
+            oAdvertisementCanvas.Children.Add(oWebBrowser);
         }
 
         /// <summary>
@@ -1310,8 +1303,8 @@ namespace EvdeLor.Front.ViewModel.Screen
         /// </summary>
         private void OnWebBrowserNavigated(object sender, NavigationEventArgs e)
         {
-            WebBrowser oWebBrower = (WebBrowser)sender;
-            HideScriptErrors(oWebBrower, true);
+            WebBrowser oWebBrowser = (WebBrowser)sender;
+            HideScriptErrors(oWebBrowser, true);
         }
 
         /// <summary>
@@ -1338,11 +1331,11 @@ namespace EvdeLor.Front.ViewModel.Screen
             try
             {
                 Log.Info("Remove control from advertisement block");
-                var _oWindow = (IDisplayScreenView)ViewCore;
-                var _wCanvas = _oWindow.GetChildrenOfCanvas();
-                var _oControl = (ucAdvertisement)_wCanvas.FindName("Advertisement");
-                var oCanvas1 = (Canvas)_oControl.Content;
-                foreach (var oRemoveResource in oCanvas1.Children)
+                var oWindow = (IDisplayScreenView)ViewCore;
+                var wCanvas = oWindow.GetLayoutCanvas();
+                var oControl = (ucAdvertisement)wCanvas.FindName("Advertisement");
+                var oAdvertisementCanvas = (Canvas)oControl.Content;
+                foreach (var oRemoveResource in oAdvertisementCanvas.Children)
                 {
                     // The shared player is skipped rather than disposed because it is reused for
                     // the next video; disposing it here would leave this.vlc pointing at a dead
@@ -1362,7 +1355,7 @@ namespace EvdeLor.Front.ViewModel.Screen
                 }
                 // Clearing after the loop, not removing inside it, avoids changing the Children
                 // collection while it is being enumerated.
-                oCanvas1.Children.Clear();
+                oAdvertisementCanvas.Children.Clear();
                 Log.Info("Cleared");
             }
             catch (Exception ex)
@@ -1446,15 +1439,15 @@ namespace EvdeLor.Front.ViewModel.Screen
             oOrderModel.CurrencySymbol = pOrder.CurrencySymbol;
             oOrderModel.ShowFractionalPart = pOrder.ShowFractionalPart;
 
-            string qFormat;
-            string sFormat = "N3";
+            string sFormat;
+            string qFormat = "N3";
             if (oOrderModel.ShowFractionalPart)
             {
-                qFormat = "N2";
+                sFormat = "N2";
             }
             else
             {
-                qFormat = "N0";
+                sFormat = "N0";
             }
 
             if (oOrderModel.CurrencySymbol != null)
@@ -1464,39 +1457,39 @@ namespace EvdeLor.Front.ViewModel.Screen
                 if (oOrderModel.StartWithCurrencySymbol)
                 {
                     oOrderModel.Total = oOrderModel.CurrencySymbol.CurrencySymbol + " "
-                                        + pOrder.ResultSum.ToString(qFormat, oOrderModel.CurrencySymbol);
+                                        + pOrder.ResultSum.ToString(sFormat, oOrderModel.CurrencySymbol);
                     oOrderModel.PrePayment = oOrderModel.CurrencySymbol.CurrencySymbol + " "
-                                             + pOrder.ProcessedPayment.ToString(qFormat, oOrderModel.CurrencySymbol);
+                                             + pOrder.ProcessedPayment.ToString(sFormat, oOrderModel.CurrencySymbol);
                     oOrderModel.SubTotal = oOrderModel.CurrencySymbol.CurrencySymbol + " "
-                                           + pOrder.FullSum.ToString(qFormat, oOrderModel.CurrencySymbol);
+                                           + pOrder.FullSum.ToString(sFormat, oOrderModel.CurrencySymbol);
                     oOrderModel.Discount = oOrderModel.CurrencySymbol.CurrencySymbol + " "
-                                           + pOrder.DiscountSum.ToString(qFormat, oOrderModel.CurrencySymbol);
+                                           + pOrder.DiscountSum.ToString(sFormat, oOrderModel.CurrencySymbol);
                     oOrderModel.Tax = oOrderModel.CurrencySymbol.CurrencySymbol + " "
-                                      + pOrder.TaxSum.ToString(qFormat, oOrderModel.CurrencySymbol);
+                                      + pOrder.TaxSum.ToString(sFormat, oOrderModel.CurrencySymbol);
                 }
                 else
                 {
-                    oOrderModel.Total = pOrder.ResultSum.ToString(qFormat, oOrderModel.CurrencySymbol) + " "
+                    oOrderModel.Total = pOrder.ResultSum.ToString(sFormat, oOrderModel.CurrencySymbol) + " "
                                         + oOrderModel.CurrencySymbol.CurrencySymbol;
-                    oOrderModel.PrePayment = pOrder.ProcessedPayment.ToString(qFormat, oOrderModel.CurrencySymbol) + " "
+                    oOrderModel.PrePayment = pOrder.ProcessedPayment.ToString(sFormat, oOrderModel.CurrencySymbol) + " "
                                              + oOrderModel.CurrencySymbol.CurrencySymbol;
-                    oOrderModel.SubTotal = pOrder.FullSum.ToString(qFormat, oOrderModel.CurrencySymbol) + " "
+                    oOrderModel.SubTotal = pOrder.FullSum.ToString(sFormat, oOrderModel.CurrencySymbol) + " "
                                            + oOrderModel.CurrencySymbol.CurrencySymbol;
-                    oOrderModel.Discount = pOrder.DiscountSum.ToString(qFormat, oOrderModel.CurrencySymbol) + " "
+                    oOrderModel.Discount = pOrder.DiscountSum.ToString(sFormat, oOrderModel.CurrencySymbol) + " "
                                            + oOrderModel.CurrencySymbol.CurrencySymbol;
-                    oOrderModel.Tax = pOrder.TaxSum.ToString(qFormat, oOrderModel.CurrencySymbol) + " "
+                    oOrderModel.Tax = pOrder.TaxSum.ToString(sFormat, oOrderModel.CurrencySymbol) + " "
                                       + oOrderModel.CurrencySymbol.CurrencySymbol;
                 }
 
             }
             else
             {
-                oOrderModel.Total = pOrder.ResultSum.ToString(qFormat);
-                oOrderModel.PrePayment = pOrder.ProcessedPayment.ToString(qFormat);
+                oOrderModel.Total = pOrder.ResultSum.ToString(sFormat);
+                oOrderModel.PrePayment = pOrder.ProcessedPayment.ToString(sFormat);
 
-                oOrderModel.SubTotal = pOrder.FullSum.ToString(qFormat);
-                oOrderModel.Discount = pOrder.DiscountSum.ToString(qFormat);
-                oOrderModel.Tax = pOrder.TaxSum.ToString(qFormat);
+                oOrderModel.SubTotal = pOrder.FullSum.ToString(sFormat);
+                oOrderModel.Discount = pOrder.DiscountSum.ToString(sFormat);
+                oOrderModel.Tax = pOrder.TaxSum.ToString(sFormat);
             }
 
 
@@ -1513,17 +1506,15 @@ namespace EvdeLor.Front.ViewModel.Screen
                 {
                     if (Guest.Items != null)
                     {
-                        // Arguments are passed as (sFormat, qFormat) but FillOrder takes (qFormat,
-                        // sFormat), so inside FillOrder quantities use N3 and prices use the
-                        // order's total format.
-                        FillOrder(Guest.Items, sFormat, qFormat, oOrderModel);
+                        // Quantities use N3 and prices the order's total format.
+                        FillOrder(Guest.Items, qFormat, sFormat, oOrderModel);
                     }
                     // Add Combos line to order Model
                     if (Guest.Combos != null && Guest.Combos.Count > 0)
                     {
                         foreach (var combo in Guest.Combos)
                         {
-                            FillOrder(combo.Items, sFormat, qFormat, oOrderModel, combo.ComboItem);
+                            FillOrder(combo.Items, qFormat, sFormat, oOrderModel, combo.ComboItem);
                         }
                     }
                 }
@@ -1533,7 +1524,7 @@ namespace EvdeLor.Front.ViewModel.Screen
             // change the same way.
             this.Currency = oOrderModel.CurrencySymbol;
             this.IsCurrencySymbol = oOrderModel.StartWithCurrencySymbol;
-            this.Format = qFormat;
+            this.Format = sFormat;
 
             return oOrderModel;
         }
@@ -1650,8 +1641,7 @@ namespace EvdeLor.Front.ViewModel.Screen
             MemoryStream oMemoryStream = new MemoryStream(byteArray);
             StreamReader oStreamReader = new StreamReader(oMemoryStream);
             XamlReader reader = new XamlReader();
-            var obj = reader.LoadAsync(oStreamReader.BaseStream);
-            return (Canvas)obj;
+            return (Canvas)reader.LoadAsync(oStreamReader.BaseStream);
 
         }
         /// <summary>
