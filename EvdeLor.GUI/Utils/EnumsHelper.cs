@@ -48,12 +48,11 @@ namespace EvdeLor.GUI.Utils
         /// </summary>
         public static List<string> GetResourceTypesEnumToString()
         {
-            List<string> resultList = new List<string> {
+            return new List<string> {
                 getResourceTypesEnumToString(ResourceTypesEnum.IMAGE),
                 getResourceTypesEnumToString(ResourceTypesEnum.VIDEO),
                 getResourceTypesEnumToString(ResourceTypesEnum.TEXTBOX),
                 getResourceTypesEnumToString(ResourceTypesEnum.WEB_BROWSER)};
-            return resultList;
         }
 
         /// <summary>

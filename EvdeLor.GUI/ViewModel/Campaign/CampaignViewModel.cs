@@ -323,7 +323,7 @@ namespace EvdeLor.GUI.ViewModel.Campaign
                 oSerializableIdDevices = SerializationHelper.DeserializeObjectsByXmlSerializer<SerializableId>(CampaignModel.DeviceId);
                 foreach (var oSerializableIdDevice in oSerializableIdDevices)
                 {
-                    var iDeviceAddId = (int)oSerializableIdDevice.SerializableItemId;
+                    var iDeviceAddId = oSerializableIdDevice.SerializableItemId;
                     var sDeviceAddName = new DeviceManager().SelectDeviceNameFromId(oSerializableIdDevice.SerializableItemId);
                     // Dictionary.Add throws if two stored ids resolve to the same name, since
                     // names are the keys.
@@ -334,9 +334,9 @@ namespace EvdeLor.GUI.ViewModel.Campaign
                 oSerializableIdBanners = SerializationHelper.DeserializeObjectsByXmlSerializer<SerializableId>(CampaignModel.BannerAdId);
                 foreach (var oSerializableIdBanner in oSerializableIdBanners)
                 {
-                    var iDeviceAddId = (int)oSerializableIdBanner.SerializableItemId;
-                    var sDeviceAddName = new AdvertiseManager().SelectAdvertiseNameFromId(oSerializableIdBanner.SerializableItemId);
-                    SelectedBannerAd.Add(sDeviceAddName, iDeviceAddId);
+                    var iBannerAdId = oSerializableIdBanner.SerializableItemId;
+                    var sBannerAdName = new AdvertiseManager().SelectAdvertiseNameFromId(oSerializableIdBanner.SerializableItemId);
+                    SelectedBannerAd.Add(sBannerAdName, iBannerAdId);
                     // The banner and stand-by lists are seeded here so that saving without
                     // touching those selectors keeps the stored adverts.
                     ListOfBannerAdvertise.Add(oSerializableIdBanner);
@@ -346,9 +346,9 @@ namespace EvdeLor.GUI.ViewModel.Campaign
                 oSerializableIdStandBys = SerializationHelper.DeserializeObjectsByXmlSerializer<SerializableId>(CampaignModel.StandByAdId);
                 foreach (var oSerializableIdStandby in oSerializableIdStandBys)
                 {
-                    var iDeviceAddId = (int)oSerializableIdStandby.SerializableItemId;
-                    var sDeviceAddName = new AdvertiseManager().SelectAdvertiseNameFromId(oSerializableIdStandby.SerializableItemId);
-                    SelectedStandByAd.Add(sDeviceAddName, iDeviceAddId);
+                    var iStandByAdId = oSerializableIdStandby.SerializableItemId;
+                    var sStandByAdName = new AdvertiseManager().SelectAdvertiseNameFromId(oSerializableIdStandby.SerializableItemId);
+                    SelectedStandByAd.Add(sStandByAdName, iStandByAdId);
                     ListOfStandByAdvertise.Add(oSerializableIdStandby);
                 }
             }
@@ -456,16 +456,14 @@ namespace EvdeLor.GUI.ViewModel.Campaign
         public string SerializingBannerId()
         {
             //Serialize the Banner ID
-            string serializedBannerID = SerializationHelper.SerializeObjectsByXmlSerializer<SerializableId>(ListOfBannerAdvertise);
-            return serializedBannerID;
+            return SerializationHelper.SerializeObjectsByXmlSerializer<SerializableId>(ListOfBannerAdvertise);
 
         }
 
         public string SerializingStandById()
         {
             //Serialize the StandBy ID
-            string serializedStandById = SerializationHelper.SerializeObjectsByXmlSerializer<SerializableId>(ListOfStandByAdvertise);
-            return serializedStandById;
+            return SerializationHelper.SerializeObjectsByXmlSerializer<SerializableId>(ListOfStandByAdvertise);
 
         }
 
@@ -484,8 +482,7 @@ namespace EvdeLor.GUI.ViewModel.Campaign
                 oSerializableIdList.Add(oSerializableId);
             }
 
-            string serializedDeviceID = SerializationHelper.SerializeObjectsByXmlSerializer<SerializableId>(oSerializableIdList);
-            return serializedDeviceID;
+            return SerializationHelper.SerializeObjectsByXmlSerializer<SerializableId>(oSerializableIdList);
         }
 
         /// <summary>

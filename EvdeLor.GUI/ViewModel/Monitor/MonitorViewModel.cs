@@ -299,19 +299,19 @@ namespace EvdeLor.GUI.ViewModel.Monitor
             if (DeviceList == null) return;
             // The grid receives the objects of DeviceList, not clones, so ticks made on a filtered
             // view and the timer's online flags reach the list that Sync and RefreshGrid read.
-            List<MonitorDevice> oClonedDeviceList = DeviceList.ToList();
+            List<MonitorDevice> oDeviceListCopy = DeviceList.ToList();
 
             // SearchTerms is already trimmed by its getter, so input made only of spaces shows the
             // full list.
             if (SearchTerms.Trim() == "")
             {
-                oItemList = oClonedDeviceList;
+                oItemList = oDeviceListCopy;
             }
             else
             {
                 // The match is a case-insensitive substring test on DeviceName. For example, "bar"
                 // matches "Front Bar 2". A device whose DeviceName is null would throw here.
-                oItemList = oClonedDeviceList.FindAll(v => v.DeviceName.ToLower().Contains(SearchTerms.ToLower()));
+                oItemList = oDeviceListCopy.FindAll(v => v.DeviceName.ToLower().Contains(SearchTerms.ToLower()));
             }
             ((IMonitorView)ViewCore).RefreshGrid(oItemList);
         }

@@ -479,8 +479,7 @@ namespace EvdeLor.GUI.ViewModel.Resource
             }
             StreamReader srTextBlockXaml = new StreamReader(new MemoryStream(System.Text.Encoding.UTF8.GetBytes(pXaml)));
             XamlReader oXamlReader = new XamlReader();
-            Canvas oCanvas = (Canvas)oXamlReader.LoadAsync(srTextBlockXaml.BaseStream);
-            return oCanvas;
+            return (Canvas)oXamlReader.LoadAsync(srTextBlockXaml.BaseStream);
         }
 
         private delegate void delFillResourceList();

@@ -163,13 +163,13 @@ namespace EvdeLor.GUI.ViewModel.Theme
         /// </summary>
         private void CloseTheme()
         {
-            var x = (wTheme)ViewCore;
+            var oView = (wTheme)ViewCore;
             if (IsLayoutDirty)
             {
-                x.DialogResult = false;
+                oView.DialogResult = false;
                 return;
             }
-            x.DialogResult = true;
+            oView.DialogResult = true;
         }
 
         private void ViewStandByAdLayout()

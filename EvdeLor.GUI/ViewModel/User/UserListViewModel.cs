@@ -139,11 +139,11 @@ namespace EvdeLor.GUI.ViewModel.User
         private void Search()
         {
             if (UserList == null) return;
-            var v = UserList.ConvertAll<UserModel>(x => (UserModel)x.Clone());
-            var v1 = SearchTerms.Trim() == "" ? v : v.FindAll(v2 => (v2.FirstName.ToLower().Contains(SearchTerms.ToLower()) || v2.LastName.ToLower().Contains(SearchTerms.ToLower())
-                        || v2.EmailAddress.ToLower().Contains(SearchTerms.ToLower()))).ToList<UserModel>();
+            var oCopyUserList = UserList.ConvertAll<UserModel>(x => (UserModel)x.Clone());
+            var oSearchedUserList = SearchTerms.Trim() == "" ? oCopyUserList : oCopyUserList.FindAll(v => (v.FirstName.ToLower().Contains(SearchTerms.ToLower()) || v.LastName.ToLower().Contains(SearchTerms.ToLower())
+                        || v.EmailAddress.ToLower().Contains(SearchTerms.ToLower()))).ToList<UserModel>();
 
-            ((IUserListView)ViewCore).RefreshGrid(v1);
+            ((IUserListView)ViewCore).RefreshGrid(oSearchedUserList);
         }
 
         private void DeleteUser()
@@ -232,17 +232,17 @@ namespace EvdeLor.GUI.ViewModel.User
             moUser.OpenView(ViewCore);
             if (moUser.DialogResult && UserList != null)
             {
-                IUserListView ViewBaseCustomer = (IUserListView)ViewCore;
+                IUserListView oView = (IUserListView)ViewCore;
 
                 if (pMode == Mode.Add)
                     UserList.Add(moUser.UserModel);
                 else
                 {
-                    UserModel oCostomerListModel = UserList.Find(v => v.Id == moUser.UserModel.Id);
-                    UserList[UserList.IndexOf(oCostomerListModel)] = moUser.UserModel;
+                    UserModel oOldUser = UserList.Find(v => v.Id == moUser.UserModel.Id);
+                    UserList[UserList.IndexOf(oOldUser)] = moUser.UserModel;
 
                 }
-                ViewBaseCustomer.RefreshGrid(UserList);
+                oView.RefreshGrid(UserList);
             }
         }
 

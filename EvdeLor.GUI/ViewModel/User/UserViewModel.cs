@@ -100,7 +100,7 @@ namespace EvdeLor.GUI.ViewModel.User
             if (!ViewCore.ValidateData()) return;
 
             if (ViewMode == Mode.Edit)
-                EditNewUser();
+                EditUser();
             else
                 SaveNewUser();
 
@@ -108,7 +108,7 @@ namespace EvdeLor.GUI.ViewModel.User
             DialogResult = true;
         }
 
-        private void EditNewUser()
+        private void EditUser()
         {
             UserManager oUserManager = new UserManager();
             {
