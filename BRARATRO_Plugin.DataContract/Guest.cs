@@ -15,7 +15,7 @@ namespace BRARATRO_Plugin.DataContract
         /// </summary>
         private string msid;
         private string msname;
-        private bool misdeleted;
+        private bool mbisdeleted;
         private List<OrderItem> mlitems;
 
         /// <summary>
@@ -41,8 +41,8 @@ namespace BRARATRO_Plugin.DataContract
         [DataMember]
         public bool IsDeleted
         {
-            get { return misdeleted; }
-            set { misdeleted = value; }
+            get { return mbisdeleted; }
+            set { mbisdeleted = value; }
         }
         [DataMember]
         public List<OrderItem> Items

@@ -31,7 +31,7 @@ namespace BRARATRO_Plugin.DataContract
             BRARATRO
         }
         private ENotificationType menotificationtype;
-        private long menotificationtimestamp;
+        private long minotificationtimestamp;
         private ENotificationFrom menotificationfrom;
         private Waiter mupdatedby;
         private string msmessage;
@@ -47,8 +47,8 @@ namespace BRARATRO_Plugin.DataContract
         /// </summary>
         public long NotificationTimestamp
         {
-            get { return menotificationtimestamp; }
-            set { menotificationtimestamp = value; }
+            get { return minotificationtimestamp; }
+            set { minotificationtimestamp = value; }
         }
         [DataMember]
         public ENotificationFrom NotificationFrom

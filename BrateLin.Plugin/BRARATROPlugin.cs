@@ -53,7 +53,7 @@ namespace BrateLin.Plugin
                     PluginContext.Log.Info("BRARATRO Customer Display Screen Front - Trying to launch");
                     if (Settings.Default.OpenCustomerDisplayScreen)
                     {
-                        string EvdeLorScreenProgramLocation = "";
+                        string evdeLorScreenProgramLocation = "";
                         // The 32-bit view is requested explicitly, so the key is found under
                         // WOW6432Node when the host runs as a 64-bit process.
                         using (RegistryKey root32 = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine,
@@ -63,24 +63,24 @@ namespace BrateLin.Plugin
                             {
                                 // A missing key and a missing value both give null here, and both
                                 // are treated below as not installed.
-                                EvdeLorScreenProgramLocation = key?.GetValue("Path", null)?.ToString();
+                                evdeLorScreenProgramLocation = key?.GetValue("Path", null)?.ToString();
                             }
                         }
 
-                        if (string.IsNullOrEmpty(EvdeLorScreenProgramLocation))
+                        if (string.IsNullOrEmpty(evdeLorScreenProgramLocation))
                         {
                             PluginContext.Log.Warn("BRARATRO Customer Display Screen Front - Not Installed");
                         }
                         else
                         {
                             PluginContext.Log.InfoFormat("BRARATRO Customer Display Screen Front - Location: {0}",
-                                EvdeLorScreenProgramLocation);
+                                evdeLorScreenProgramLocation);
 
                             var processes = Process.GetProcessesByName(PROCESS_NAME);
                             // A copy is started only when no process with this name is running, so
                             // another display window is not opened when one already exists.
                             if (processes.Length == 0)
-                                Process.Start(Path.Combine(EvdeLorScreenProgramLocation,
+                                Process.Start(Path.Combine(evdeLorScreenProgramLocation,
                                     PROCESS_NAME + ".exe"));
                             else
                                 PluginContext.Log.InfoFormat("There are {0} processes", processes.Length);

@@ -72,12 +72,12 @@ namespace BrateLin.Plugin.Initializers
                     DataContractOrder.Guests = new List<Guest>();
                     foreach (var guest in braratroOrder.Guests)
                     {
-                        Guest ng = new Guest();
-                        ng.Id = guest.Id.ToString();
-                        ng.Name = guest.Name;
-                        ng.Items = new List<OrderItem>();
-                        ng.Combos = new List<Combo>();
-                        DataContractOrder.Guests.Add(ng);
+                        Guest nGuest = new Guest();
+                        nGuest.Id = guest.Id.ToString();
+                        nGuest.Name = guest.Name;
+                        nGuest.Items = new List<OrderItem>();
+                        nGuest.Combos = new List<Combo>();
+                        DataContractOrder.Guests.Add(nGuest);
                     }
 
                     //combos
@@ -127,9 +127,9 @@ namespace BrateLin.Plugin.Initializers
 
                                         if (item is IOrderCompoundItem)
                                         {
-                                            var list = GetDataContractOrderItemFromIOrderItemProduct(item as IOrderCompoundItem);
-                                            totalOutsideCombos += list.Sum(a => a.Cost);
-                                            guest.Items.AddRange(list);
+                                            var componentItems = GetDataContractOrderItemsFromIOrderCompoundItem(item as IOrderCompoundItem);
+                                            totalOutsideCombos += componentItems.Sum(a => a.Cost);
+                                            guest.Items.AddRange(componentItems);
                                         }
 
                                         break;
@@ -140,11 +140,11 @@ namespace BrateLin.Plugin.Initializers
                         }
 
                     }
-                    foreach (var gu in DataContractOrder.Guests)
+                    foreach (var guest in DataContractOrder.Guests)
                     {
-                        if (gu.Items.Count == 0)
+                        if (guest.Items.Count == 0)
                         {
-                            gu.Items = null;
+                            guest.Items = null;
                         }
                     }
 
@@ -219,7 +219,7 @@ namespace BrateLin.Plugin.Initializers
                 }
                 else if (rootItem is IOrderCompoundItem)
                 {
-                    dataContractCombo.Items.AddRange(GetDataContractOrderItemFromIOrderItemProduct(rootItem as IOrderCompoundItem));
+                    dataContractCombo.Items.AddRange(GetDataContractOrderItemsFromIOrderCompoundItem(rootItem as IOrderCompoundItem));
                 }
                 else
                 {
@@ -233,7 +233,7 @@ namespace BrateLin.Plugin.Initializers
             return dataContractCombo;
         }
 
-        private static List<OrderItem> GetDataContractOrderItemFromIOrderItemProduct(IOrderCompoundItem orderCompoundItem)
+        private static List<OrderItem> GetDataContractOrderItemsFromIOrderCompoundItem(IOrderCompoundItem orderCompoundItem)
         {
             List<OrderItem> dataContractItems = new List<OrderItem>();
 
@@ -241,16 +241,16 @@ namespace BrateLin.Plugin.Initializers
             {
                 // The compound item's common modifiers are attached only to the primary component.
                 // The secondary component carries just its own modifiers.
-                dataContractItems.Add(GetDataContractOrderItemFromIOrderItemProduct(orderCompoundItem.PrimaryComponent, orderCompoundItem.CommonModifiers.ToList()));
+                dataContractItems.Add(GetDataContractOrderItemFromIOrderCompoundItemComponent(orderCompoundItem.PrimaryComponent, orderCompoundItem.CommonModifiers.ToList()));
             }
             if (orderCompoundItem.SecondaryComponent != null)
             {
-                dataContractItems.Add(GetDataContractOrderItemFromIOrderItemProduct(orderCompoundItem.SecondaryComponent));
+                dataContractItems.Add(GetDataContractOrderItemFromIOrderCompoundItemComponent(orderCompoundItem.SecondaryComponent));
             }
 
             return dataContractItems;
         }
-        private static OrderItem GetDataContractOrderItemFromIOrderItemProduct(IOrderCompoundItemComponent braratroOrderItem, List<IOrderModifierItem> modifiers = null)
+        private static OrderItem GetDataContractOrderItemFromIOrderCompoundItemComponent(IOrderCompoundItemComponent braratroOrderItem, List<IOrderModifierItem> modifiers = null)
         {
             OrderItem DataContractOrderItem = new OrderItem();
             try
@@ -467,7 +467,7 @@ namespace BrateLin.Plugin.Initializers
                 {
                     // The first section that contains the table wins. Later sections are not
                     // checked once a section id is set.
-                    if (section.Tables.Any(_table => _table.Id.ToString() == nTable.Id))
+                    if (section.Tables.Any(table => table.Id.ToString() == nTable.Id))
                     {
                         nTable.SectionId = section.Id.ToString();
                         nTable.SectionName = section.Name;
