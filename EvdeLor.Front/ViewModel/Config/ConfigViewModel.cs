@@ -455,23 +455,23 @@ namespace EvdeLor.Front.ViewModel.Config
             {
                 ManagementClass managementClass = new ManagementClass("Win32_NetworkAdapterConfiguration");
                 ManagementObjectCollection managementObjectCollection = managementClass.GetInstances();
-                String smacaddress = String.Empty;
+                String sMACAddress = String.Empty;
 
                 foreach (ManagementObject managementObject in managementObjectCollection)
                 {
-                    if (smacaddress == String.Empty) // only return MAC Address from first card  
+                    if (sMACAddress == String.Empty) // only return MAC Address from first card  
                     {
                         if ((bool)managementObject["IPEnabled"])
                         {
-                            smacaddress = managementObject["MacAddress"].ToString();
+                            sMACAddress = managementObject["MacAddress"].ToString();
                         }
                     }
                     managementObject.Dispose();
                 }
                 managementObjectCollection.Dispose();
                 managementClass.Dispose();
-                smacaddress = smacaddress.Replace(":", "");
-                return smacaddress;
+                sMACAddress = sMACAddress.Replace(":", "");
+                return sMACAddress;
             }
             catch (Exception ex)
             {

@@ -121,7 +121,7 @@ namespace EvdeLor.Front.ViewModel.Screen
 
         #endregion
 
-        #region Library Initilization
+        #region Library Initialization
 
         public DisplayScreenViewModel(IChildDialogView view) : base(view)
         {
@@ -1283,10 +1283,10 @@ namespace EvdeLor.Front.ViewModel.Screen
 
 
             oWebBrowser.Navigated += OnWebBrowserNavigated;
-            var html = File.ReadAllText(filePath, enc);
+            var webLink = File.ReadAllText(filePath, enc);
             // The file holds the web link the back office stored; that link, not the file's path,
             // is passed to Navigate.
-            oWebBrowser.Navigate(html);
+            oWebBrowser.Navigate(webLink);
 
             var oWindow = (IDisplayScreenView)ViewCore;
             var wCanvas = oWindow.GetLayoutCanvas();
@@ -1523,14 +1523,14 @@ namespace EvdeLor.Front.ViewModel.Screen
             // The currency and format of the latest order are kept so ChangeSumUpdated can format
             // change the same way.
             this.Currency = oOrderModel.CurrencySymbol;
-            this.IsCurrencySymbol = oOrderModel.StartWithCurrencySymbol;
+            this.StartWithCurrencySymbol = oOrderModel.StartWithCurrencySymbol;
             this.Format = sFormat;
 
             return oOrderModel;
         }
 
         private NumberFormatInfo Currency;
-        private bool IsCurrencySymbol;
+        private bool StartWithCurrencySymbol;
         private string Format;
 
         /// <summary>
@@ -1569,7 +1569,7 @@ namespace EvdeLor.Front.ViewModel.Screen
                         oItemModifierModel.ItemName = oItemModifier.Name;
                         oItemModifierModel.Qty = oItemModifier.Quantity.ToString(sFormat, CultureInfo.CurrentCulture).ToString(true);
                         // Modifiers with a zero price show an empty price cell.
-                        oItemModifierModel.Price = oItemModifier.Price == 0 ? "" : oItemModifier.Price.ToString(sFormat, oOrderModel.CurrencySymbol).ToString();
+                        oItemModifierModel.Price = oItemModifier.Price == 0 ? "" : oItemModifier.Price.ToString(sFormat, oOrderModel.CurrencySymbol);
                         oItemModifierModel.IsModifier = true;
                         oItemModifierModel.ItemDeleted = oItemModifier.ItemDeleted;
                         oOrderModel.ItemList.Add(oItemModifierModel);
@@ -1604,21 +1604,21 @@ namespace EvdeLor.Front.ViewModel.Screen
             {
                 ManagementClass mc = new ManagementClass("Win32_NetworkAdapterConfiguration");
                 ManagementObjectCollection moc = mc.GetInstances();
-                string MACAddress = string.Empty;
+                string sMACAddress = string.Empty;
                 foreach (ManagementObject mo in moc)
                 {
-                    if (MACAddress == string.Empty)  // only return MAC Address from first card  
+                    if (sMACAddress == string.Empty)  // only return MAC Address from first card  
                     {
                         if ((Boolean)mo["IPEnabled"])
                         {
-                            MACAddress = mo["MacAddress"].ToString();
+                            sMACAddress = mo["MacAddress"].ToString();
                         }
                     }
                     mo.Dispose();
                 }
 
-                MACAddress = MACAddress.Replace(":", "");
-                return MACAddress;
+                sMACAddress = sMACAddress.Replace(":", "");
+                return sMACAddress;
             }
             catch (Exception ex)
             {
@@ -1639,9 +1639,8 @@ namespace EvdeLor.Front.ViewModel.Screen
 
             Byte[] byteArray = Encoding.UTF8.GetBytes(pXaml);
             MemoryStream oMemoryStream = new MemoryStream(byteArray);
-            StreamReader oStreamReader = new StreamReader(oMemoryStream);
             XamlReader reader = new XamlReader();
-            return (Canvas)reader.LoadAsync(oStreamReader.BaseStream);
+            return (Canvas)reader.LoadAsync(oMemoryStream);
 
         }
         /// <summary>
@@ -1711,7 +1710,7 @@ namespace EvdeLor.Front.ViewModel.Screen
         {
             Log.Info("Change sum updated");
             string ChangedSum = "";
-            if (IsCurrencySymbol)
+            if (StartWithCurrencySymbol)
                 ChangedSum = Currency.CurrencySymbol + " " + pChangedSum.ToString(Format, Currency);
             else
                 ChangedSum = pChangedSum.ToString(Format, Currency) + " " + Currency?.CurrencySymbol;
@@ -1735,7 +1734,7 @@ namespace EvdeLor.Front.ViewModel.Screen
             if (oSumChangedTimer != null)
             {
                 string ChangedSum = "";
-                if (IsCurrencySymbol)
+                if (StartWithCurrencySymbol)
                     ChangedSum = Currency.CurrencySymbol + " " + "0.00";
                 else
                     ChangedSum = "0.00" + " " + Currency?.CurrencySymbol;
