@@ -176,21 +176,21 @@ namespace EvdeLor.Sync
             Log.Info("Downloading resources.");
 
             //Dönen reklamları local'e sync yap
-            foreach (ResourceModel value in resourceList)
+            foreach (ResourceModel oResource in resourceList)
             {
                 // Failure of one resource is logged and skipped so the rest still download; that
                 // resource stays in the resource XML even without a local file.
                 try
                 {
                     //Dosya formatı
-                    var strFileName = value.Id.ToString() + value.Extension;
+                    var strFileName = oResource.Id.ToString() + oResource.Extension;
                     Log.Info("ResourceName : {0}", strFileName);
                     var strFullPath = Path.Combine(ResourcesFolder, strFileName);
                     //Dosya var ve kaynak sonradan güncellenmemiş ise tekrar indirme
-                    var dResourceDate = value.UpdatedDate ?? value.CreatedDate;
+                    var dResourceDate = oResource.UpdatedDate ?? oResource.CreatedDate;
                     if (!File.Exists(strFullPath) || dResourceDate > File.GetLastWriteTime(strFullPath))
                     {
-                        var bResource = new ResourceManager().SelectResourceFromResourceName(value.ResourceName);
+                        var bResource = new ResourceManager().SelectResourceFromResourceName(oResource.ResourceName);
                         File.WriteAllBytes(strFullPath, bResource);
                         // The file carries the resource's own date, so only the back office's clock is compared.
                         if (dResourceDate.HasValue)

@@ -15,9 +15,9 @@ namespace EvdeLor.BAL.Managers
         /// </summary>
         public Dictionary<int, string> SelectAdTypeName()
         {
-            using (EFUnitOfWork _eFUnitOfWork = new EFUnitOfWork())
-            using (AdTypeDataHandler AdTypeDataHandler = new AdTypeDataHandler(_eFUnitOfWork.DataContainer))
-                return AdTypeDataHandler.SelectAdTypeName();
+            using (EFUnitOfWork unitOfWork = new EFUnitOfWork())
+            using (AdTypeDataHandler adTypeDataHandler = new AdTypeDataHandler(unitOfWork.DataContainer))
+                return adTypeDataHandler.SelectAdTypeName();
         }
         #endregion
     }

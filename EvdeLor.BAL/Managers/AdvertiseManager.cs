@@ -23,20 +23,20 @@ namespace EvdeLor.BAL.Managers
         /// </summary>
         public int InsertAdvertise(AdvertiseModel pAdvertiseModel)
         {
-            Advertise Advertise;
-            using (EFUnitOfWork _eFUnitOfWork = new EFUnitOfWork())
-            using (AdvertiseDataHandler AdvertiseDataHandler = new AdvertiseDataHandler(_eFUnitOfWork.DataContainer))
+            Advertise advertise;
+            using (EFUnitOfWork unitOfWork = new EFUnitOfWork())
+            using (AdvertiseDataHandler advertiseDataHandler = new AdvertiseDataHandler(unitOfWork.DataContainer))
             {
                
                 // The caller's model is stamped as well, so it shows the audit fields after the
                 // call.
                 pAdvertiseModel.CreatedBy = ConfigurationManager.CurrentUser.Id;
                 pAdvertiseModel.CreatedDate = DateTime.Now;
-                Advertise = ConvertAdvertiseModelToAdvertiseObject(pAdvertiseModel);
-                AdvertiseDataHandler.InsertAdvertise(Advertise);
-                _eFUnitOfWork.CommitChanges();
+                advertise = ConvertAdvertiseModelToAdvertiseObject(pAdvertiseModel);
+                advertiseDataHandler.InsertAdvertise(advertise);
+                unitOfWork.CommitChanges();
             }
-            return Advertise.Id;
+            return advertise.Id;
         }
 
         /// <summary>
@@ -46,15 +46,15 @@ namespace EvdeLor.BAL.Managers
         /// </summary>
         public void UpdateAdvertise(AdvertiseModel pAdvertiseModel)
         {
-            Advertise Advertise;
-            using (EFUnitOfWork _eFUnitOfWork = new EFUnitOfWork())
-            using (AdvertiseDataHandler AdvertiseDataHandler = new AdvertiseDataHandler(_eFUnitOfWork.DataContainer))
+            Advertise advertise;
+            using (EFUnitOfWork unitOfWork = new EFUnitOfWork())
+            using (AdvertiseDataHandler advertiseDataHandler = new AdvertiseDataHandler(unitOfWork.DataContainer))
             {
                 pAdvertiseModel.UpdatedBy = ConfigurationManager.CurrentUser.Id;
                 pAdvertiseModel.UpdatedDate = DateTime.Now;
-                Advertise = ConvertAdvertiseModelToAdvertiseObject(pAdvertiseModel);
-                AdvertiseDataHandler.UpdateAdvertise(Advertise);
-                _eFUnitOfWork.CommitChanges();
+                advertise = ConvertAdvertiseModelToAdvertiseObject(pAdvertiseModel);
+                advertiseDataHandler.UpdateAdvertise(advertise);
+                unitOfWork.CommitChanges();
             }
         }
 
@@ -77,19 +77,19 @@ namespace EvdeLor.BAL.Managers
 
         public List<AdvertiseModel> SelectAllAdvertises()
         {
-            AdvertiseModel AdvertiseModel;
-            List<AdvertiseModel> AdvertiseModelList = new List<AdvertiseModel>();
-            using (EFUnitOfWork _eFUnitOfWork = new EFUnitOfWork())
-            using (AdvertiseDataHandler AdvertiseDataHandler = new AdvertiseDataHandler(_eFUnitOfWork.DataContainer))
+            AdvertiseModel advertiseModel;
+            List<AdvertiseModel> advertiseModelList = new List<AdvertiseModel>();
+            using (EFUnitOfWork unitOfWork = new EFUnitOfWork())
+            using (AdvertiseDataHandler advertiseDataHandler = new AdvertiseDataHandler(unitOfWork.DataContainer))
             {
                 // ToList runs the query before the context is disposed.
-                foreach (Advertise Advertise in AdvertiseDataHandler.SelectAllAdvertises().ToList())
+                foreach (Advertise advertise in advertiseDataHandler.SelectAllAdvertises().ToList())
                 {
-                    AdvertiseModel = ConvertAdvertiseObjectToAdvertiseModel(Advertise);
-                    AdvertiseModelList.Add(AdvertiseModel);
+                    advertiseModel = ConvertAdvertiseObjectToAdvertiseModel(advertise);
+                    advertiseModelList.Add(advertiseModel);
                 }
             }
-            return AdvertiseModelList;
+            return advertiseModelList;
         }
 
         /// <summary>
@@ -98,13 +98,13 @@ namespace EvdeLor.BAL.Managers
         /// </summary>
         public AdvertiseModel SelectAdvertise(int id)
         {
-            Advertise Advertise;
-            using (EFUnitOfWork _eFUnitOfWork = new EFUnitOfWork())
-            using (AdvertiseDataHandler AdvertiseDataHandler = new AdvertiseDataHandler(_eFUnitOfWork.DataContainer))
+            Advertise advertise;
+            using (EFUnitOfWork unitOfWork = new EFUnitOfWork())
+            using (AdvertiseDataHandler advertiseDataHandler = new AdvertiseDataHandler(unitOfWork.DataContainer))
             {
-                Advertise = AdvertiseDataHandler.SelectAdvertise(id);
+                advertise = advertiseDataHandler.SelectAdvertise(id);
             }
-            return ConvertAdvertiseObjectToAdvertiseModel(Advertise);
+            return ConvertAdvertiseObjectToAdvertiseModel(advertise);
         }
 
         /// <summary>
@@ -113,9 +113,9 @@ namespace EvdeLor.BAL.Managers
         /// </summary>
         public List<Advertise> Find()
         {
-            using (EFUnitOfWork _eFUnitOfWork = new EFUnitOfWork())
-            using (AdvertiseDataHandler AdvertiseDataHandler = new AdvertiseDataHandler(_eFUnitOfWork.DataContainer))
-                return AdvertiseDataHandler.Find().ToList();
+            using (EFUnitOfWork unitOfWork = new EFUnitOfWork())
+            using (AdvertiseDataHandler advertiseDataHandler = new AdvertiseDataHandler(unitOfWork.DataContainer))
+                return advertiseDataHandler.Find().ToList();
         }
 
         /// <summary>
@@ -165,15 +165,15 @@ namespace EvdeLor.BAL.Managers
 
         public Dictionary<string, object> SelectBannerAdTypeName()
         {
-            using (EFUnitOfWork _eFUnitOfWork = new EFUnitOfWork())
-            using (AdvertiseDataHandler advertiseDataHandler = new AdvertiseDataHandler(_eFUnitOfWork.DataContainer))
+            using (EFUnitOfWork unitOfWork = new EFUnitOfWork())
+            using (AdvertiseDataHandler advertiseDataHandler = new AdvertiseDataHandler(unitOfWork.DataContainer))
                 return advertiseDataHandler.SelectBannerAdTypeName();
         }
 
         public Dictionary<string, object> SelectStandByAdTypeName()
         {
-            using (EFUnitOfWork _eFUnitOfWork = new EFUnitOfWork())
-            using (AdvertiseDataHandler advertiseDataHandler = new AdvertiseDataHandler(_eFUnitOfWork.DataContainer))
+            using (EFUnitOfWork unitOfWork = new EFUnitOfWork())
+            using (AdvertiseDataHandler advertiseDataHandler = new AdvertiseDataHandler(unitOfWork.DataContainer))
                 return advertiseDataHandler.SelectStandByAdTypeName();
         }
 
@@ -182,13 +182,13 @@ namespace EvdeLor.BAL.Managers
         /// </summary>
         public string SelectAdvertiseNameFromId(int id)
         {
-            Advertise Advertise;
-            using (EFUnitOfWork _eFUnitOfWork = new EFUnitOfWork())
-            using (AdvertiseDataHandler AdvertiseDataHandler = new AdvertiseDataHandler(_eFUnitOfWork.DataContainer))
+            Advertise advertise;
+            using (EFUnitOfWork unitOfWork = new EFUnitOfWork())
+            using (AdvertiseDataHandler advertiseDataHandler = new AdvertiseDataHandler(unitOfWork.DataContainer))
             {
-                Advertise = AdvertiseDataHandler.SelectAdvertise(id);
+                advertise = advertiseDataHandler.SelectAdvertise(id);
             }
-            return ConvertAdvertiseObjectToAdvertiseModel(Advertise).AdvertiseName;
+            return ConvertAdvertiseObjectToAdvertiseModel(advertise).AdvertiseName;
         }
 
 

@@ -76,15 +76,13 @@ namespace EvdeLor.BAL.Managers
         public CampaignModel SelectCampaign(int id)
         {
             Campaign campaignDAL;
-            CampaignModel campaignModel;
 
             using (var unitOfWork = new EFUnitOfWork())
             using (var campaignHandler = new CampaignDataHandler(unitOfWork.DataContainer))
                campaignDAL = campaignHandler.SelectCampaign(id);
             // An id with no match gives whatever the handler returns; a null record throws in the
             // conversion.
-            campaignModel = ConvertCampaignObjectToCampaignModel(campaignDAL);
-            return campaignModel;
+            return ConvertCampaignObjectToCampaignModel(campaignDAL);
         }
 
         public List<CampaignModel> SelectFutureCampaigns()

@@ -73,16 +73,16 @@ namespace EvdeLor.BAL.Managers
         {
             // Soft delete: the row stays and only IsActive is cleared. SelectDevice returns null
             // for an unknown id, which makes the next line throw.
-            DeviceModel lDevice = SelectDevice(id);
+            DeviceModel lDeviceModel = SelectDevice(id);
             
             // Already inactive devices are left untouched, so their UpdatedBy and UpdatedDate keep
             // their earlier values.
-            if (lDevice.IsActive == true)
+            if (lDeviceModel.IsActive == true)
             {
-                lDevice.IsActive = false;
+                lDeviceModel.IsActive = false;
                 // Goes through UpdateDevice, so the deactivation opens its own second unit of work
                 // and stamps the update audit fields.
-                UpdateDevice(lDevice);
+                UpdateDevice(lDeviceModel);
             }
 
         }
@@ -242,7 +242,7 @@ namespace EvdeLor.BAL.Managers
             if (pDevice == null)
                 return null;
             
-            DeviceModel lDeviceModel = new DeviceModel
+            return new DeviceModel
             {
                 Id = pDevice.Id,
                 DeviceName = pDevice.DeviceName,
@@ -258,8 +258,6 @@ namespace EvdeLor.BAL.Managers
                 ThemeId = pDevice.ThemeId,
                 AliveTimeStamp = pDevice.AliveTimeStamp
             };
-
-            return lDeviceModel;
         }
 
 
@@ -271,7 +269,9 @@ namespace EvdeLor.BAL.Managers
         public Device ConvertDeviceModelToDeviceObject(DeviceModel pDeviceModel)
         {
 
-            Device lDevice = new Device
+            // IsSyncRequired is not in the model, so an update writes false; the display's
+            // UpdateMacAddress after a sync relies on that (its saved device predates the clear).
+            return new Device
             {
                 Id = pDeviceModel.Id,
                 DeviceName = pDeviceModel.DeviceName,
@@ -287,9 +287,6 @@ namespace EvdeLor.BAL.Managers
                 ThemeId = pDeviceModel.ThemeId,
                 AliveTimeStamp = pDeviceModel.AliveTimeStamp,
             };
-            // IsSyncRequired is not in the model, so an update writes false; the display's
-            // UpdateMacAddress after a sync relies on that (its saved device predates the clear).
-            return lDevice;
         }
 
 

@@ -58,9 +58,9 @@ namespace EvdeLor.BAL.Managers
             {
                 using (LayoutDataHandler lLayoutDataHandler = new LayoutDataHandler(lEFUnitOfWork.DataContainer))
                 {
-                    // Despite its name, the data-layer call returns the full Layout entity; only
-                    // LayoutXml is passed back.
-                    lLayout = lLayoutDataHandler.GetLayoutXmlById(id);
+                    // The data-layer call returns the full Layout entity; only LayoutXml is
+                    // passed back.
+                    lLayout = lLayoutDataHandler.SelectLayout(id);
                 }
             }
             // An unknown id gives null.
@@ -76,7 +76,7 @@ namespace EvdeLor.BAL.Managers
                 using (LayoutDataHandler lLayoutDataHandler = new LayoutDataHandler(lEFUnitOfWork.DataContainer))
                 {
                     // Same lookup as GetLayoutXmlById but returns both LayoutXml and ControlXml.
-                    lLayout = lLayoutDataHandler.GetLayoutXmlById(id);
+                    lLayout = lLayoutDataHandler.SelectLayout(id);
                 }
             }
             return ConvertLayoutObjectToLayoutModel(lLayout);
@@ -114,13 +114,12 @@ namespace EvdeLor.BAL.Managers
             // Null for no layout, like the device and resource converters.
             if (pLayout == null)
                 return null;
-            LayoutModel lLayoutModel = new LayoutModel
+            return new LayoutModel
             {
                 Id = pLayout.Id,
                 LayoutXml = pLayout.LayoutXml,
                 ControlXml = pLayout.ControlXml,
             };
-            return lLayoutModel;
         }
 
         /// <summary>
@@ -131,14 +130,13 @@ namespace EvdeLor.BAL.Managers
         public Layout ConvertLayoutModelToLayoutObject(LayoutModel pLayoutModel)
         {
 
-            Layout lLayout = new Layout
+            return new Layout
         {
                 Id=pLayoutModel.Id,
                 LayoutXml = pLayoutModel.LayoutXml,
                 ControlXml = pLayoutModel.ControlXml,
               
             };
-            return lLayout;
         }
     }
 }

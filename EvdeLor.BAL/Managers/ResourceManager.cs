@@ -154,7 +154,7 @@ namespace EvdeLor.BAL.Managers
             // Null in gives null out, so lookup misses reach callers as null.
             if (pResource == null)
                     return null;
-            ResourceModel lResourceModel = new ResourceModel
+            return new ResourceModel
             {
                 Id = pResource.Id,
                 ResourceName = pResource.ResourceName,
@@ -167,14 +167,12 @@ namespace EvdeLor.BAL.Managers
                 UpdatedBy = pResource.UpdatedBy,
                 UpdatedDate = pResource.UpdatedDate
             };
-
-            return lResourceModel;
         }
 
         public Resource ConvertResourceModelToResourceObject(ResourceModel pResourceModel)
         {
 
-            Resource lResource = new Resource
+            return new Resource
             {
                 Id = pResourceModel.Id,
                 ResourceName = pResourceModel.ResourceName,
@@ -187,7 +185,6 @@ namespace EvdeLor.BAL.Managers
                 UpdatedBy= pResourceModel.UpdatedBy,
                 UpdatedDate= pResourceModel.UpdatedDate,
             };
-            return lResource;
         }
 
 

@@ -112,7 +112,7 @@ namespace EvdeLor.BAL.Managers
         /// <param name="pUser"></param>
         public UserModel ConvertUserObjectToUserModel(User pUser)
         {
-            UserModel objUserModel = new UserModel
+            return new UserModel
             {
 
                 Id = pUser.Id,
@@ -127,7 +127,6 @@ namespace EvdeLor.BAL.Managers
                 UpdatedBy =pUser.UpdatedBy,
                 UpdatedDate =pUser.UpdatedDate
             };
-            return objUserModel;
         }
 
         /// <summary>
@@ -136,7 +135,7 @@ namespace EvdeLor.BAL.Managers
         /// <param name="pUserModel"></param>
         public User ConvertUserModelToUserObject(UserModel pUserModel)
         {
-            User objUser = new User
+            return new User
             {
 
                 Id = pUserModel.Id,
@@ -151,7 +150,6 @@ namespace EvdeLor.BAL.Managers
                 UpdatedBy = pUserModel.UpdatedBy,
                 UpdatedDate = pUserModel.UpdatedDate
             };
-            return objUser;
         }
 
         #endregion Convert

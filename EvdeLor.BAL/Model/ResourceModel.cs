@@ -17,8 +17,7 @@ namespace EvdeLor.BAL.Model
         public void InitTextBoxTemplate()
         {
             BaseTemplateManager manager = new BaseTemplateManager();
-            string templateXml = manager.SelectBaseTemplate("ResourceTextBlock");
-            TextBlockXaml = templateXml;
+            TextBlockXaml = manager.SelectBaseTemplate("ResourceTextBlock");
         }
         public int Id { get; set; }
         public string ResourceName { get; set; }

@@ -129,7 +129,7 @@ namespace EvdeLor.DAL.Base
         #region Query/LINQ Helpers
 
         /// <summary>
-        /// returns all the records for the type, returned as IEnumerable<TEntity>
+        /// returns the records of the type that match predicate, as IEnumerable<TEntity>
         /// </summary>
         /// <param name="predicate"></param>
         /// <returns>IEnumerable<TEntity></returns>

@@ -27,7 +27,7 @@ namespace EvdeLor.DAL.DataHandlers
             this.Attach(pLayout);
         }
 
-        public Layout GetLayoutXmlById(Int32 id)
+        public Layout SelectLayout(Int32 id)
         {
             return SelectOne(v => v.Id == id);
         }
