@@ -102,7 +102,6 @@ namespace EvdeLor.GUI.Forms
         /// <returns></returns>
         public string GetLayoutXml()
         {
-            Canvas oCanvasFromXaml = (Canvas)cTextBoxPreview.Children[0];
             // Saves the loaded canvas, including every edit applied to its child, as a XAML
             // string.
             return XamlWriter.Save(cTextBoxPreview.Children[0]);
@@ -124,7 +123,6 @@ namespace EvdeLor.GUI.Forms
         /// <param name="e"></param>
         private void HandlePropertyChangeOfTextBlockCtrl(ucResourceTextBlock pResourceTextBlockCtrl, PropertyValueChangedEventArgs e)
         {
-            CustomPropertyItem oCustomPropertyItem = (CustomPropertyItem)e.OriginalSource;
             // Matches on the property name, while ValidatePropertyGrid matches on DisplayName, so
             // both must equal these labels ignoring case. Names that are not listed change
             // nothing.
@@ -180,22 +178,22 @@ namespace EvdeLor.GUI.Forms
                     break;
                 case "FOREGROUND":
                     TextBlock oForegroundTextBlock = (TextBlock)pResourceTextBlockCtrl.Content;
-                    BrushConverter oSerFore = new BrushConverter();
+                    BrushConverter oForegroundConverter = new BrushConverter();
                     System.Windows.Media.Color oForeApplyTextBlockColor = (System.Windows.Media.Color)e.NewValue;
                     // Color.ToString gives #AARRGGBB, which BrushConverter turns back into a
                     // SolidColorBrush with the alpha kept, for example #FFFF0000 for opaque red.
-                    oForegroundTextBlock.Foreground = (System.Windows.Media.Brush)oSerFore.ConvertFromString(oForeApplyTextBlockColor.ToString());
+                    oForegroundTextBlock.Foreground = (System.Windows.Media.Brush)oForegroundConverter.ConvertFromString(oForeApplyTextBlockColor.ToString());
                     break;
                 case "BACKGROUND":
                     TextBlock oBackgroundTextBlock = (TextBlock)pResourceTextBlockCtrl.Content;
-                    BrushConverter oSerBack = new BrushConverter();
+                    BrushConverter oBackgroundConverter = new BrushConverter();
                     System.Windows.Media.Color oBackApplyTextBlockColor = (System.Windows.Media.Color)e.NewValue;
-                    oBackgroundTextBlock.Background = (System.Windows.Media.Brush)oSerBack.ConvertFromString(oBackApplyTextBlockColor.ToString());
+                    oBackgroundTextBlock.Background = (System.Windows.Media.Brush)oBackgroundConverter.ConvertFromString(oBackApplyTextBlockColor.ToString());
                     break;
                 case "BORDERBRUSH":
-                    BrushConverter oSer = new BrushConverter();
+                    BrushConverter oBorderConverter = new BrushConverter();
                     System.Windows.Media.Color oBorderApplyTextBlockColor = (System.Windows.Media.Color)e.NewValue;
-                    pResourceTextBlockCtrl.BorderBrush = (System.Windows.Media.Brush)oSer.ConvertFromString(oBorderApplyTextBlockColor.ToString());
+                    pResourceTextBlockCtrl.BorderBrush = (System.Windows.Media.Brush)oBorderConverter.ConvertFromString(oBorderApplyTextBlockColor.ToString());
                     break;
             }
         }
@@ -203,7 +201,7 @@ namespace EvdeLor.GUI.Forms
         /// <summary>
         /// This method highlights the error in the textboxes
         /// </summary>
-        /// <param name="pTb">TryboxName</param>
+        /// <param name="pTb">Control to mark</param>
         /// <param name="pErrorMessage">Error message to be displayed</param>
         private void MarkInvalid(Control pTb, string pErrorMessage)
         {
@@ -254,10 +252,10 @@ namespace EvdeLor.GUI.Forms
             // The XAML is read from UTF-8 bytes in memory.
             var oMemoryStream = new MemoryStream(Encoding.UTF8.GetBytes(pXaml));
             var oSR = new StreamReader(oMemoryStream);
-            XamlReader oXml = new XamlReader();
+            XamlReader oXamlReader = new XamlReader();
 
             // The root element of the markup must be a Canvas, or the cast throws.
-            return (Canvas)oXml.LoadAsync(oSR.BaseStream);
+            return (Canvas)oXamlReader.LoadAsync(oSR.BaseStream);
         }
 
         /// <summary>
@@ -267,7 +265,6 @@ namespace EvdeLor.GUI.Forms
         /// <returns></returns>
         private bool ValidatePropertyGrid(PropertyValueChangedEventArgs e)
         {
-            PropertyGridBaseClass oSelectedObject = (PropertyGridBaseClass)pgControlProperties.SelectedObject;
             CustomPropertyItem oOriginator = (CustomPropertyItem)e.OriginalSource;
 
             // Height and width accept 0 and above. Font size must be above 0 and at most 1000:

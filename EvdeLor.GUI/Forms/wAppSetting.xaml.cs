@@ -65,18 +65,18 @@ namespace EvdeLor.GUI.Forms
                 pbPassword.BorderBrush = Brushes.Red;
                 pbPassword.BorderThickness = new Thickness(1.5);
 
-                ToolTip pTooltip = new ToolTip();
+                ToolTip oToolTip = new ToolTip();
 
                 if (pCyrillic)
                 {
-                    pTooltip.Content = Properties.Resource.SymbolsNotAllowed;
+                    oToolTip.Content = Properties.Resource.SymbolsNotAllowed;
                 }
                 else
                 {
-                    pTooltip.Content = pRule.ErrorMessage;
+                    oToolTip.Content = pRule.ErrorMessage;
                 }
                 // On this path pTb is the password box.
-                pTb.ToolTip = pTooltip;
+                pTb.ToolTip = oToolTip;
             }
         }
 

@@ -241,17 +241,17 @@ namespace EvdeLor.GUI.Forms
                 moCampaignViewModel.MessageService.ShowWarning(this, Resource.SelectItem);
                 return;
             }
-            SerializableId _selectedfile = (SerializableId)lbBannerAdvertise.SelectedItem;
-            SerializableId _temp = moCampaignViewModel.ListOfBannerAdvertise.Find(v => v.SerializableItemId == _selectedfile.SerializableItemId);
-            int _SelectedIndex = moCampaignViewModel.ListOfBannerAdvertise.IndexOf(_temp);
+            SerializableId _selectedAd = (SerializableId)lbBannerAdvertise.SelectedItem;
+            SerializableId _adInList = moCampaignViewModel.ListOfBannerAdvertise.Find(v => v.SerializableItemId == _selectedAd.SerializableItemId);
+            int _selectedIndex = moCampaignViewModel.ListOfBannerAdvertise.IndexOf(_adInList);
             // Index 0 is already first; moving up from [A,B,C] with B selected gives [B,A,C].
-            if (_SelectedIndex > 0) //to avoid exception in case of 0th index
+            if (_selectedIndex > 0) //to avoid exception in case of 0th index
             {
-                moCampaignViewModel.ListOfBannerAdvertise.Remove(_selectedfile);
-                moCampaignViewModel.ListOfBannerAdvertise.Insert((_SelectedIndex - 1), _selectedfile);
+                moCampaignViewModel.ListOfBannerAdvertise.Remove(_selectedAd);
+                moCampaignViewModel.ListOfBannerAdvertise.Insert((_selectedIndex - 1), _selectedAd);
 
                 lbBannerAdvertise.Items.Refresh();
-                lbBannerAdvertise.SelectedItem = _selectedfile;
+                lbBannerAdvertise.SelectedItem = _selectedAd;
                 // Selection is restored after Refresh so repeated clicks keep moving the same item
                 // and it stays in view.
                 lbBannerAdvertise.ScrollIntoView(lbBannerAdvertise.Items[lbBannerAdvertise.SelectedIndex]);
@@ -265,18 +265,18 @@ namespace EvdeLor.GUI.Forms
                 moCampaignViewModel.MessageService.ShowWarning(this, Resource.SelectItem);
                 return;
             }
-            SerializableId _selectedfile = (SerializableId)lbBannerAdvertise.SelectedItem;
-            SerializableId _temp = moCampaignViewModel.ListOfBannerAdvertise.Find(v => v.SerializableItemId == _selectedfile.SerializableItemId);
-            int _SelectedIndex = moCampaignViewModel.ListOfBannerAdvertise.IndexOf(_temp);
+            SerializableId _selectedAd = (SerializableId)lbBannerAdvertise.SelectedItem;
+            SerializableId _adInList = moCampaignViewModel.ListOfBannerAdvertise.Find(v => v.SerializableItemId == _selectedAd.SerializableItemId);
+            int _selectedIndex = moCampaignViewModel.ListOfBannerAdvertise.IndexOf(_adInList);
             // The last item cannot move down; with C last in [A,B,C], Count-1 is 2 and nothing
             // changes.
-            if (_SelectedIndex < (moCampaignViewModel.ListOfBannerAdvertise.Count - 1))//to avoid exception when it is last index
+            if (_selectedIndex < (moCampaignViewModel.ListOfBannerAdvertise.Count - 1))//to avoid exception when it is last index
             {
-                moCampaignViewModel.ListOfBannerAdvertise.Remove(_selectedfile);
-                moCampaignViewModel.ListOfBannerAdvertise.Insert((_SelectedIndex + 1), _selectedfile);
+                moCampaignViewModel.ListOfBannerAdvertise.Remove(_selectedAd);
+                moCampaignViewModel.ListOfBannerAdvertise.Insert((_selectedIndex + 1), _selectedAd);
 
                 lbBannerAdvertise.Items.Refresh();
-                lbBannerAdvertise.SelectedItem = _selectedfile;
+                lbBannerAdvertise.SelectedItem = _selectedAd;
                 lbBannerAdvertise.ScrollIntoView(lbBannerAdvertise.Items[lbBannerAdvertise.SelectedIndex]);
             }
         }
@@ -326,17 +326,17 @@ namespace EvdeLor.GUI.Forms
                 moCampaignViewModel.MessageService.ShowWarning(this, Resource.SelectItem);
                 return;
             }
-            SerializableId _selectedfile = (SerializableId)lbStandByAdvertise.SelectedItem;
-            SerializableId _temp = moCampaignViewModel.ListOfStandByAdvertise.Find(v => v.SerializableItemId == _selectedfile.SerializableItemId);
-            int _SelectedIndex = moCampaignViewModel.ListOfStandByAdvertise.IndexOf(_temp);
+            SerializableId _selectedAd = (SerializableId)lbStandByAdvertise.SelectedItem;
+            SerializableId _adInList = moCampaignViewModel.ListOfStandByAdvertise.Find(v => v.SerializableItemId == _selectedAd.SerializableItemId);
+            int _selectedIndex = moCampaignViewModel.ListOfStandByAdvertise.IndexOf(_adInList);
             // Same bounds rule as the banner Up button.
-            if (_SelectedIndex > 0) //to avoid exception in case of 0th index
+            if (_selectedIndex > 0) //to avoid exception in case of 0th index
             {
-                moCampaignViewModel.ListOfStandByAdvertise.Remove(_selectedfile);
-                moCampaignViewModel.ListOfStandByAdvertise.Insert((_SelectedIndex - 1), _selectedfile);
+                moCampaignViewModel.ListOfStandByAdvertise.Remove(_selectedAd);
+                moCampaignViewModel.ListOfStandByAdvertise.Insert((_selectedIndex - 1), _selectedAd);
 
                 lbStandByAdvertise.Items.Refresh();
-                lbStandByAdvertise.SelectedItem = _selectedfile;
+                lbStandByAdvertise.SelectedItem = _selectedAd;
                 lbStandByAdvertise.ScrollIntoView(lbStandByAdvertise.Items[lbStandByAdvertise.SelectedIndex]);
             }
         }
@@ -348,17 +348,17 @@ namespace EvdeLor.GUI.Forms
                 moCampaignViewModel.MessageService.ShowWarning(this, Resource.SelectItem);
                 return;
             }
-            SerializableId _selectedfile = (SerializableId)lbStandByAdvertise.SelectedItem;
-            SerializableId _temp = moCampaignViewModel.ListOfStandByAdvertise.Find(v => v.SerializableItemId == _selectedfile.SerializableItemId);
-            int _SelectedIndex = moCampaignViewModel.ListOfStandByAdvertise.IndexOf(_temp);
+            SerializableId _selectedAd = (SerializableId)lbStandByAdvertise.SelectedItem;
+            SerializableId _adInList = moCampaignViewModel.ListOfStandByAdvertise.Find(v => v.SerializableItemId == _selectedAd.SerializableItemId);
+            int _selectedIndex = moCampaignViewModel.ListOfStandByAdvertise.IndexOf(_adInList);
             // Same bounds rule as the banner Down button.
-            if (_SelectedIndex < (moCampaignViewModel.ListOfStandByAdvertise.Count - 1))//to avoid exception when it is last index
+            if (_selectedIndex < (moCampaignViewModel.ListOfStandByAdvertise.Count - 1))//to avoid exception when it is last index
             {
-                moCampaignViewModel.ListOfStandByAdvertise.Remove(_selectedfile);
-                moCampaignViewModel.ListOfStandByAdvertise.Insert((_SelectedIndex + 1), _selectedfile);
+                moCampaignViewModel.ListOfStandByAdvertise.Remove(_selectedAd);
+                moCampaignViewModel.ListOfStandByAdvertise.Insert((_selectedIndex + 1), _selectedAd);
 
                 lbStandByAdvertise.Items.Refresh();
-                lbStandByAdvertise.SelectedItem = _selectedfile;
+                lbStandByAdvertise.SelectedItem = _selectedAd;
                 lbStandByAdvertise.ScrollIntoView(lbStandByAdvertise.Items[lbStandByAdvertise.SelectedIndex]);
             }
         }

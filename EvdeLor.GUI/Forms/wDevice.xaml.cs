@@ -12,7 +12,7 @@ using EvdeLor.GUI.ViewModel.Base;
 namespace EvdeLor.GUI.Forms
 {
     /// <summary>
-    /// Interaction logic for Device.xaml
+    /// Interaction logic for wDevice.xaml
     /// </summary>
     public partial class wDevice : MahApps.Metro.Controls.MetroWindow, IDeviceView
     {

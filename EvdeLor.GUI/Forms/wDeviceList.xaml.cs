@@ -13,7 +13,7 @@ using EvdeLor.GUI.View.Device;
 namespace EvdeLor.GUI.Forms
 {
     /// <summary>
-    /// Interaction logic for DeviceList.xaml
+    /// Interaction logic for wDeviceList.xaml
     /// </summary>
     public partial class wDeviceList : MahApps.Metro.Controls.MetroWindow, IDeviceListView
     {

@@ -5,7 +5,7 @@ using MahApps.Metro.Controls;
 namespace EvdeLor.GUI.Forms
 {
     /// <summary>
-    /// Interaction logic for ErrorWindow.xaml
+    /// Interaction logic for wErrorWindow.xaml
     /// </summary>
     public partial class wErrorWindow : MetroWindow
     {

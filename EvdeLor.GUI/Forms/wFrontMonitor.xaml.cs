@@ -15,7 +15,7 @@ using EvdeLor.GUI.ViewModel.Base;
 namespace EvdeLor.GUI.Forms
 {
     /// <summary>
-    /// Interaction logic for MonitorForm.xaml
+    /// Interaction logic for wFrontMonitor.xaml
     /// </summary>
     public partial class wFrontMonitor : MahApps.Metro.Controls.MetroWindow, IMonitorView
     {
@@ -63,7 +63,7 @@ namespace EvdeLor.GUI.Forms
         /// Handles both Checked and Unchecked; the header box is found as the first CheckBox in the
         /// grid's visual tree, which assumes the header row is built before any cell row.
         /// </summary>
-        private void UpCheckbox_Checked(object sender, RoutedEventArgs e)
+        private void HeaderCheckbox_Checked(object sender, RoutedEventArgs e)
         {
             if (FindFirstElementInVisualTree<CheckBox>(dgvDeviceList).IsChecked.GetValueOrDefault())
             {
@@ -121,7 +121,7 @@ namespace EvdeLor.GUI.Forms
             return null;
         }
 
-        private void MetroWindow_Loaded_1(object sender, RoutedEventArgs e)
+        private void MetroWindow_Loaded(object sender, RoutedEventArgs e)
         {
             moMonitorViewModel = (MonitorViewModel)DataContext;
         }

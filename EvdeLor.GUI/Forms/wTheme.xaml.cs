@@ -20,7 +20,7 @@ using MahApps.Metro.Controls;
 namespace EvdeLor.GUI.Forms
 {
     /// <summary>
-    /// Interaction logic for WTheme.xaml
+    /// Interaction logic for wTheme.xaml
     /// </summary>
     public partial class wTheme : MetroWindow, IThemeView
     {

@@ -5,7 +5,7 @@ using EvdeLor.GUI.View.Base;
 namespace EvdeLor.GUI.View.User
 {
     /// <summary>
-    /// View of UserForm , Contains All Properties Of UserForm
+    /// User list screen, shown as a child dialog.
     /// </summary>
     public interface IUserListView : IChildDialogView 
     {
