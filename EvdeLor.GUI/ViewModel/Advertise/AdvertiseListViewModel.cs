@@ -139,9 +139,9 @@ namespace EvdeLor.GUI.ViewModel.Advertise
             // FillAdvertiseList runs on a thread-pool thread through BeginInvoke, so the commands
             // below are created before the list has loaded. AdvertiseList stays null until it
             // arrives.
-            delFillAdvertiseList moInit = FillAdvertiseList;
+            delFillAdvertiseList oFillAdvertiseList = FillAdvertiseList;
             // The callback ends the call, logs an exception thrown while loading, and clears IsBusy.
-            moInit.BeginInvoke(CallBackAdvertiseList, moInit);
+            oFillAdvertiseList.BeginInvoke(CallBackAdvertiseList, oFillAdvertiseList);
 
             LoadNewAdvertiseCommand = new DelegateCommand(LoadNewAdvertise);
             EditAdvertiseCommand = new DelegateCommand(EditAdvertise);
@@ -238,8 +238,7 @@ namespace EvdeLor.GUI.ViewModel.Advertise
         /// </summary>
         public void EditAdvertise()
         {
-            Mode pMode = Mode.Edit;
-            LoadAdvertiseWindow(pMode);
+            LoadAdvertiseWindow(Mode.Edit);
         }
 
 
@@ -252,8 +251,7 @@ namespace EvdeLor.GUI.ViewModel.Advertise
             // whole time the dialog is open.
             IsBusy = true;
 
-            Mode pMode = Mode.Add;
-            LoadAdvertiseWindow(pMode);
+            LoadAdvertiseWindow(Mode.Add);
 
             IsBusy = false;
         }
@@ -339,9 +337,9 @@ namespace EvdeLor.GUI.ViewModel.Advertise
         /// </summary>
         public void FillAdvertiseList()
         {
-            AdvertiseManager moAdvertise = new AdvertiseManager();
+            AdvertiseManager oAdvertiseManager = new AdvertiseManager();
             // The list is published only once every media type holds its display text.
-            List<AdvertiseModel> oAdvertiseList = moAdvertise.SelectAllAdvertises();
+            List<AdvertiseModel> oAdvertiseList = oAdvertiseManager.SelectAllAdvertises();
             foreach (AdvertiseModel item in oAdvertiseList)
             {
 

@@ -15,8 +15,6 @@ using EvdeLor.BAL.Managers;
 using EvdeLor.GUI.ViewModel.Base;
 using EvdeLor.GUI.View.Base;
 
-using Forms_wCampaign = EvdeLor.GUI.Forms.wCampaign;
-
 using GUIResource = EvdeLor.GUI.Properties.Resource;
 
 namespace EvdeLor.GUI.ViewModel.Campaign
@@ -168,10 +166,10 @@ namespace EvdeLor.GUI.ViewModel.Campaign
         public void Init()
         {
             IsBusy = true;
-            delFillCampaignList d = FillCampaignList;
+            delFillCampaignList oFillCampaignList = FillCampaignList;
             // IsBusy is cleared in CallBackCampaignList on the worker thread once FillCampaignList
             // ends, whether it succeeded or threw; a throw is logged there.
-            d.BeginInvoke(CallBackCampaignList, d);
+            oFillCampaignList.BeginInvoke(CallBackCampaignList, oFillCampaignList);
 
             LoadNewCampaignCommand = new DelegateCommand(LoadNewCampaign);
             EditCampaignCommand = new DelegateCommand(EditCampaign);
@@ -185,7 +183,7 @@ namespace EvdeLor.GUI.ViewModel.Campaign
         /// </summary>
         private void Search()
         {
-            var searchResult = new List<CampaignModel>();
+            List<CampaignModel> searchResult;
 
             // Nothing to search until the load has filled the list.
             if (CampaignList == null)
@@ -239,15 +237,12 @@ namespace EvdeLor.GUI.ViewModel.Campaign
 
         private void EditCampaign()
         {
-            Mode mode = Mode.Edit;
-
-            LoadCampaignWindow(mode);
+            LoadCampaignWindow(Mode.Edit);
         }
 
         private void LoadNewCampaign()
         {
-            Mode mode = Mode.Add;
-            LoadCampaignWindow(mode);
+            LoadCampaignWindow(Mode.Add);
         }
 
         /// <summary>
@@ -256,8 +251,8 @@ namespace EvdeLor.GUI.ViewModel.Campaign
         /// </summary>
         private void LoadCampaignWindow(Mode pMode)
         {
-            var wCampaign = new Forms_wCampaign();
-            var moCampaign = new CampaignViewModel(wCampaign);
+            var oCampaignView = new Forms.wCampaign();
+            var moCampaign = new CampaignViewModel(oCampaignView);
 
             moCampaign.ViewMode = pMode;
 
@@ -279,7 +274,7 @@ namespace EvdeLor.GUI.ViewModel.Campaign
             }
 
             moCampaign.Init();
-            wCampaign.DataContext = moCampaign;
+            oCampaignView.DataContext = moCampaign;
 
 
             moCampaign.OpenView(base.ViewCore);

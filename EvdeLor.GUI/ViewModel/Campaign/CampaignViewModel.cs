@@ -319,8 +319,7 @@ namespace EvdeLor.GUI.ViewModel.Campaign
             SaveCampaignCommand = new DelegateCommand(SaveCampaign);
             if (ViewMode == Mode.Edit)
             {
-                var oSerializableIdDevices = new List<SerializableId>();
-                oSerializableIdDevices = SerializationHelper.DeserializeObjectsByXmlSerializer<SerializableId>(CampaignModel.DeviceId);
+                var oSerializableIdDevices = SerializationHelper.DeserializeObjectsByXmlSerializer<SerializableId>(CampaignModel.DeviceId);
                 foreach (var oSerializableIdDevice in oSerializableIdDevices)
                 {
                     var iDeviceAddId = oSerializableIdDevice.SerializableItemId;
@@ -330,8 +329,7 @@ namespace EvdeLor.GUI.ViewModel.Campaign
                     SelectedDeviceName.Add(sDeviceAddName, iDeviceAddId);
                 }
 
-                var oSerializableIdBanners = new List<SerializableId>();
-                oSerializableIdBanners = SerializationHelper.DeserializeObjectsByXmlSerializer<SerializableId>(CampaignModel.BannerAdId);
+                var oSerializableIdBanners = SerializationHelper.DeserializeObjectsByXmlSerializer<SerializableId>(CampaignModel.BannerAdId);
                 foreach (var oSerializableIdBanner in oSerializableIdBanners)
                 {
                     var iBannerAdId = oSerializableIdBanner.SerializableItemId;
@@ -342,8 +340,7 @@ namespace EvdeLor.GUI.ViewModel.Campaign
                     ListOfBannerAdvertise.Add(oSerializableIdBanner);
                 }
 
-                var oSerializableIdStandBys = new List<SerializableId>();
-                oSerializableIdStandBys = SerializationHelper.DeserializeObjectsByXmlSerializer<SerializableId>(CampaignModel.StandByAdId);
+                var oSerializableIdStandBys = SerializationHelper.DeserializeObjectsByXmlSerializer<SerializableId>(CampaignModel.StandByAdId);
                 foreach (var oSerializableIdStandby in oSerializableIdStandBys)
                 {
                     var iStandByAdId = oSerializableIdStandby.SerializableItemId;
@@ -475,10 +472,10 @@ namespace EvdeLor.GUI.ViewModel.Campaign
         {
             //Serialize the Device ID
             List<SerializableId> oSerializableIdList = new List<SerializableId>();
-            foreach (KeyValuePair<string, object> Selected in SelectedDeviceName)
+            foreach (KeyValuePair<string, object> selected in SelectedDeviceName)
             {
                 SerializableId oSerializableId = new SerializableId();
-                oSerializableId.SerializableItemId = Convert.ToInt16(Selected.Value);
+                oSerializableId.SerializableItemId = Convert.ToInt16(selected.Value);
                 oSerializableIdList.Add(oSerializableId);
             }
 
@@ -501,11 +498,11 @@ namespace EvdeLor.GUI.ViewModel.Campaign
                     // Cleared and refilled in full, so deselected adverts drop out; each entry's
                     // name is read from the advert manager once per item.
                     ListOfBannerAdvertise.Clear();
-                    foreach (KeyValuePair<string, object> Selected in SelectedBannerAd)
+                    foreach (KeyValuePair<string, object> selected in SelectedBannerAd)
                     {
                         SerializableId oSerializableId = new SerializableId();
-                        oSerializableId.SerializableItemId = Convert.ToInt16(Selected.Value);
-                        oSerializableId.SerializableName = new AdvertiseManager().SelectAdvertiseNameFromId((Convert.ToInt16(Selected.Value)));
+                        oSerializableId.SerializableItemId = Convert.ToInt16(selected.Value);
+                        oSerializableId.SerializableName = new AdvertiseManager().SelectAdvertiseNameFromId(Convert.ToInt16(selected.Value));
                         ListOfBannerAdvertise.Add(oSerializableId);
                     }
 
@@ -516,11 +513,11 @@ namespace EvdeLor.GUI.ViewModel.Campaign
                     break;
                 case "TextStandByAd":
                     ListOfStandByAdvertise.Clear();
-                    foreach (KeyValuePair<string, object> Selected in SelectedStandByAd)
+                    foreach (KeyValuePair<string, object> selected in SelectedStandByAd)
                     {
                         SerializableId oSerializableId = new SerializableId();
-                        oSerializableId.SerializableItemId = Convert.ToInt16(Selected.Value);
-                        oSerializableId.SerializableName = new AdvertiseManager().SelectAdvertiseNameFromId((Convert.ToInt16(Selected.Value)));
+                        oSerializableId.SerializableItemId = Convert.ToInt16(selected.Value);
+                        oSerializableId.SerializableName = new AdvertiseManager().SelectAdvertiseNameFromId(Convert.ToInt16(selected.Value));
                         ListOfStandByAdvertise.Add(oSerializableId);
                     }
 

@@ -140,8 +140,8 @@ namespace EvdeLor.GUI.ViewModel.Device
             // The device list loads on a thread-pool thread via BeginInvoke; IsBusy is cleared
             // only in the callback, so DeviceList stays null until the load finishes.
             IsBusy = true;
-            delFillDeviceList oDel = new delFillDeviceList(FillDeviceList);
-            oDel.BeginInvoke(new AsyncCallback(CallBackDeviceList), oDel);
+            delFillDeviceList oFillDeviceList = new delFillDeviceList(FillDeviceList);
+            oFillDeviceList.BeginInvoke(new AsyncCallback(CallBackDeviceList), oFillDeviceList);
 
             LoadNewDeviceCommand = new DelegateCommand(LoadNewDevice);
             EditDeviceCommand = new DelegateCommand(EditDevice);
@@ -211,14 +211,12 @@ namespace EvdeLor.GUI.ViewModel.Device
         }
         void EditDevice()
         {
-            ViewModel.Mode oMode = ViewModel.Mode.Edit;
-            LoadDeviceWindow(oMode);
+            LoadDeviceWindow(ViewModel.Mode.Edit);
         }
 
         void LoadNewDevice()
         {
-            ViewModel.Mode oMode = ViewModel.Mode.Add;
-            LoadDeviceWindow(oMode);
+            LoadDeviceWindow(ViewModel.Mode.Add);
         }
         /// <summary>
         /// Opens the device dialog in Add or Edit mode; the dialog edits a clone so a cancelled
@@ -256,7 +254,7 @@ namespace EvdeLor.GUI.ViewModel.Device
             {
                 return;
             }
-            IDeviceListView oTheView = (IDeviceListView)this.ViewCore;
+            IDeviceListView oListView = (IDeviceListView)this.ViewCore;
             if (pMode == ViewModel.Mode.Add)
             {
                 DeviceList.Add(moDevice.DeviceModel);
@@ -266,12 +264,12 @@ namespace EvdeLor.GUI.ViewModel.Device
                 DeviceModel oItem = DeviceList.Find(v => v.Id == moDevice.DeviceModel.Id);
                 DeviceList[DeviceList.IndexOf(oItem)] = moDevice.DeviceModel;
             }
-            oTheView.RefreshGrid(DeviceList);
+            oListView.RefreshGrid(DeviceList);
         }
         public void FillDeviceList()
         {
-            DeviceManager oDevicemanager = new DeviceManager();
-            DeviceList = oDevicemanager.SelectAllDevices();
+            DeviceManager oDeviceManager = new DeviceManager();
+            DeviceList = oDeviceManager.SelectAllDevices();
 
         }
         /// <summary>
@@ -304,8 +302,8 @@ namespace EvdeLor.GUI.ViewModel.Device
                 List<SerializableId> oDeviceList = SerializationHelper.DeserializeObjectsByXmlSerializer<SerializableId>(oCampaign.DeviceId);
                 if (oDeviceList.Find(v => v.SerializableItemId == SelectedDevice.Id) != null)
                 {
-                    string pMessage = GUI.Properties.Resource.DeviceInUseCampaign + "\n - " + oCampaign.CampaignName;
-                    this.MessageService.ShowError(this.ViewCore, pMessage);
+                    string sMessage = GUI.Properties.Resource.DeviceInUseCampaign + "\n - " + oCampaign.CampaignName;
+                    this.MessageService.ShowError(this.ViewCore, sMessage);
                     return false;
                 }
             }

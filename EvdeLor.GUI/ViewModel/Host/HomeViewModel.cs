@@ -38,7 +38,7 @@ namespace EvdeLor.GUI.ViewModel.Host
         public DelegateCommand ForceSyncCommand { get; set; }
         public DelegateCommand LoadMonitorScreenCommand { get; set; }
         public DelegateCommand LogOutCommand { get; set; }
-        public string WelComeText { get; set; }
+        public string WelcomeText { get; set; }
         public String CurrentLanguage { get; set; }
         #endregion
         public string CurrentUser { get; set; }

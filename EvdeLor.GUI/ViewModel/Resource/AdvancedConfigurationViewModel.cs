@@ -34,15 +34,15 @@ namespace EvdeLor.GUI.ViewModel.Resource
             }
         }
 
-        private string _updatedtextblockXaml;
+        private string _updatedTextBlockXaml;
 
-        public string UpdatedtextblockXaml
+        public string UpdatedTextBlockXaml
         {
-            get { return _updatedtextblockXaml; }
+            get { return _updatedTextBlockXaml; }
             set
             {
-                _updatedtextblockXaml = value;
-                RaisePropertyChanged("UpdatedtextblockXaml");
+                _updatedTextBlockXaml = value;
+                RaisePropertyChanged("UpdatedTextBlockXaml");
             }
         }
 
@@ -71,14 +71,13 @@ namespace EvdeLor.GUI.ViewModel.Resource
         }
 
         /// <summary>
-        /// Reads the markup currently in the view and keeps it in UpdatedtextblockXaml before
+        /// Reads the markup currently in the view and keeps it in UpdatedTextBlockXaml before
         /// closing. That way the caller can still read the edited text after the dialog has
         /// returned.
         /// </summary>
         public void SaveResourceTextBlock()
         {
-            var oLayout = ((IAdvancedConfigurationView)ViewCore).GetLayoutXml();
-            UpdatedtextblockXaml = oLayout;
+            UpdatedTextBlockXaml = ((IAdvancedConfigurationView)ViewCore).GetLayoutXml();
             // The close command runs first and DialogResult is set to true afterwards, so the
             // dialog reports acceptance.
             CloseCommand.Execute(null);
@@ -87,13 +86,11 @@ namespace EvdeLor.GUI.ViewModel.Resource
 
         /// <summary>
         /// Follows the same steps as SaveResourceTextBlock: it takes the view's markup, stores it
-        /// in UpdatedtextblockXaml, closes the dialog and reports true.
+        /// in UpdatedTextBlockXaml, closes the dialog and reports true.
         /// </summary>
         public void EditResourceTextBlock()
         {
-            var oLayout = ((IAdvancedConfigurationView)ViewCore).GetLayoutXml();
-
-            UpdatedtextblockXaml = oLayout;
+            UpdatedTextBlockXaml = ((IAdvancedConfigurationView)ViewCore).GetLayoutXml();
 
             CloseCommand.Execute(null);
             DialogResult = true;

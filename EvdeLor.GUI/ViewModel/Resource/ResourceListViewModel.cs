@@ -145,8 +145,8 @@ namespace EvdeLor.GUI.ViewModel.Resource
             // The list loads on a thread-pool thread through the delegate's BeginInvoke.
             // CallBackResourceList runs on that same worker thread, so IsBusy is cleared there and
             // not on the UI thread.
-            delFillResourceList ofillResourceList = new delFillResourceList(FillResourceList);
-            ofillResourceList.BeginInvoke(new AsyncCallback(CallBackResourceList), ofillResourceList);
+            delFillResourceList oFillResourceList = new delFillResourceList(FillResourceList);
+            oFillResourceList.BeginInvoke(new AsyncCallback(CallBackResourceList), oFillResourceList);
             // The commands are created after the load has started, so they exist before the list
             // is filled. Search and add leave ResourceList alone while it is still null.
             LoadNewResourceCommand = new DelegateCommand(LoadNewResource);
@@ -158,7 +158,7 @@ namespace EvdeLor.GUI.ViewModel.Resource
 
         private void Search()
         {
-            List<ResourceModel> oResourceModel;
+            List<ResourceModel> oSearchedResourceList;
 
             // Nothing to search until the load has filled the list.
             if (ResourceList == null)
@@ -169,22 +169,22 @@ namespace EvdeLor.GUI.ViewModel.Resource
             // Search filters a cloned copy of ResourceList, so changing a row in the filtered grid
             // never touches the master list, and clearing the search brings back the full,
             // unchanged set.
-            List<ResourceModel> oCopyResourceModel = ResourceList.ConvertAll(x => (ResourceModel)x.Clone());
+            List<ResourceModel> oCopyResourceList = ResourceList.ConvertAll(x => (ResourceModel)x.Clone());
 
             // An empty or blank search shows every item. Otherwise the match is a case-insensitive
             // substring test on the name or on the displayed type label, so "vid" matches items
             // whose label contains it.
             if (SearchTerms.Trim() == "")
             {
-                oResourceModel = oCopyResourceModel;
+                oSearchedResourceList = oCopyResourceList;
 
             }
             else
             {
-                oResourceModel = oCopyResourceModel.FindAll(v => v.ResourceName.ToLower().Contains(SearchTerms.ToLower())
+                oSearchedResourceList = oCopyResourceList.FindAll(v => v.ResourceName.ToLower().Contains(SearchTerms.ToLower())
                         || v.Type.ToLower().Contains(SearchTerms.ToLower())).ToList();
             }
-            ((IResourceListView)ViewCore).RefreshGrid(oResourceModel);
+            ((IResourceListView)ViewCore).RefreshGrid(oSearchedResourceList);
         }
 
         private void PreviewResource()
@@ -232,7 +232,7 @@ namespace EvdeLor.GUI.ViewModel.Resource
                         // bytes if UpdateResource throws. The list is not refreshed here, so the
                         // grid row keeps showing the old data.
                         ResourceModel oTxtResourceModel = (ResourceModel)SelectedResource.Clone();
-                        sTextblockXaml = oAdvancedConfigurationViewModel.UpdatedtextblockXaml;
+                        sTextblockXaml = oAdvancedConfigurationViewModel.UpdatedTextBlockXaml;
                         if (sTextblockXaml != null)
                         {
                             oTxtResourceModel.Resource1 = System.Text.Encoding.Unicode.GetBytes(sTextblockXaml);
@@ -318,15 +318,15 @@ namespace EvdeLor.GUI.ViewModel.Resource
         // adds a new resource
         private void LoadNewResource()
         {
-            IResourceView oNewResource = new wResource();
-            ResourceViewModel oResourceViewModel = new ResourceViewModel(oNewResource);
+            IResourceView oResourceView = new wResource();
+            ResourceViewModel oResourceViewModel = new ResourceViewModel(oResourceView);
             oResourceViewModel.FormTitle = Properties.Resource.FormAddResource;
             ResourceModel oNewResourceModel = new ResourceModel();
             oNewResourceModel.InitTextBoxTemplate();
             oResourceViewModel.Init();
             oResourceViewModel.ViewMode = Mode.Add;
             oResourceViewModel.ResourceModel = oNewResourceModel;
-            oNewResource.DataContext = oResourceViewModel;
+            oResourceView.DataContext = oResourceViewModel;
             oResourceViewModel.OpenView(ViewCore);
             // The list is updated only once it has loaded.
             if (oResourceViewModel.DialogResult && ResourceList != null)
@@ -361,12 +361,11 @@ namespace EvdeLor.GUI.ViewModel.Resource
         private void FillResourceList()
         {
             ResourceManager oResourceManager = new ResourceManager();
-            List<ResourceModel> oResource = new List<ResourceModel>();
             // The manager returns types as enum names. Each is replaced with its localized label
             // in place, and Search and the type checks in preview compare against these labels.
             // The list is published only once every label is set.
-            oResource = oResourceManager.SelectAllResources();
-            foreach (ResourceModel oResourceModel in oResource)
+            List<ResourceModel> oResourceList = oResourceManager.SelectAllResources();
+            foreach (ResourceModel oResourceModel in oResourceList)
             {
                 if (oResourceModel.Type == EnumsHelper.ResourceTypesEnum.IMAGE.ToString())
                 {
@@ -388,7 +387,7 @@ namespace EvdeLor.GUI.ViewModel.Resource
                     oResourceModel.Type = Properties.Resource.TextWebBrowser;
                 }
             }
-            ResourceList = oResource;
+            ResourceList = oResourceList;
 
         }
 

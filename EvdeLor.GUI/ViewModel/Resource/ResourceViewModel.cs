@@ -44,16 +44,16 @@ namespace EvdeLor.GUI.ViewModel.Resource
         private string _formTitle;
         private string _resourceTextbox;
         private DelegateCommand _advanceConfigurationCommand;
-        private string _updatedtextblockXaml;
+        private string _updatedTextBlockXaml;
         private string _resourceWebBrowser;
 
-        public string UpdatedtextblockXaml
+        public string UpdatedTextBlockXaml
         {
-            get { return _updatedtextblockXaml; }
+            get { return _updatedTextBlockXaml; }
             set
             {
-                _updatedtextblockXaml = value;
-                RaisePropertyChanged("UpdatedtextblockXaml");
+                _updatedTextBlockXaml = value;
+                RaisePropertyChanged("UpdatedTextBlockXaml");
             }
         }
 
@@ -193,8 +193,8 @@ namespace EvdeLor.GUI.ViewModel.Resource
             if (oAdvancedConfigurationViewModel.DialogResult)
             {
 
-                UpdatedtextblockXaml = oAdvancedConfigurationViewModel.UpdatedtextblockXaml;
-                ResourceModel.TextBlockXaml = UpdatedtextblockXaml;
+                UpdatedTextBlockXaml = oAdvancedConfigurationViewModel.UpdatedTextBlockXaml;
+                ResourceModel.TextBlockXaml = UpdatedTextBlockXaml;
             }
 
         }
@@ -210,15 +210,15 @@ namespace EvdeLor.GUI.ViewModel.Resource
             {
                 oOpenDialog.Filter = "Video Files(*.flv,*.mp4,*.avi)|*.flv;*.mp4;*.avi";
             }
-            string osFileName = "";
+            string sFileName = "";
 
             if (oOpenDialog.ShowDialog() == true)
             {
                
                     if (SelectedResourceType == Properties.Resource.TextImage)
                     {
-                        osFileName = oOpenDialog.FileName;
-                        string sExtension = Path.GetExtension(osFileName);
+                        sFileName = oOpenDialog.FileName;
+                        string sExtension = Path.GetExtension(sFileName);
                         // The whole extension must match one in the list, in any case. For
                         // example, ".JPG" is accepted, while ".jpgx" is rejected.
                         if (!ImageFilter.Any(s => sExtension.Equals(s, StringComparison.OrdinalIgnoreCase)))
@@ -229,18 +229,18 @@ namespace EvdeLor.GUI.ViewModel.Resource
                     }
                     if (SelectedResourceType == Properties.Resource.TextVideo)
                     {
-                        osFileName = oOpenDialog.FileName;
-                        string sExtension = Path.GetExtension(osFileName);
+                        sFileName = oOpenDialog.FileName;
+                        string sExtension = Path.GetExtension(sFileName);
                         if (!VideoFilter.Any(s => sExtension.Equals(s, StringComparison.OrdinalIgnoreCase)))
                         {
                             MessageService.ShowError(ViewCore, Properties.Resource.ProperExtension);
                             return;
                         }
                     }
-                // For a type with no filter, such as a text block or a web link, osFileName stays
+                // For a type with no filter, such as a text block or a web link, sFileName stays
                 // empty. FileInfo would then throw on the empty path.
-                ResourceModel.Extension = Path.GetExtension(osFileName);
-                FileInfo fileInfo = new FileInfo(osFileName);
+                ResourceModel.Extension = Path.GetExtension(sFileName);
+                FileInfo fileInfo = new FileInfo(sFileName);
 
                 // Files of 300 MB or more (314572800 bytes) are refused before the whole file is
                 // read into memory.
@@ -250,9 +250,9 @@ namespace EvdeLor.GUI.ViewModel.Resource
                     return;
                 }
 
-                ResourceModel.Resource1 = File.ReadAllBytes(osFileName);
-                string strFileName = Path.GetFileNameWithoutExtension(osFileName);
-                if (ResourceModel.ResourceName == null || ResourceModel.ResourceName.ToString().Trim() == "")
+                ResourceModel.Resource1 = File.ReadAllBytes(sFileName);
+                string strFileName = Path.GetFileNameWithoutExtension(sFileName);
+                if (ResourceModel.ResourceName == null || ResourceModel.ResourceName.Trim() == "")
                 {
                     // A name taken from the file is cut to 25 characters. A name the user already
                     // typed is always kept.
@@ -313,9 +313,9 @@ namespace EvdeLor.GUI.ViewModel.Resource
                 ResourceModel.Extension = TextBoxExtension;
                 ResourceModel.Resource1 = null;
 
-                if (UpdatedtextblockXaml != null)
+                if (UpdatedTextBlockXaml != null)
                 {
-                    ResourceModel.Resource1 = System.Text.Encoding.Unicode.GetBytes(UpdatedtextblockXaml);
+                    ResourceModel.Resource1 = System.Text.Encoding.Unicode.GetBytes(UpdatedTextBlockXaml);
                 }
             }
             // This must run after the type branches above and before the null check, because an
@@ -404,10 +404,10 @@ namespace EvdeLor.GUI.ViewModel.Resource
             try
             {
                 //   verify url
-                WebRequest WebRequestObject = WebRequest.Create(new Uri(url));
-                WebRequestObject.Timeout = 3000;
+                WebRequest oWebRequest = WebRequest.Create(new Uri(url));
+                oWebRequest.Timeout = 3000;
                 // The response is closed so its connection is free for the next check.
-                using (WebResponse oResponse = WebRequestObject.GetResponse())
+                using (WebResponse oResponse = oWebRequest.GetResponse())
                 {
                     string sURL = oResponse.ResponseUri.ToString();
                 }

@@ -411,9 +411,9 @@ namespace EvdeLor.GUI.ViewModel.Theme
                 }
 
                 //Because resource names are updated when they are input, their ResourceNames in ControlXml should also be updated.
-                List<ControlXmlTemplate> oControlXmlTemplateList = SerializationHelper.DeserializeObjectsByXmlSerializer<ControlXmlTemplate>(newThemeModel.Layout_BannerAdId.ControlXml);
+                List<ControlXmlTemplate> oBannerControlXmlTemplateList = SerializationHelper.DeserializeObjectsByXmlSerializer<ControlXmlTemplate>(newThemeModel.Layout_BannerAdId.ControlXml);
 
-                foreach (ControlXmlTemplate oTemplate in oControlXmlTemplateList)
+                foreach (ControlXmlTemplate oTemplate in oBannerControlXmlTemplateList)
                 {
                     // Controls with no resource name, or one the package did not bring in, keep
                     // their name unchanged.
@@ -426,14 +426,14 @@ namespace EvdeLor.GUI.ViewModel.Theme
                     oTemplate.ResourceName = OldNameVsNewName[oTemplate.ResourceName];
                 }
 
-                string newControlXml = SerializationHelper.SerializeObjectsByXmlSerializer(oControlXmlTemplateList);
-                newThemeModel.Layout_BannerAdId.ControlXml = newControlXml;
+                string newBannerControlXml = SerializationHelper.SerializeObjectsByXmlSerializer(oBannerControlXmlTemplateList);
+                newThemeModel.Layout_BannerAdId.ControlXml = newBannerControlXml;
 
 
                 //Because resource names are updated when they are input, their ResourceNames in ControlXml should also be updated.
-                List<ControlXmlTemplate> oControlXmlTemplateList2 = SerializationHelper.DeserializeObjectsByXmlSerializer<ControlXmlTemplate>(newThemeModel.Layout_StandByAdId.ControlXml);
+                List<ControlXmlTemplate> oStandByControlXmlTemplateList = SerializationHelper.DeserializeObjectsByXmlSerializer<ControlXmlTemplate>(newThemeModel.Layout_StandByAdId.ControlXml);
 
-                foreach (ControlXmlTemplate oTemplate in oControlXmlTemplateList2)
+                foreach (ControlXmlTemplate oTemplate in oStandByControlXmlTemplateList)
                 {
                     if (oTemplate.ResourceName == "" || oTemplate.ResourceName == null ||
                        !OldNameVsNewName.ContainsKey(oTemplate.ResourceName))
@@ -444,8 +444,8 @@ namespace EvdeLor.GUI.ViewModel.Theme
                     oTemplate.ResourceName = OldNameVsNewName[oTemplate.ResourceName];
                 }
 
-                string newControlXml2 = SerializationHelper.SerializeObjectsByXmlSerializer(oControlXmlTemplateList2);
-                newThemeModel.Layout_StandByAdId.ControlXml = newControlXml2;
+                string newStandByControlXml = SerializationHelper.SerializeObjectsByXmlSerializer(oStandByControlXmlTemplateList);
+                newThemeModel.Layout_StandByAdId.ControlXml = newStandByControlXml;
                 //If there is any theme with the same theme name from model, rename theme name by adding (number of any same theme name theme) at the end
                 int index = 1;
                 string cachedThemeName = newThemeModel.ThemeName;
@@ -494,23 +494,23 @@ namespace EvdeLor.GUI.ViewModel.Theme
 
             // The export works on a clone with ids zeroed, so the package carries no database keys
             // and the selected theme is left untouched.
-            ThemeModel passiveTheme = (ThemeModel)SelectedTheme.Clone();
-            passiveTheme.Layout_BannerAdId = new LayoutManager().SelectLayout(passiveTheme.BannerAdId.Value);
-            passiveTheme.Layout_StandByAdId = new LayoutManager().SelectLayout(passiveTheme.StandByAdId.Value);
-            passiveTheme.BannerAdId = 0;
-            passiveTheme.StandByAdId = 0;
-            passiveTheme.Id = 0;
-            passiveTheme.Layout_BannerAdId.Id = 0;
-            passiveTheme.Layout_StandByAdId.Id = 0;
+            ThemeModel themeToExport = (ThemeModel)SelectedTheme.Clone();
+            themeToExport.Layout_BannerAdId = new LayoutManager().SelectLayout(themeToExport.BannerAdId.Value);
+            themeToExport.Layout_StandByAdId = new LayoutManager().SelectLayout(themeToExport.StandByAdId.Value);
+            themeToExport.BannerAdId = 0;
+            themeToExport.StandByAdId = 0;
+            themeToExport.Id = 0;
+            themeToExport.Layout_BannerAdId.Id = 0;
+            themeToExport.Layout_StandByAdId.Id = 0;
 
             //Create the temporary folder for theme download  
             string tempFolderPath = BackConfiguration.GetTempFolder();
 
             //Download theme     
-            DownloadTheme(passiveTheme, tempFolderPath);
+            DownloadTheme(themeToExport, tempFolderPath);
 
             //Download all images in each resource of theme
-            DownloadResources(passiveTheme, tempFolderPath);
+            DownloadResources(themeToExport, tempFolderPath);
 
             //Zip all files in temporary folder to selected file path
             CreateZipFile(tempFolderPath, targetPath);
@@ -541,7 +541,7 @@ namespace EvdeLor.GUI.ViewModel.Theme
 
             if (targetPath == null)
             {
-                throw new ArgumentNullException("pTempFolderPath");
+                throw new ArgumentNullException("targetPath");
             }
 
             string serializedThemeModel = SerializationHelper.SerializeObjectByXmlSerializer(source);
@@ -568,7 +568,7 @@ namespace EvdeLor.GUI.ViewModel.Theme
 
             if (targetPath == null)
             {
-                throw new ArgumentNullException("pTempFolderPath");
+                throw new ArgumentNullException("targetPath");
             }
 
             string sResourceFolderPath = Path.Combine(targetPath, BackConfiguration.RESOURCE_FOLDER_NAME);
@@ -577,15 +577,15 @@ namespace EvdeLor.GUI.ViewModel.Theme
                 Directory.CreateDirectory(sResourceFolderPath);
             }
 
-            List<ControlXmlTemplate> oTemplateList1 = SerializationHelper.DeserializeObjectsByXmlSerializer<ControlXmlTemplate>(source.Layout_BannerAdId.ControlXml) ?? new List<ControlXmlTemplate>();
+            List<ControlXmlTemplate> oBannerTemplateList = SerializationHelper.DeserializeObjectsByXmlSerializer<ControlXmlTemplate>(source.Layout_BannerAdId.ControlXml) ?? new List<ControlXmlTemplate>();
 
             //Loading second layout to list<ControlXmlTemplate>
-            List<ControlXmlTemplate> oTemplateList2 = SerializationHelper.DeserializeObjectsByXmlSerializer<ControlXmlTemplate>(source.Layout_StandByAdId.ControlXml) ?? new List<ControlXmlTemplate>();
+            List<ControlXmlTemplate> oStandByTemplateList = SerializationHelper.DeserializeObjectsByXmlSerializer<ControlXmlTemplate>(source.Layout_StandByAdId.ControlXml) ?? new List<ControlXmlTemplate>();
 
             // Only controls of type "ImageTemplate" with a resource name are exported, one per
             // resource name: import maps each name once and fails on a repeated one.
             List<ControlXmlTemplate> usedControls =
-                oTemplateList1.Union(oTemplateList2).Where(template =>
+                oBannerTemplateList.Union(oStandByTemplateList).Where(template =>
                     !string.IsNullOrEmpty(template.ResourceName) && template.ControlType == "ImageTemplate")
                     .GroupBy(template => template.ResourceName).Select(group => group.First()).ToList();
 
@@ -696,16 +696,14 @@ namespace EvdeLor.GUI.ViewModel.Theme
 
         private void EditTheme()
         {
-            Mode oMode = Mode.Edit;
-            LoadThemeWindow(oMode);
+            LoadThemeWindow(Mode.Edit);
 
 
         }
 
         private void LoadNewTheme()
         {
-            Mode oMode = Mode.Add;
-            LoadThemeWindow(oMode);
+            LoadThemeWindow(Mode.Add);
 
         }
 
@@ -717,12 +715,12 @@ namespace EvdeLor.GUI.ViewModel.Theme
         /// </summary>
         private void LoadThemeWindow(Mode pMode)
         {
-            IChildDialogView theme = new wTheme();
+            IChildDialogView oThemeView = new wTheme();
 
-            ThemeViewModel moTheme = new ThemeViewModel(theme);
+            ThemeViewModel moTheme = new ThemeViewModel(oThemeView);
             moTheme.ViewMode = pMode;
 
-            ThemeModel pThemeModel;
+            ThemeModel oThemeModel;
             if (pMode == Mode.Edit)
             {
                 if (SelectedTheme == null)
@@ -730,26 +728,26 @@ namespace EvdeLor.GUI.ViewModel.Theme
                     return;
                 }
 
-                pThemeModel = SelectedTheme;
-                pThemeModel.Layout_BannerAdId = new LayoutManager().SelectLayout(pThemeModel.BannerAdId.Value);
-                pThemeModel.Layout_StandByAdId = new LayoutManager().SelectLayout(pThemeModel.StandByAdId.Value);
+                oThemeModel = SelectedTheme;
+                oThemeModel.Layout_BannerAdId = new LayoutManager().SelectLayout(oThemeModel.BannerAdId.Value);
+                oThemeModel.Layout_StandByAdId = new LayoutManager().SelectLayout(oThemeModel.StandByAdId.Value);
 
 
                 moTheme.FormTitle = Properties.Resource.FormEditTheme;
             }
             else
             {
-                pThemeModel = new ThemeModel();
-                pThemeModel.InitBannerLayout();
-                pThemeModel.InitStandByLayout();
+                oThemeModel = new ThemeModel();
+                oThemeModel.InitBannerLayout();
+                oThemeModel.InitStandByLayout();
                 moTheme.FormTitle = Properties.Resource.FormAddTheme;
             }
 
-            moTheme.ThemeModel = (ThemeModel)pThemeModel.Clone();
+            moTheme.ThemeModel = (ThemeModel)oThemeModel.Clone();
 
             moTheme.Init();
 
-            theme.DataContext = moTheme;
+            oThemeView.DataContext = moTheme;
 
             moTheme.OpenView(this.ViewCore);
 

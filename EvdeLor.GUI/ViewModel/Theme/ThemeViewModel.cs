@@ -183,8 +183,7 @@ namespace EvdeLor.GUI.ViewModel.Theme
             if (!ValidateThemeResolution()) return;
 
             this.IsLayoutDirty = true;
-            var pAdTypeMode = AdTypeMode.StandByAdType;
-            LoadLayoutWindow(pAdTypeMode);
+            LoadLayoutWindow(AdTypeMode.StandByAdType);
         }
 
         private void ViewBannerLayout()
@@ -198,8 +197,7 @@ namespace EvdeLor.GUI.ViewModel.Theme
             Log.Trace("ViewBannerLayout ThemeResolution Validated");
 
             this.IsLayoutDirty = true;
-            var pAdTypeMode = AdTypeMode.BannerAdType;
-            LoadLayoutWindow(pAdTypeMode);
+            LoadLayoutWindow(AdTypeMode.BannerAdType);
         }
 
         /// <summary>
@@ -338,6 +336,5 @@ namespace EvdeLor.GUI.ViewModel.Theme
                 return false;
             }
         }
-        private Dictionary<string, string> OldNameVsNewName = new Dictionary<string,string>();
     }
 }

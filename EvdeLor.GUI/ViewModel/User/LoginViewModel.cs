@@ -27,7 +27,7 @@ namespace EvdeLor.GUI.ViewModel.User
 
         #region Variable
         private UserModel _userModel;
-        private DelegateCommand _LoginUserCommand;
+        private DelegateCommand _loginUserCommand;
         private AppSettingsModel _appSettingModel;
         private string _selectedLanguage;
         #endregion
@@ -45,11 +45,11 @@ namespace EvdeLor.GUI.ViewModel.User
         {
             get
             {
-                return _LoginUserCommand;
+                return _loginUserCommand;
             }
             set
             {
-                _LoginUserCommand = value;
+                _loginUserCommand = value;
                 RaisePropertyChanged("LoginUserCommand");
             }
         }
@@ -103,12 +103,12 @@ namespace EvdeLor.GUI.ViewModel.User
 
                 if (ConfigurationManager.CurrentUser != null && UserModel.Username != "IIKOCDSUSER")
                 {
-                    oHomeVM.WelComeText = Properties.Resource.WelcomeUser + " " + ConfigurationManager.CurrentUser.Username;
+                    oHomeVM.WelcomeText = Properties.Resource.WelcomeUser + " " + ConfigurationManager.CurrentUser.Username;
                     oHomeVM.CurrentUser = ConfigurationManager.CurrentUser.Username;
                 }
                 else
                 {
-                    oHomeVM.WelComeText = Properties.Resource.WelcomeUser + " " + UserModel.Username;
+                    oHomeVM.WelcomeText = Properties.Resource.WelcomeUser + " " + UserModel.Username;
                     oHomeVM.CurrentUser = UserModel.Username;
                 }
 

@@ -167,8 +167,7 @@ namespace EvdeLor.GUI.ViewModel.User
         }
         private void EditUser()
         {
-            Mode pMode = Mode.Edit;
-            LoadUserWindow(pMode);
+            LoadUserWindow(Mode.Edit);
         }
 
         public void FillUsers()
@@ -200,8 +199,7 @@ namespace EvdeLor.GUI.ViewModel.User
 
         public void LoadNewUser()
         {
-            Mode pMode = Mode.Add;
-            LoadUserWindow(pMode);
+            LoadUserWindow(Mode.Add);
         }
 
         public void LoadUserWindow(Mode pMode)
