@@ -295,7 +295,7 @@ namespace BrateLin.Plugin.Initializers
             }
             catch (Exception ex)
             {
-                PluginContext.Log.Error("InitDataContractObjects : GetDataContractOrderItemFromIOrderItemProduct Error", ex);
+                PluginContext.Log.Error("InitDataContractObjects : GetDataContractOrderItemFromIOrderCompoundItemComponent Error", ex);
             }
             return DataContractOrderItem;
         }
@@ -416,7 +416,7 @@ namespace BrateLin.Plugin.Initializers
             }
             catch (Exception ex)
             {
-                PluginContext.Log.Error("InitDataContractObjects : GetDataContractItemModifireFromIOrderItemModifire Error", ex);
+                PluginContext.Log.Error("InitDataContractObjects : GetDataContractItemModifierFromIOrderItemModifier Error", ex);
 
             }
             return DataContractItemModifier;
@@ -441,7 +441,7 @@ namespace BrateLin.Plugin.Initializers
             }
             catch (Exception ex)
             {
-                PluginContext.Log.Error("InitDataContractObjects : GetDataContractItemModifireFromIFixedChildModifier Error", ex);
+                PluginContext.Log.Error("InitDataContractObjects : GetDataContractItemModifierFromIFixedChildModifier Error", ex);
 
             }
             return DataContractItemModifier;

@@ -188,7 +188,7 @@ namespace EvdeLor.Front.ViewModel.Config
 
         public void InitializeFrontScreen()
         {
-            Log.Info("InitalizeFrontScreen ");
+            Log.Info("InitializeFrontScreen ");
 
          // Runs at window start-up; with no saved IP or settings it returns and leaves the config
          // window open for manual setup.

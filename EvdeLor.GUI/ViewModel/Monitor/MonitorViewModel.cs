@@ -142,7 +142,7 @@ namespace EvdeLor.GUI.ViewModel.Monitor
 
         #region Constructor Summary
         /// <summary>
-        /// Initilizes a new instance of the MonitorViewModel class.
+        /// Initializes a new instance of the MonitorViewModel class.
         /// </summary>
         /// <purpose>Create ViewModel.</purpose>
         /// <ParameterIN>Initialize view-model's reference with Monitor view both in base and derived class</ParameterIN>
